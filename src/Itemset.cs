@@ -1,0 +1,166 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System.Xml;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Holds the project's item set and writes it to or reads it from itemset.txt in the project's
+/// itemset folder as XML.
+/// </summary>
+public class Itemset : MonoBehaviour {
+
+    public List<Item> itemset = new List<Item>();
+
+    public void ClearItemsetList()
+    {
+        try
+        {
+            itemset.Clear();
+
+            for (int i = 0; i <= transform.childCount - 1; i++)
+            {
+                Destroy(transform.GetChild(i).gameObject);
+            }
+        }
+        catch
+        {
+            Debug.Log("itemset list = null!");
+        }
+    }
+
+    public void SaveItemset()
+    {
+        // The file keeps a .txt extension but its content is XML, so OpenItemset must read the
+        // same path.
+        string filePath = MainEditor.currentProject.ItemsetURL + "/itemset.txt";
+        XmlDocument XmlFile = new XmlDocument();
+        XmlDeclaration XmlDec = XmlFile.CreateXmlDeclaration("1.0", "utf-8", null);
+        XmlElement Document = XmlFile.CreateElement("Document");
+        XmlFile.InsertBefore(XmlDec, XmlFile.DocumentElement);
+        XmlFile.AppendChild(Document);
+
+        XmlElement Itemset = XmlFile.CreateElement("Itemset");
+
+        foreach (Item i in itemset)
+        {
+            XmlElement key = XmlFile.CreateElement("item");
+
+            if (!System.IO.Directory.Exists(MainEditor.currentProject.ItemsetURL + "/Images"))
+            {
+                System.IO.Directory.CreateDirectory(MainEditor.currentProject.ItemsetURL + "/Images");
+            }
+
+            // An item whose source is already the project-relative path, or whose image file
+            // already exists, is not copied again, so a new image under an existing name does not
+            // replace the stored one.
+            if (i.itemImgSource != "/Images/" + i.itemName + ".png" && !System.IO.File.Exists(MainEditor.currentProject.ItemsetURL + "/Images/" + i.itemName + ".png")){
+
+                System.IO.File.Copy(i.itemImgSource, MainEditor.currentProject.ItemsetURL + "/Images/" + i.itemName + ".png", true);
+
+                // From here on the source is relative to ItemsetURL; AddItem prefixes ItemsetURL
+                // when it loads the texture.
+                i.itemImgSource = "/Images/" + i.itemName + ".png";
+            }
+
+            key.SetAttribute("name", i.itemName);
+
+            key.SetAttribute("imgSource", i.itemImgSource);
+
+            key.SetAttribute("type", i.itemType.ToString());
+
+            // Only subject items carry params; the params of other types are not written.
+            if (i.itemType == MapItems.Types.Subject)
+            {
+                foreach (ItemSubject.Params p in i.itemSubject.itemParams)
+                {
+                    XmlElement xpram = XmlFile.CreateElement("param");
+                    xpram.SetAttribute("key", p.key);
+                    xpram.SetAttribute("value", p.value);
+                    xpram.SetAttribute("num", p.num.ToString());
+
+                    key.AppendChild(xpram);
+                }
+            }
+
+            Itemset.AppendChild(key);
+        }
+
+       Document.AppendChild(Itemset);
+
+        Debug.Log(XmlFile.OuterXml);
+        
+        // Any old file is removed first so that the saved XML fully replaces it.
+        if (System.IO.File.Exists(filePath)) System.IO.File.Delete(filePath);
+        XmlFile.Save(filePath);
+    }
+    
+    public void OpenItemset()
+    {
+        if (System.IO.File.Exists(MainEditor.currentProject.ItemsetURL + "/itemset.txt")){
+            string filePath = MainEditor.currentProject.ItemsetURL + "/itemset.txt";
+
+            XmlDocument XmlFile = new XmlDocument();
+            XmlFile.Load(filePath);
+
+            // This walk assumes the layout SaveItemset writes: Document, then Itemset, then item
+            // elements; the declaration node has no children, so it adds no items.
+            XmlNodeList Document = XmlFile.ChildNodes;
+
+            foreach (XmlNode doc in Document)
+            {   
+                foreach (XmlNode itmst in doc.ChildNodes)
+                {
+                    foreach (XmlNode i in itmst.ChildNodes) {
+
+                        Item loadedItem = new Item();
+
+                        loadedItem.itemName = i.Attributes["name"].Value;
+                        loadedItem.itemImgSource = i.Attributes["imgSource"].Value;
+
+                        // A type string matching none of the three names leaves itemType at its
+                        // default value.
+                        string types = i.Attributes["type"].Value;
+
+                        if (types == MapItems.Types.Platform.ToString())
+                        {
+                            loadedItem.itemType = MapItems.Types.Platform;
+                        }
+                        else if(types == MapItems.Types.Decoration.ToString())
+                        {
+                            loadedItem.itemType = MapItems.Types.Decoration;
+                        }
+                        else if (types == MapItems.Types.Subject.ToString())
+                        {
+                            loadedItem.itemType = MapItems.Types.Subject;
+                        }
+
+                        if (loadedItem.itemType == MapItems.Types.Subject)
+                        {
+                            foreach (XmlNode par in i.ChildNodes)
+                            {
+                                ItemSubject.Params p = new ItemSubject.Params();
+
+                                p.key = par.Attributes["key"].Value;
+                                p.value = par.Attributes["value"].Value;
+                                // int.Parse throws on a missing or non-numeric num, which stops
+                                // loading at that item.
+                                p.num = int.Parse(par.Attributes["num"].Value);
+
+                                loadedItem.itemSubject.itemParams.Add(p);
+                            }
+                        }
+                        // Switches to the items list while the item is added, then back to the
+                        // tiles list, once per loaded item.
+                        MainEditor.tilesetBar.btn_ItemsList();
+                        // AddItem also appends to itemset and saves the file again, so loading
+                        // rewrites itemset.txt once per item.
+                        MainEditor.itemBar.AddItem(loadedItem);
+                        MainEditor.tilesetBar.btn_TilesList();
+                    }
+                }
+            }
+
+            Debug.Log("OPEN: " + XmlFile.OuterXml);
+        }
+    }
+}

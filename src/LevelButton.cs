@@ -1,0 +1,47 @@
+/*
+ * Button for one level file in the level manager. Opening loads the file into a new TileMap only
+ * when no map is open, then closes the manager. Deleting removes the file and this button, then
+ * reloads the list.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using System.IO;
+
+public class LevelButton : MonoBehaviour {
+
+    public Text LevelName;
+    public string LevelURL;
+
+    public void btn_OpenLevel()
+    {
+        if (MainEditor.currentTileMap == null) {
+            TileMap currentMap = MainEditor.projectBar.TileMapObject.AddComponent<TileMap>();
+            MainEditor.currentTileMap = currentMap;
+            MainEditor.currentTileMap.OpenMapFromXml(LevelURL);
+            MainEditor.tilesetBar.btn_TilesList();
+            MainEditor.progressBar.ShowMessage("Открыта выбранная карта!");
+        }
+        // The manager closes even when a map was already open and nothing was loaded.
+        MainEditor.levelManager.btn_Close();
+    }
+
+    public void btn_DeleteLevel()
+    {
+        // When this level is the open map, the map is cleared and the file deleted; only the other
+        // branch also drops the URL from the project's Levels and from the manager's LevelList.
+        if (MainEditor.currentTileMap != null && MainEditor.currentTileMap.mapSource == LevelURL) 
+        {
+            MainEditor.currentTileMap.ClearTileMap();
+            File.Delete(LevelURL);
+            Destroy(this.gameObject);
+        }
+        else
+        {
+            MainEditor.currentProject.Levels.Remove(LevelURL);
+            MainEditor.levelManager.LevelList.Remove(this.gameObject);
+            File.Delete(LevelURL);
+            Destroy(this.gameObject);
+        }
+        MainEditor.levelManager.LoadLevelsList();
+    }
+}

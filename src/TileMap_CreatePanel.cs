@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Dialog that creates a new level file after checking the name is free and tiles are loaded.
+/// </summary>
+public class TileMap_CreatePanel : MonoBehaviour
+{
+    public InputField mapName;
+    public InputField mapWidth;
+    public InputField mapHeight;
+
+    void Awake()
+    {
+        MainEditor.mapCreatePanel = this;
+    }
+
+    public void btn_Cancel()
+    {
+        mapName.text = null;
+        mapWidth.text = null;
+        mapHeight.text = null;
+
+        gameObject.SetActive(false);
+    }
+
+    public void btn_Create()
+    {
+        //Search уровень с таким же именем
+        int searcLevelName = 0;
+        // Levels are matched by file name without extension, so "7.txt" blocks another level named
+        // 7.
+        string[] levels = Directory.GetFiles(MainEditor.currentProject.LevelsURL);
+        foreach (string item in levels)
+        {
+            if (mapName.text == Path.GetFileNameWithoutExtension(item))
+            {
+                searcLevelName++;
+            }
+        }
+        
+        //Если уровень с таким же именем не найден то будем создавать
+        if ( searcLevelName == 0)
+        {
+            //Если есть загруженные тайлы то будем создавать
+            if (MainEditor.tilesetTypesTilesLoaded.Count > 0)
+            {
+                // If a map is already open, the dialog just closes and no map is created.
+                if (MainEditor.currentTileMap == null)
+                {
+                    //Адд карты
+                    TileMap AddTileMap = MainEditor.projectBar.TileMapObject.AddComponent<TileMap>();
+
+                    //Установка параметров
+                    AddTileMap.mapName = Int32.Parse(mapName.text);
+                    AddTileMap.mapWidth = mapWidth.text;
+                    AddTileMap.mapHeight = mapHeight.text;
+                    // mapSource is still unset at this point; it is assigned later by
+                    // SaveMapToXml.
+                    MainEditor.currentProject.Levels.Add(AddTileMap.mapSource);
+
+                    //Установка выбранной карты
+                    MainEditor.currentTileMap = AddTileMap;
+
+                    //Создание карты по параметрам
+                    MainEditor.currentTileMap.MapCreator();
+
+                    // Saves right away so the new level exists as a file in the project folder.
+                    AddTileMap.SaveMapToXml(false);
+                    btn_Cancel();
+
+                    MainEditor.progressBar.ShowMessage("Создана новая карта и сохранена!");
+                }
+                else
+                {
+                    btn_Cancel();
+                }
+            }
+            else
+            {
+                btn_Cancel();
+            }
+        }
+        else
+        {
+            MainEditor.progressBar.ShowMessage("Уровень с таким номером уже существует в этом проекте!");
+        }      
+    }
+}
