@@ -6,6 +6,15 @@ using UnityEngine.SceneManagement;
 
 public class EndLevelPanel : MonoBehaviour
 {
+    /// <summary>
+    /// The perfecting codes ShowEndLevel reads: lost with hearts left, won, lost with no hearts left.
+    /// </summary>
+    public enum typeOfEndLevel
+    {
+        None,
+        Win,
+        Lose
+    }
     public Text textPerfecting;
     public Text scoreText;
     public GameObject btn_restart;

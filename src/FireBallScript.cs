@@ -15,7 +15,7 @@ public class FireBallScript : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // The Hatcher has no branch here, so for it the bullet keeps the prefab's own sprite.
+        // The Hatchet has no branch here, so for it the bullet keeps the prefab's own sprite.
         if(PlayerController.gun.currentGun == GunType.Pistol) {
             thisRenderer.sprite = pistol_patr;
         }
@@ -48,7 +48,7 @@ public class FireBallScript : MonoBehaviour {
                 col.transform.GetComponent<ZombieController>().PlayDamage();
                 // Each power is turned into text and parsed back with Int32.Parse, so the value
                 // must print as a whole number or the parse throws.
-                if (PlayerController.gun.currentGun == GunType.Hatcher) col.transform.GetComponent<ZombieController>().DamageZombie(System.Int32.Parse((PlayerController.mainPlayer.hatcherPower).ToString()));
+                if (PlayerController.gun.currentGun == GunType.Hatchet) col.transform.GetComponent<ZombieController>().DamageZombie(System.Int32.Parse((PlayerController.mainPlayer.hatcherPower).ToString()));
                 else if(PlayerController.gun.currentGun == GunType.Pistol) col.transform.GetComponent<ZombieController>().DamageZombie(System.Int32.Parse((PlayerController.mainPlayer.pistolPower).ToString()));
                 else if (PlayerController.gun.currentGun == GunType.M4) col.transform.GetComponent<ZombieController>().DamageZombie(System.Int32.Parse((PlayerController.mainPlayer.m4Power).ToString()));
                 else if (PlayerController.gun.currentGun == GunType.Shotgun) col.transform.GetComponent<ZombieController>().DamageZombie(System.Int32.Parse((PlayerController.mainPlayer.shotgunPower).ToString()));

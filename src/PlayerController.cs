@@ -391,7 +391,7 @@ public class PlayerController : MonoBehaviour
 			PlayerPrefs.SetInt ("Heart", 5);
 			heartValue.text = "0";
 
-			return (int)EndLevelPanelScript.typeOfEndLevel.Lose;
+			return (int)EndLevelPanel.typeOfEndLevel.Lose;
 		}
 		else 
 		{
@@ -399,7 +399,7 @@ public class PlayerController : MonoBehaviour
 			heartValue.text = player.GetHeart().ToString();
 		}
 
-		return (int)EndLevelPanelScript.typeOfEndLevel.None;
+		return (int)EndLevelPanel.typeOfEndLevel.None;
 	}
 
 	public void UpdateHealthBar()

@@ -1,0 +1,8 @@
+/*
+ * The languages the game shows; stored as an int in the "Language" pref.
+ */
+public enum Languages
+{
+	Russian,
+	English
+}

@@ -1,0 +1,100 @@
+// Stand-in for Unity's UI, event and event-system namespaces (UnityEngine.UI, UnityEngine.Events,
+// UnityEngine.EventSystems): widgets keep their values, Button.onClick runs its listeners.
+// Nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public abstract class UnityEventBase
+	{
+		internal List<Delegate> listeners = new List<Delegate>();
+		internal UnityEventBase Copy(Func<Delegate, Delegate> remap)
+		{
+			var e = (UnityEventBase)Activator.CreateInstance(GetType());
+			e.listeners = listeners.Select(remap).ToList();
+			return e;
+		}
+		public void RemoveAllListeners() { listeners.Clear(); }
+	}
+
+	public class UnityEvent : UnityEventBase
+	{
+		public void AddListener(UnityAction call) { listeners.Add(call); }
+		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+		public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class PointerEventData { }
+	public interface IEventSystemHandler { }
+	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+}
+
+namespace UnityEngine.UI
+{
+	/// <summary>UI components give their object a RectTransform.</summary>
+	internal interface IRectLayout { }
+
+	public class Graphic : Behaviour, IRectLayout
+	{
+		public Color color = Color.white;
+	}
+
+	public class Image : Graphic
+	{
+		public Sprite sprite;
+		public float fillAmount = 1f;
+	}
+
+	public class Text : Graphic
+	{
+		string value = "";
+		public Font font;
+		public int fontSize = 14;
+		/// <summary>Null is kept as an empty string, as Unity's setter does.</summary>
+		public string text { get { return value; } set { this.value = value ?? ""; } }
+	}
+
+	public class Selectable : Behaviour, IRectLayout
+	{
+		public bool interactable = true;
+		public Image image;
+	}
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEngine.Events.UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+
+	public class InputField : Selectable
+	{
+		string value = "";
+		public Text textComponent;
+		/// <summary>Null is kept as an empty string, as Unity's setter does.</summary>
+		public string text { get { return value; } set { this.value = value ?? ""; } }
+	}
+
+	public class Toggle : Selectable
+	{
+		public bool isOn;
+	}
+
+	public class Scrollbar : Selectable
+	{
+		public float value;
+		public float size;
+	}
+
+	public class ScrollRect : Behaviour, IRectLayout
+	{
+		public RectTransform content;
+	}
+}
