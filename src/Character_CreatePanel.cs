@@ -19,6 +19,7 @@ public class Character_CreatePanel : MonoBehaviour {
 
     public void btn_Browse()
     {
+        cTexture = new WWW("file:///" + cSpriteSource.text).texture;
     }
 
     public void btn_Create()

@@ -16,7 +16,7 @@ public class Item_CreatePanel : MonoBehaviour {
 	private Texture2D itemTexture;
 
 	public void btn_Browse () {
-
+		itemTexture = new WWW ("file:///" + itemSpriteSource.text).texture;
 	}
 
 	public void btn_Create () {

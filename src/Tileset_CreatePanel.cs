@@ -23,6 +23,7 @@ public class Tileset_CreatePanel : MonoBehaviour
 	}
 
 	public void btn_BrowseTileset() {
+		tilesetTexture = new WWW ("file:///" + tilesetSource.text).texture;
 	}
 
 	public void btn_Create() {

@@ -11,6 +11,7 @@ public class Trigger_CreatePanel : MonoBehaviour
 
     public void btn_Browse()
     {
+        tTexture = new WWW("file:///" + tSpriteSource.text).texture;
     }
 
     /// <summary>
