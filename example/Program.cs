@@ -132,14 +132,16 @@ static class Program
 		return (target, t, parts[parts.Length - 1]);
 	}
 
-	/// <summary>A field or property, with an optional [i] index.</summary>
+	/// <summary>A field, a property or, on an object, a component by type name, with an optional [i] index.</summary>
 	static object Member(object target, Type t, string part)
 	{
 		int bracket = part.IndexOf('[');
 		string name = bracket < 0 ? part : part.Substring(0, bracket);
 		object v;
 		var f = t.GetField(name, All);
-		if (f != null) v = f.GetValue(target);
+		Type component = target is GameObject || target is Component ? FindType(name) : null;
+		if (f == null && t.GetProperty(name, All) == null && component != null) v = target is GameObject g ? g.GetComponent(component) : ((Component)target).GetComponent(component);
+		else if (f != null) v = f.GetValue(target);
 		else
 		{
 			var p = t.GetProperty(name, All) ?? throw new ArgumentException("no member " + name + " on " + t.Name);
@@ -193,6 +195,7 @@ static class Program
 
 	static object Convert(string s, Type type)
 	{
+		if (s == "null" && !type.IsValueType) return null;
 		if (type == typeof(string)) return s;
 		if (type.IsEnum) return Enum.Parse(type, s, true);
 		if (type == typeof(GameObject)) return Named(s);

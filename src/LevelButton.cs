@@ -27,9 +27,10 @@ public class LevelButton : MonoBehaviour {
 
     public void btn_DeleteLevel()
     {
-        // When this level is the open map, the map is cleared and the file deleted; only the other
-        // branch also drops the URL from the project's Levels and from the manager's LevelList.
-        if (MainEditor.currentTileMap != null && MainEditor.currentTileMap.mapSource == LevelURL) 
+        // When this level is the open map (its full path, LevelsURL + mapSource, is this button's
+        // URL), the map is cleared and the file deleted; only the other branch also drops the URL
+        // from the project's Levels and from the manager's LevelList.
+        if (MainEditor.currentTileMap != null && MainEditor.currentProject.LevelsURL + MainEditor.currentTileMap.mapSource == LevelURL) 
         {
             MainEditor.currentTileMap.ClearTileMap();
             File.Delete(LevelURL);

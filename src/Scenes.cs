@@ -131,7 +131,9 @@ public static class Scenes
 		projectBar.TileMapObject = map;
 		projectBar.CreateProjectPanel = Fill(Add<Project_CreatePanel>("Project_CreatePanel", canvas, false)).gameObject;
 		projectBar.CreateLevelPanel = Fill(Add<TileMap_CreatePanel>("TileMap_CreatePanel", canvas, false)).gameObject;
-		projectBar.SetLevelSizePanel = Fill(Add<TIleMap_SetLevelSizePanel>("TIleMap_SetLevelSizePanel", canvas, false)).gameObject;
+		TIleMap_SetLevelSizePanel sizePanel = Fill(Add<TIleMap_SetLevelSizePanel>("TIleMap_SetLevelSizePanel", canvas, false));
+		sizePanel.heightField.interactable = false;
+		projectBar.SetLevelSizePanel = sizePanel.gameObject;
 		LevelManager levelManager = Add<LevelManager>("LevelManager", canvas, false);
 		GameObject levelButton = Prefab("LevelButton");
 		Btn(levelButton, Fill(levelButton.AddComponent<LevelButton>()).btn_OpenLevel);

@@ -39,7 +39,7 @@ public class Tileset : MonoBehaviour
 			if (!File.Exists (MainEditor.currentProject.TilesetsURL + "/" + tilesetName + "/tileset.png")) {
 				// Overwrite is allowed, but the copy only runs when tileset.png is missing, so an
 				// image already in the project is never replaced by a new source.
-				File.Copy(tilesetSource, MainEditor.currentProject.TilesetsURL + "/" + tilesetName + "/tileset.png", true);
+				File.Copy(Path.Combine(MainEditor.currentProject.TilesetsURL, tilesetSource), MainEditor.currentProject.TilesetsURL + "/" + tilesetName + "/tileset.png", true);
 				// After the copy the source becomes relative to TilesetsURL, which is the form
 				// OpenTilesetFromXml expects when it loads the image.
 				tilesetSource = tilesetName + "/tileset.png";
@@ -47,7 +47,7 @@ public class Tileset : MonoBehaviour
 		}
 		else{
 			if (!File.Exists (MainEditor.currentProject.TilesetsURL + "/" + tilesetName + "/tileset.png")) {
-				File.Copy(tilesetSource, MainEditor.currentProject.TilesetsURL + "/" + tilesetName + "/tileset.png", true);
+				File.Copy(Path.Combine(MainEditor.currentProject.TilesetsURL, tilesetSource), MainEditor.currentProject.TilesetsURL + "/" + tilesetName + "/tileset.png", true);
 				tilesetSource = tilesetName + "/tileset.png";
 			}
 		}
@@ -106,7 +106,7 @@ public class Tileset : MonoBehaviour
 		
 		try {
 			// Delete tileset from project directory
-			Directory.Delete(MainEditor.currentProject.TilesetsURL + "\\" + tilesetName, true);
+			Directory.Delete(MainEditor.currentProject.TilesetsURL + "/" + tilesetName, true);
 			
 			// Menus are matched by GameObject name, which LoadTilesets sets to tilesetName, so a
 			// rename without a reload leaves them in place.

@@ -64,7 +64,8 @@ public class TilesetButton : MonoBehaviour {
 
     public void btn_TilesetDelete()
     {
-
+        this.GetComponent<Tileset>().DeleteTileset();
+        MainEditor.tilesets.Remove(this.GetComponent<Tileset>().tilesetFileXMLSource);
     }
 
 

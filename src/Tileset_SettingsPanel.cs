@@ -36,6 +36,7 @@ public class Tileset_SettingsPanel : MonoBehaviour
 		// save changes like change properties of tileset
 		try {
 			// write info
+			string oldXmlSource = tilesetSettings.tilesetFileXMLSource;
 			tilesetSettings.tilesetName = tileset_Name.text;
 			// Saved as typed; a bad value throws later in instantiateTileset's int.Parse, which
 			// the empty catch below hides.
@@ -44,6 +45,8 @@ public class Tileset_SettingsPanel : MonoBehaviour
 
 			// save changes about tileset
 			tilesetSettings.SaveTileset ();
+			// a new name saves under a new path, which the project's tileset list must follow
+			MainEditor.tilesets [MainEditor.tilesets.IndexOf (oldXmlSource)] = tilesetSettings.tilesetFileXMLSource;
 
 			// reload and save again other tilesets
 			MainEditor.tilesetBar.LoadTilesets ();
