@@ -201,6 +201,7 @@ static class Program
 		if (type == typeof(GameObject)) return Named(s);
 		if (typeof(Component).IsAssignableFrom(type)) return Named(s).GetComponent(type);
 		if (type == typeof(LayerMask)) return (LayerMask)int.Parse(s);
+		if (!type.IsPrimitive && type.GetConstructor(new[] { typeof(string) }) != null) return Activator.CreateInstance(type, s);
 		return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
 	}
 
