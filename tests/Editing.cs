@@ -1,12 +1,24 @@
+using System.IO;
 using UnityEngine;
 
-/// <summary>The editor's panels as a user fills and clicks them.</summary>
+/// <summary>The editor's panels, keys and mouse as a user works them.</summary>
 public static class Editing
 {
+	/// <summary>A new project "Demo" in dir with a 32 x 32 tileset of 16 px tiles and a 3 x 2 level.</summary>
+	public static string Setup()
+	{
+		string dir = Fixture.Start("Editor");
+		CreateProject(dir, "Demo");
+		CreateTileset(dir, "Tiles", 32, 32, 16);
+		CreateLevel("1", "3", "2");
+		return dir;
+	}
+
+	public static string Project(string dir) { return Path.Combine(dir, "Demo"); }
+
 	public static void CreateProject(string folder, string name)
 	{
-		Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-		Fixture.Frames(1);
+		MoveTo(Screen.width / 2f, Screen.height / 2f);
 		var bar = Fixture.Find<Project_Bar>();
 		bar.btn_Project_Click();
 		bar.btn_CreateProject();
@@ -39,6 +51,67 @@ public static class Editing
 		panel.mapName.text = number;
 		panel.mapWidth.text = width;
 		panel.mapHeight.text = height;
+		panel.btn_Create();
+		Fixture.Frames(1);
+	}
+
+	public static void MoveTo(float x, float y)
+	{
+		Input.mousePosition = new Vector3(x, y, 0);
+		Fixture.Frames(1);
+	}
+
+	/// <summary>Screen point of the map's tile x_y with the camera as the start places it.</summary>
+	public static Vector3 TileOnScreen(int x, int y) { return new Vector3(640 + 72 * x, 360 + 72 * y, 0); }
+
+	/// <summary>Moves over tile x_y of the game panel and clicks it.</summary>
+	public static void ClickTile(int x, int y)
+	{
+		Fixture.Find<MainCursor>().isMouseOnGamePanel_Enter();
+		Fixture.Find<MainCursor>().GamePanelMouseClick();
+		Vector3 p = TileOnScreen(x, y);
+		MoveTo(p.x, p.y);
+		Input.SetMouseButton(0, true);
+		Fixture.Frames(1);
+		Input.SetMouseButton(0, false);
+		Fixture.Frames(1);
+	}
+
+	/// <summary>Drags from tile a to tile b with the button held.</summary>
+	public static void Drag(int ax, int ay, int bx, int by)
+	{
+		Fixture.Find<MainCursor>().GamePanelMouseClick();
+		Vector3 a = TileOnScreen(ax, ay), b = TileOnScreen(bx, by);
+		MoveTo(a.x, a.y);
+		Input.SetMouseButton(0, true);
+		Fixture.Frames(1);
+		MoveTo(b.x, b.y);
+		Input.SetMouseButton(0, false);
+		Fixture.Frames(1);
+	}
+
+	public static void Keys(params KeyCode[] keys)
+	{
+		foreach (var k in keys) Input.SetKey(k, true);
+		Fixture.Frames(1);
+		foreach (var k in keys) Input.SetKey(k, false);
+		Fixture.Frames(1);
+	}
+
+	public static Tile TileAt(int x, int y) { return Fixture.Named(x + "_" + y).GetComponent<Tile>(); }
+
+	public static string Message { get { return Fixture.Find<ProgressBar>().progressBar.text; } }
+
+	/// <summary>A new item of the given type (a user's type button, fields, Browse, Create).</summary>
+	public static void CreateItem(string dir, string name, MapItems.Types type)
+	{
+		Fixture.Find<Tileset_Bar>().btn_ItemsList();
+		Fixture.Find<Itemset_Bar>().btn_NewItem();
+		var panel = Fixture.Find<Item_CreatePanel>();
+		Fixture.Find<Itemset_Bar>().itemOnBar[(int)type].GetComponent<typeItemButtonChecking>().btn_Click();
+		panel.itemName.text = name;
+		panel.itemSpriteSource.text = Fixture.Png(dir, name + ".png", 64, 64);
+		panel.btn_Browse();
 		panel.btn_Create();
 		Fixture.Frames(1);
 	}

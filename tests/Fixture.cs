@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,16 +12,48 @@ using UnityEngine.UI;
 /// <summary>A fresh run for each test (empty data folder and prefs, statics as at start) and the start's scenes.</summary>
 public static class Fixture
 {
+	static readonly string dataFolder = Path.Combine(Path.GetTempPath(), "tests-" + Environment.ProcessId);
+	static List<(FieldInfo field, object value)> startStatics;
+
 	public static string Fresh()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+		if (Directory.Exists(dataFolder)) Directory.Delete(dataFolder, true);
+		Directory.CreateDirectory(dataFolder);
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataFolder);
 		Engine.Reset();
-		foreach (var t in typeof(MainEditor).Assembly.GetTypes())
-			if (t.TypeInitializer != null && !t.IsGenericTypeDefinition) t.TypeInitializer.Invoke(null, null);
+		ResetStatics();
 		Scenes.RegisterAll();
-		return dir;
+		return dataFolder;
+	}
+
+	/// <summary>
+	/// Every static of the program back to its start value (a type initializer runs only once, so
+	/// the values are kept from the first call; lists come back empty, objects as fresh copies).
+	/// </summary>
+	static void ResetStatics()
+	{
+		if (startStatics == null)
+		{
+			startStatics = new List<(FieldInfo, object)>();
+			foreach (var t in typeof(MainEditor).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+			{
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+				foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsLiteral && !f.IsInitOnly) startStatics.Add((f, f.GetValue(null)));
+			}
+		}
+		foreach (var (f, v) in startStatics) f.SetValue(null, Copy(v));
+	}
+
+	static object Copy(object v)
+	{
+		if (v == null || v is string || v is Array || v is Delegate || v.GetType().IsValueType) return v;
+		if (v is IList) return Activator.CreateInstance(v.GetType());
+		object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+		for (var t = v.GetType(); t != null; t = t.BaseType)
+			foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (f.GetValue(v) is IList) f.SetValue(copy, Activator.CreateInstance(f.FieldType));
+		return copy;
 	}
 
 	/// <summary>A fresh run started at the named scene, with its first frame run.</summary>
@@ -27,6 +63,16 @@ public static class Fixture
 		Engine.LoadScene(scene);
 		Engine.Frame(0.02f);
 		return dir;
+	}
+
+	/// <summary>A new run of the program on the same data folder: statics as at start, the scene built anew.</summary>
+	public static void Restart(string scene)
+	{
+		Engine.Reset();
+		ResetStatics();
+		Scenes.RegisterAll();
+		Engine.LoadScene(scene);
+		Engine.Frame(0.02f);
 	}
 
 	public static void Frames(int n, float seconds = 0.02f)
