@@ -1,7 +1,8 @@
 /*
  * Builds invisible trigger colliders from template Trigger entries. Awake registers this object as
  * MainGame.triggers. LoadTriggersOnMap then creates one child per entry in tList, copies its
- * fields, places it at posX, posY and records it in MainGame.game.createdTriggers.
+ * fields, attaches workTrigger, places it at posX, posY and records it in
+ * MainGame.game.createdTriggers.
  */
 using UnityEngine;
 
@@ -39,6 +40,7 @@ public class parentOfTriggers : MonoBehaviour
 			// renderer is then removed so the trigger is never drawn.
 			tempTriggerObj.AddComponent<BoxCollider2D>();
 			tempTriggerObj.GetComponent<BoxCollider2D>().isTrigger = true;
+			tempTriggerObj.AddComponent<workTrigger>();
 			Destroy (tempTriggerObj.GetComponent<SpriteRenderer>());
 
 			tempTriggerObj.transform.position = new Vector3 (obj.posX, obj.posY, 0);
