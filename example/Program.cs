@@ -185,12 +185,16 @@ static class Program
 	static void Click(string path, string[] args)
 	{
 		var (target, t, member) = Resolve(path);
-		var m = t.GetMethods(All).FirstOrDefault(x => x.Name == member && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length)
-			?? throw new ArgumentException("no method " + member + " with " + args.Length + " arguments on " + t.Name);
-		var ps = m.GetParameters();
-		var values = ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-		var result = m.Invoke(target, values);
-		if (m.ReturnType != typeof(void)) Console.WriteLine(member + " -> " + Format(result));
+		foreach (var m in t.GetMethods(All).Where(x => x.Name == member && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length))
+		{
+			object[] values;
+			try { values = m.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray(); }
+			catch (FormatException) { continue; }
+			var result = m.Invoke(target, values);
+			if (m.ReturnType != typeof(void)) Console.WriteLine(member + " -> " + Format(result));
+			return;
+		}
+		throw new ArgumentException("no method " + member + " taking " + string.Join(" ", args) + " on " + t.Name);
 	}
 
 	static object Convert(string s, Type type)

@@ -316,7 +316,9 @@ public static class Scenes
 		FireBallScript fireBall = bullet.AddComponent<FireBallScript>();
 		fireBall.thisRenderer = bullet.AddComponent<SpriteRenderer>();
 		gun.amm = Fill(fireBall).gameObject;
-		Collider<BoxCollider2D>(Add<PlayerStoper>("PlayerStoper", body.transform).gameObject, true);
+		GameObject stoper = Add<PlayerStoper>("PlayerStoper", body.transform).gameObject;
+		stoper.tag = "Player";
+		Collider<BoxCollider2D>(stoper, true);
 
 		Transform canvas = Obj("Canvas").transform;
 		canvas.gameObject.AddComponent<AppodealInit>();
@@ -326,18 +328,20 @@ public static class Scenes
 		loader.PausePanel = Obj("PausePanel", canvas, false);
 		loader.AreYouSureToExitPanel = Obj("AreYouSureToExitPanel", canvas, false);
 		EndLevelPanel endLevel = Add<EndLevelPanel>("EndLevelPanel", canvas, false);
-		endLevel.btn_continue = Obj("btn_continue", endLevel.transform, false);
+		endLevel.btn_continue = Obj("btn_continue", endLevel.transform);
 		Add<Text>("Text", endLevel.btn_continue.transform);
-		endLevel.btn_restart = Obj("btn_restart", endLevel.transform, false);
 		endLevel.losePanel = Obj("losePanel", endLevel.transform, false);
 		endLevel.winPanel = Obj("winPanel", endLevel.transform, false);
 		loader.EndLevelPanel = Fill(endLevel, "audioSource").gameObject;
 		Fill(loader);
 		Fill(Add<MessageShower>("MessageShower", canvas));
+		Add<OpenLevel>("OpenLevel", canvas);
+		Fill(Add<AskMessageScript>("AskMessage", canvas));
 		player.healthBar = loader.healthBar;
 		player.armorBar = loader.armorBar;
 		player.heartValue = loader.heartValue;
 		player.btn_jump = loader.btn_jump;
+		loader.btn_jump.gameObject.AddComponent<ButtonHold>();
 		Fill(player);
 		gun.w_hatchet = loader.w_hatchet;
 		gun.w_pistol = loader.w_pistol;

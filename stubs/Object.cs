@@ -141,8 +141,10 @@ namespace UnityEngine
 		public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
 		public T GetComponent<T>() where T : class { return gameObjectRef == null ? null : gameObjectRef.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return gameObjectRef.GetComponent(t); }
+		/// <summary>Only on active objects, as Unity's does.</summary>
 		public T GetComponentInChildren<T>() where T : class
 		{
+			if (!gameObjectRef.activeInHierarchy) return null;
 			foreach (var c in gameObjectRef.components) if (c is T t && !c.destroyed) return t;
 			foreach (Transform child in transform)
 			{
