@@ -1,5 +1,6 @@
 // Stand-in for the vp_Timer utility: In(delay, callback) runs the callback once after delay
-// seconds of scaled game time, counted by the frame loop.
+// seconds of scaled game time, counted by the frame loop; a scene load drops pending timers with
+// the scene's objects.
 using System.Collections.Generic;
 using System.Linq;
 
