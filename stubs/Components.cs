@@ -59,7 +59,7 @@ namespace UnityEngine
 		public static float GetAxis(string axis) { return axis == "Mouse ScrollWheel" ? wheel : 0f; }
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsPlayer }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 
 	public static class Application
 	{
@@ -108,7 +108,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public static Camera main
 		{
 			get
@@ -123,11 +122,6 @@ namespace UnityEngine
 		{
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, c.z + p.z);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 w)
-		{
-			Vector3 c = transform.position;
-			return new Vector3((w.x - c.x) / UnitsPerPixel + Screen.width / 2f, (w.y - c.y) / UnitsPerPixel + Screen.height / 2f, w.z - c.z);
 		}
 		public Ray ScreenPointToRay(Vector3 p)
 		{
@@ -242,7 +236,6 @@ namespace UnityEngine
 			if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); }
 			else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
 		}
-		public static bool GetIgnoreLayerCollision(int a, int b) { return ignored.Contains((a, b)); }
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = ~0)
 		{
 			return Engine.Objects.Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)
@@ -251,14 +244,10 @@ namespace UnityEngine
 	}
 
 	public enum ForceMode2D { Force, Impulse }
-	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
 	/// <summary>No simulation: forces are recorded.</summary>
 	public class Rigidbody2D : Component
 	{
-		public Vector2 velocity;
-		public float gravityScale = 1f;
-		public bool isKinematic;
 		public Vector2 lastForce;
 		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) { lastForce = force; }
 	}
@@ -291,7 +280,6 @@ namespace UnityEngine
 		public Sprite sprite;
 		public Color color = Color.white;
 		public bool enabled = true;
-		public bool flipX;
 	}
 
 	public class AudioClip : Object { }
@@ -300,18 +288,14 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
-		public bool mute;
 		public bool playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { }
 	}
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
 		public static bool pause;
 	}
 
@@ -373,8 +357,6 @@ namespace UnityEngine
 		}
 		public static string GetString(string key, string d = "") { return Values.TryGetValue(key, out var v) && v[0] == 's' ? v.Substring(1) : d; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll() { values = new Dictionary<string, string>(); File.Delete(FilePath); }
-		public static void Save() { }
 	}
 
 	/// <summary>file:// addresses only; the texture's size comes from the PNG header.</summary>

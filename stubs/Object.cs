@@ -117,13 +117,6 @@ namespace UnityEngine
 		}
 		public T GetComponentInChildren<T>() where T : class { return transform.GetComponentInChildren<T>(); }
 		public T GetComponentInParent<T>() where T : class { return transform.GetComponentInParent<T>(); }
-		public bool CompareTag(string t) { return tag == t; }
-
-		/// <summary>Calls the named method on every script of this object that has it.</summary>
-		public void SendMessage(string method, object arg = null)
-		{
-			foreach (var c in components.ToList()) Engine.Call(c, method, arg);
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -163,8 +156,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public bool CompareTag(string t) { return gameObjectRef.tag == t; }
-		public void SendMessage(string method, object arg = null) { gameObjectRef.SendMessage(method, arg); }
 		internal virtual void Added() { }
 		/// <summary>Enabled and on an active object: what gets Update and messages.</summary>
 		internal bool IsLive
@@ -186,7 +177,6 @@ namespace UnityEngine
 				if (gameObjectRef != null && gameObjectRef.activeInHierarchy && awoken) Engine.Call(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return IsLive; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -223,7 +213,6 @@ namespace UnityEngine
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
 		public Quaternion rotation = Quaternion.identity;
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 
 		internal void CopyFrom(Transform t)
 		{
@@ -293,6 +282,5 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
 	}
 }

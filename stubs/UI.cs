@@ -18,13 +18,11 @@ namespace UnityEngine.Events
 			e.listeners = listeners.Select(remap).ToList();
 			return e;
 		}
-		public void RemoveAllListeners() { listeners.Clear(); }
 	}
 
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
 	}
 }
@@ -50,14 +48,12 @@ namespace UnityEngine.UI
 	public class Image : Graphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
 	}
 
 	public class Text : Graphic
 	{
 		string value = "";
 		public Font font;
-		public int fontSize = 14;
 		/// <summary>Null is kept as an empty string, as Unity's setter does.</summary>
 		public string text { get { return value; } set { this.value = value ?? ""; } }
 	}
@@ -77,7 +73,6 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		string value = "";
-		public Text textComponent;
 		/// <summary>Null is kept as an empty string, as Unity's setter does.</summary>
 		public string text { get { return value; } set { this.value = value ?? ""; } }
 	}
