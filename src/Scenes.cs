@@ -65,7 +65,6 @@ public static class Scenes
 			else if (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(GameObject).Assembly) v = Obj(f.Name, c.transform).AddComponent(t);
 			else if (t == typeof(Sprite)) v = Blank(f.Name);
 			else if (t == typeof(AudioClip)) v = new AudioClip { name = f.Name };
-			else if (t == typeof(Font)) v = new Font();
 			else if (t == typeof(Sprite[])) v = Enumerable.Range(0, 7).Select(i => Blank(f.Name + i)).ToArray();
 			else if (t == typeof(List<AudioClip>)) v = Enumerable.Range(0, 3).Select(i => new AudioClip { name = f.Name + i }).ToList();
 			else if (t == typeof(List<GameObject>)) v = new List<GameObject>();
