@@ -275,8 +275,7 @@ namespace UnityEngine
 		public Vector3 right { get { return Vector3.right; } }
 		public Vector3 up { get { return Vector3.up; } }
 		public Vector3 forward { get { return Vector3.forward; } }
-		public void Translate(Vector3 d) { position = position + Vector3.Scale(d, Vector3.one); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+		public void Translate(Vector3 d) { position = position + d; }
 	}
 
 	public class RectTransform : Transform

@@ -20,10 +20,16 @@ public static class Fixture
 		if (Directory.Exists(dataFolder)) Directory.Delete(dataFolder, true);
 		Directory.CreateDirectory(dataFolder);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataFolder);
+		NewRun();
+		return dataFolder;
+	}
+
+	/// <summary>A new run of the program: no objects, statics as at start, the start's scenes registered.</summary>
+	static void NewRun()
+	{
 		Engine.Reset();
 		ResetStatics();
 		Scenes.RegisterAll();
-		return dataFolder;
 	}
 
 	/// <summary>
@@ -65,14 +71,21 @@ public static class Fixture
 		return dir;
 	}
 
-	/// <summary>A new run of the program on the same data folder: statics as at start, the scene built anew.</summary>
+	/// <summary>A new run of the program on the same data folder, started at the named scene.</summary>
 	public static void Restart(string scene)
 	{
-		Engine.Reset();
-		ResetStatics();
-		Scenes.RegisterAll();
+		NewRun();
 		Engine.LoadScene(scene);
 		Engine.Frame(0.02f);
+	}
+
+	/// <summary>A fresh run at level world_level, built but before its first frame.</summary>
+	public static void Level(int world, int level)
+	{
+		Fresh();
+		PlayerPrefs.SetInt("SelectedWorld", world);
+		PlayerPrefs.SetInt("CurrentLevel", level);
+		Engine.LoadScene("Level_" + world + "_" + level);
 	}
 
 	public static void Frames(int n, float seconds = 0.02f)

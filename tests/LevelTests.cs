@@ -9,10 +9,7 @@ public class LevelTests
 	/// <summary>Level world_level of a run already past the first level's instructions.</summary>
 	static PlayerController Level(int world = 1, int level = 2)
 	{
-		Fixture.Fresh();
-		PlayerPrefs.SetInt("SelectedWorld", world);
-		PlayerPrefs.SetInt("CurrentLevel", level);
-		Engine.LoadScene("Level_" + world + "_" + level);
+		Fixture.Level(world, level);
 		Fixture.Frames(1);
 		return Fixture.Find<PlayerController>();
 	}

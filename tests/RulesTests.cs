@@ -4,14 +4,6 @@ using Xunit;
 /// <summary>Rules the in-level jobs rest on: weapon auto-switch, zombie levels, end-of-level codes and world unlocks.</summary>
 public class RulesTests
 {
-	static void Level(int world, int level)
-	{
-		Fixture.Fresh();
-		PlayerPrefs.SetInt("SelectedWorld", world);
-		PlayerPrefs.SetInt("CurrentLevel", level);
-		Engine.LoadScene("Level_" + world + "_" + level);
-	}
-
 	[Theory]
 	[InlineData(GunType.Pistol, 0, 5, 5, GunType.M4)]
 	[InlineData(GunType.Pistol, 0, 0, 5, GunType.Shotgun)]
@@ -24,7 +16,7 @@ public class RulesTests
 	[InlineData(GunType.Shotgun, 0, 0, 0, GunType.Hatchet)]
 	public void EmptyWeaponSwitchesToTheNextOneWithAmmo(GunType from, int pistol, int m4, int shotgun, GunType to)
 	{
-		Level(1, 2);
+		Fixture.Level(1, 2);
 		Fixture.Frames(1);
 		var gun = Fixture.Find<Gun>();
 		gun.currentGun = from;
@@ -39,7 +31,7 @@ public class RulesTests
 	[InlineData(3, 30, 20f)]
 	public void ZombieLevelSetsPowerAndAttackRange(int level, int power, float range)
 	{
-		Level(1, 2);
+		Fixture.Level(1, 2);
 		var zombie = Fixture.Find<ZombieController>();
 		zombie.zombieLevel = level;
 		Fixture.Frames(1);
@@ -50,7 +42,7 @@ public class RulesTests
 	[Fact]
 	public void EndOfLevelCountsMoneyOnceAndHeartsDecideTheCode()
 	{
-		Level(1, 3);
+		Fixture.Level(1, 3);
 		Fixture.Frames(1);
 		var player = Fixture.Find<PlayerController>();
 		PlayerPrefs.SetInt("Heart", 2);
@@ -71,7 +63,7 @@ public class RulesTests
 	[Fact]
 	public void LastLevelOfWorldTwoUnlocksWorldThree()
 	{
-		Level(2, 10);
+		Fixture.Level(2, 10);
 		Fixture.Frames(1);
 		Fixture.Find<CanvasLoader>().btn_Continue();
 		Fixture.Frames(1);
