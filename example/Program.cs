@@ -58,7 +58,8 @@ static class Program
 				int k = w.Length > 2 ? int.Parse(w[2]) : 0;
 				var go = Engine.Objects.Where(o => o.name == w[1] && o.activeInHierarchy).ElementAtOrDefault(k);
 				if (go == null || go.GetComponent<Button>() == null) throw new ArgumentException("no active button named " + w[1]);
-				go.GetComponent<Button>().onClick.Invoke();
+				// A greyed-out (not interactable) button takes no click, as with a pointer.
+				if (go.GetComponent<Button>().interactable) go.GetComponent<Button>().onClick.Invoke();
 				Engine.Frame(Frame);
 				break;
 			case "key":

@@ -74,10 +74,9 @@ public class Backgrounds_Bar : MonoBehaviour {
     public void BackgroundButton_Click(string file, Sprite sprite)
     {
         if (MainEditor.currentTileMap != null) {
+            // SelectBackgroundFromURI stores only the file name, which TileMap joins to GroundsURL.
             if (file != string.Empty) SelectBackgroundFromURI(file);
-            // Order matters: SelectBackgroundFromURI stores only the file name, and this line then
-            // overwrites it with the path the button was given.
-            MainEditor.currentTileMap.mapBackground = file;
+            else SelectStandartBackground();
         } else {
             MainEditor.progressBar.ShowMessage("Сначала нужно создать или открыть уровень!");
         }

@@ -71,6 +71,8 @@ public class EndLevelPanel : MonoBehaviour
             {
                 audioSource.clip = winSound;
         		audioSource.Play();
+                // Shown first: GetComponentInChildren finds no Text under a hidden button.
+                btn_continue.SetActive(true);
                 // World 3 level 10 is treated as the last level, so the continue button reads as
                 // OK and ifFirstLoad is set.
                 if (PlayerPrefs.GetInt("SelectedWorld", 1) == 3 & PlayerPrefs.GetInt("CurrentLevel") == 10)
@@ -83,7 +85,6 @@ public class EndLevelPanel : MonoBehaviour
                     textPerfecting.text = "textPerfect";
                 losePanel.SetActive(false);
                 winPanel.SetActive(true);
-                btn_continue.SetActive(true);
             }
             else if(perfecting == 2)
             {

@@ -46,7 +46,8 @@ public class Item_CreatePanel : MonoBehaviour {
 				item.itemType = MapItems.Types.Subject;
 				item.itemImgSource = itemSpriteSource.text;
 				if(SubjectParamsList.Count > 0) {
-					foreach(GameObject obj in SubjectParamsList) {
+					// A copy is walked, since deleting a row removes it from the list.
+					foreach(GameObject obj in SubjectParamsList.ToArray()) {
 						// A row with an empty key or an empty value is deleted from the form. The
 						// next check then skips it, so only complete key/value pairs are copied
 						// into the item.

@@ -66,8 +66,8 @@ public class Item_ParamsPanel : MonoBehaviour {
 
 	public void Toggle_Loop () {
 		// Loop and reverse exclude each other. Turning one on clears the other toggle before the
-		// flag is stored as 1 or 0.
-		if(toggleReverse.isOn == true) {
+		// flag is stored as 1 or 0; turning one off leaves the other as it is.
+		if(toggleLoop.isOn == true && toggleReverse.isOn == true) {
 			toggleReverse.isOn = false;
 		}
 
@@ -79,7 +79,7 @@ public class Item_ParamsPanel : MonoBehaviour {
 	}
 
 	public void Toggle_Reverse () {
-		if(toggleLoop.isOn == true) {
+		if(toggleReverse.isOn == true && toggleLoop.isOn == true) {
 			toggleLoop.isOn = false;
 		}
 
@@ -162,8 +162,6 @@ public class Item_ParamsPanel : MonoBehaviour {
 			this.paramsPlatformPanel.SetActive(true);
 			this.selectedItem = itemObj;
 
-			if(itemObj.GetComponent<ItemPlatform>().itemParams.Count > 0) {
-
 				if(itemObj.GetComponent<ItemPlatform>().loop == 1) {
 					toggleLoop.isOn = true;
 				}else {
@@ -181,6 +179,8 @@ public class Item_ParamsPanel : MonoBehaviour {
 				}else {
 					toggleStartOnTouch.isOn = false;
 				}
+
+			if(itemObj.GetComponent<ItemPlatform>().itemParams.Count > 0) {
 
 				foreach (ItemPlatform.Params param in itemObj.GetComponent<ItemPlatform>().itemParams) {
 					GameObject ParamButton = Instantiate(paramsPlatformPrefab) as GameObject;
@@ -217,13 +217,12 @@ public class Item_ParamsPanel : MonoBehaviour {
 
 	public void ClearPlatformParamsItems () {
 		// Destroys the old waypoint buttons before new ones are made, so buttons don't pile up
-		// between loads. The start-on-touch toggle is not reset here.
+		// between loads. The toggles are left to LoadItemParams: a change here would store its
+		// flag on the item still selected.
 		platformParamsItems.ForEach (delegate(GameObject obj) {
 			Destroy (obj);
 		});
 		platformParamsItems.Clear ();
-		toggleLoop.isOn = false;
-		toggleReverse.isOn = false;
 	}
 
 	public void CountedNumberingPlatformParamsButtons () {

@@ -360,11 +360,11 @@ public class MainCursor : MonoBehaviour
                         }
                         else if (newInstanceItem.GetComponent<Item>().itemType == MapItems.Types.Subject)
                         {
-                            // Subject parameters are added one by one into the new item's list.
-                            // The entries themselves are not cloned.
+                            // Subject parameters are copied one by one into the new item's list, so
+                            // each placed copy holds its own.
                             foreach (var itemSubjectParameter in MainEditor.toolCurrentItem.currentItem.GetComponent<Item>().itemSubject.itemParams)
                             {
-                                newInstanceItem.GetComponent<Item>().itemSubject.itemParams.Add(itemSubjectParameter);
+                                newInstanceItem.GetComponent<Item>().itemSubject.itemParams.Add(new ItemSubject.Params { key = itemSubjectParameter.key, value = itemSubjectParameter.value, num = itemSubjectParameter.num });
                             }
                         }
 
@@ -588,9 +588,9 @@ public class MainCursor : MonoBehaviour
                 if (move != Vector3.zero)
                 {
                     MainEditor.cameraController.Map.transform.position = new Vector3(move.x, move.y, 0.0f) + startMapPos;
-                    // The items root is kept at z = -1 while the map stays at z = 0, so items,
-                    // characters and triggers stay in front of the tiles.
-                    parentItems.position = new Vector3(move.x, move.y, -1) + startItemsPos;
+                    // The items root keeps its z = -1 from the start position while the map stays
+                    // at z = 0, so items, characters and triggers stay in front of the tiles.
+                    parentItems.position = new Vector3(move.x, move.y, 0.0f) + startItemsPos;
                 }
             }
         }

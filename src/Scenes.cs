@@ -74,11 +74,29 @@ public static class Scenes
 		return c;
 	}
 
+	/// <summary>Hides the named object fields that the scripts only switch on in their time, as the scene holds them.</summary>
+	static T Hidden<T>(T c, params string[] names) where T : Component {
+		foreach (string name in names) ((GameObject)c.GetType().GetField(name).GetValue(c)).SetActive(false);
+		return c;
+	}
+
 	/// <summary>A button whose click runs the handler, as a scene's persistent listener would.</summary>
 	static Button Btn(GameObject go, UnityEngine.Events.UnityAction handler) {
 		Button b = go.GetComponent<Button>() ?? go.AddComponent<Button>();
 		b.onClick.AddListener(handler);
 		return b;
+	}
+
+	/// <summary>A toggle whose change runs the handler, as a scene's persistent listener would.</summary>
+	static void OnChange(Toggle toggle, UnityEngine.Events.UnityAction handler) {
+		toggle.onValueChanged.AddListener(on => handler());
+	}
+
+	/// <summary>Puts the object and its children on the layer, as the scene's layer choice does.</summary>
+	static GameObject OnLayer(GameObject go, int layer) {
+		go.layer = layer;
+		foreach (Transform child in go.transform) OnLayer(child.gameObject, layer);
+		return go;
 	}
 
 	static T Collider<T>(GameObject go, bool trigger, float size = 1f) where T : Collider2D {
@@ -117,6 +135,9 @@ public static class Scenes
 		Fill(paramPrefab.AddComponent<PlatformParamButton>());
 		paramsPanel.paramsPlatformPrefab = paramPrefab;
 		Fill(paramsPanel, "selectedParam", "selectedItem");
+		OnChange(paramsPanel.toggleLoop, paramsPanel.Toggle_Loop);
+		OnChange(paramsPanel.toggleReverse, paramsPanel.Toggle_Reverse);
+		OnChange(paramsPanel.toggleStartOnTouch, paramsPanel.Toggle_StartOnTouch);
 		cursor.itemParamsPanel = paramsPanel.gameObject;
 		Item_SubjectPanel subjectPanel = Add<Item_SubjectPanel>("Item_SubjectPanel", canvas, false);
 		GameObject subjectParamPrefab = Prefab("ItemSubject_paramPrefab");
@@ -154,14 +175,16 @@ public static class Scenes
 		Fill(tile);
 		tilesetBar.btnPrefab = tileButton;
 		GameObject tilesetButton = Prefab("TilesetButton");
-		Btn(tilesetButton, Fill(tilesetButton.AddComponent<TilesetButton>(), "parentForTileButtons").btn_Click);
+		Btn(tilesetButton, Hidden(Fill(tilesetButton.AddComponent<TilesetButton>(), "parentForTileButtons"), "selectedBg").btn_Click);
 		tilesetBar.tilesetButtonPrefab = tilesetButton;
 		tilesetBar.TilesListPrefab = Prefab("TilesList");
 		tilesetBar.TilesListPrefab.AddComponent<RectTransform>();
 		tilesetBar.parentForTilesList = Add<ScrollRect>("parentForTilesList", canvas).gameObject;
 		tilesetBar.panelCreateTileset = Fill(Add<Tileset_CreatePanel>("Tileset_CreatePanel", canvas, false)).gameObject;
 		tilesetBar.panelSettingsTileset = Fill(Add<Tileset_SettingsPanel>("Tileset_SettingsPanel", canvas, false), "tilesetSettings").gameObject;
-		tilesetBar.TileSettingsPanel = Fill(Add<TileSettingsPanel>("TileSettingsPanel", canvas, false)).gameObject;
+		TileSettingsPanel tileSettings = Hidden(Fill(Add<TileSettingsPanel>("TileSettingsPanel", canvas, false)), "selectedColliderType1", "selectedColliderType2", "selectedColliderType3", "selectedColliderType4", "selectedColliderType5", "selectedColliderType6");
+		OnChange(tileSettings.slipperinessToggle, tileSettings.toggleSlipperiness);
+		tilesetBar.TileSettingsPanel = tileSettings.gameObject;
 		tilesetBar.tileToolsPanel = Fill(Add<Tool_ToolsPanel>("Tool_ToolsPanel", canvas), "eraserTile").gameObject;
 		tilesetBar.itemToolsPanel = Fill(Add<Tool_ItemsToolsPanel>("Tool_ItemsToolsPanel", canvas), "eraserTile").gameObject;
 		tilesetBar.characterToolsPanel = Fill(Add<Tool_CharacterToolsPanel>("Tool_CharacterToolsPanel", canvas), "currentCharacter").gameObject;
@@ -176,7 +199,7 @@ public static class Scenes
 		backgroundsBar.backgroundButtonPrefab = backgroundButton;
 		backgroundsBar.Background = Add<Image>("Background", canvas).gameObject;
 		Fill(backgroundsBar);
-		Fill(backgroundsBar.gameObject.AddComponent<FakeTileSettings>());
+		Hidden(Fill(backgroundsBar.gameObject.AddComponent<FakeTileSettings>()), "selectedStandart", "selectedBlack", "selectedGrey", "selectedWhite");
 		tilesetBar.backgroundsListBar = backgroundsBar.gameObject;
 
 		Itemset_Bar itemBar = Add<Itemset_Bar>("Itemset_Bar", canvas);
@@ -194,7 +217,7 @@ public static class Scenes
 		itemBar.createPanel = Fill(itemCreatePanel).gameObject;
 		itemBar.itemSubjectPanel = subjectPanel.gameObject;
 		itemBar.parentOfItems = Obj("parentOfItems", canvas);
-		itemBar.parentOfTypesItems = Obj("parentOfTypesItems", canvas);
+		itemBar.parentOfTypesItems = Obj("parentOfTypesItems", itemBar.transform);
 		tilesetBar.itemsListBar = itemBar.gameObject;
 
 		Characterset_Bar characterBar = Add<Characterset_Bar>("Characterset_Bar", canvas);
@@ -238,7 +261,7 @@ public static class Scenes
 	// ---------------------------------------------------------------- game menus
 
 	static void Splash() {
-		Fill(Add<SplashLoader>("SplashLoader"));
+		Hidden(Fill(Add<SplashLoader>("SplashLoader")), "fullhd_LogoRU", "fullhd_LogoEN", "tablet_LogoRU", "tablet_LogoEN");
 	}
 
 	static void Menu() {
@@ -254,6 +277,8 @@ public static class Scenes
 		Btn(custom.gameObject, custom.btn_Level_Click);
 		startPage.levelsPage = levelsPage.gameObject;
 		ShopPanel shop = Fill(Add<ShopPanel>("ShopPanel", canvas));
+		Btn(shop.btnHeart.gameObject, shop.btn_heart);
+		Btn(shop.btnArmor.gameObject, shop.btn_armor);
 		shop.transform.localScale = Vector3.zero;
 		startPage.shopPanel = shop.gameObject;
 		startPage.sureExitPanel = Obj("sureExitPanel", canvas, false);
@@ -270,16 +295,16 @@ public static class Scenes
 			languageButton.source = effects;
 			Fill(languageButton);
 		}
-		startPage.buttonContinue = Add<Button>("buttonContinue", canvas).gameObject;
+		startPage.buttonContinue = Btn(Obj("buttonContinue", canvas), startPage.btn_Continue).gameObject;
 		startPage.buttonContinue.AddComponent<Image>();
-		startPage.buttonNewgame = Add<Button>("buttonNewgame", canvas).gameObject;
+		startPage.buttonNewgame = Btn(Obj("buttonNewgame", canvas), startPage.btn_NewGame).gameObject;
 		startPage.buttonNewgame.AddComponent<Image>();
 		startPage.audioListener = Add<AudioListener>("Main Camera");
 		Fill(startPage);
 	}
 
 	static void SelectWorld() {
-		Fill(Add<SelectGameWorld>("SelectGameWorld"));
+		Hidden(Fill(Add<SelectGameWorld>("SelectGameWorld")), "selected_w1", "selected_w2", "selected_w3");
 	}
 
 	// ---------------------------------------------------------------- levels
@@ -317,6 +342,7 @@ public static class Scenes
 		gun.amm = Fill(fireBall).gameObject;
 		GameObject stoper = Add<PlayerStoper>("PlayerStoper", body.transform).gameObject;
 		stoper.tag = "Player";
+		stoper.layer = 18;
 		Collider<BoxCollider2D>(stoper, true);
 
 		Transform canvas = Obj("Canvas").transform;
@@ -327,11 +353,11 @@ public static class Scenes
 		loader.PausePanel = Obj("PausePanel", canvas, false);
 		loader.AreYouSureToExitPanel = Obj("AreYouSureToExitPanel", canvas, false);
 		EndLevelPanel endLevel = Add<EndLevelPanel>("EndLevelPanel", canvas, false);
-		endLevel.btn_continue = Obj("btn_continue", endLevel.transform);
+		endLevel.btn_continue = Obj("btn_continue", endLevel.transform, false);
 		Add<Text>("Text", endLevel.btn_continue.transform);
 		endLevel.losePanel = Obj("losePanel", endLevel.transform, false);
 		endLevel.winPanel = Obj("winPanel", endLevel.transform, false);
-		loader.EndLevelPanel = Fill(endLevel, "audioSource").gameObject;
+		loader.EndLevelPanel = Hidden(Fill(endLevel, "audioSource"), "btn_restart").gameObject;
 		Fill(loader);
 		Fill(Add<MessageShower>("MessageShower", canvas));
 		Add<OpenLevel>("OpenLevel", canvas);
@@ -340,7 +366,7 @@ public static class Scenes
 		player.armorBar = loader.armorBar;
 		player.heartValue = loader.heartValue;
 		player.btn_jump = loader.btn_jump;
-		loader.btn_jump.gameObject.AddComponent<ButtonHold>();
+		Btn(loader.btn_jump.gameObject, loader.btn_Jump_In).gameObject.AddComponent<ButtonHold>();
 		Fill(player);
 		gun.w_hatchet = loader.w_hatchet;
 		gun.w_pistol = loader.w_pistol;
@@ -391,6 +417,8 @@ public static class Scenes
 			game.createdTriggers.Add(trigger);
 		}
 		Collider<BoxCollider2D>(Add<Switcher>("Switcher").gameObject, true, 4f);
+		// Enemies, hazards and their shots sit on the layers that the player (18) stops touching
+		// after a finish or a zombie's death.
 		Add<Grid>("Grid");
 
 		GameObject zombie = Hazard("Zombie", 10, 1, "zombie");
@@ -405,18 +433,19 @@ public static class Scenes
 		Collider<BoxCollider2D>(zc.attacker.gameObject, true);
 		zc.pitchecker = Add<ZombiePitchecker>("ZombiePitchecker", zombie.transform);
 		zc.pitchecker.main = zc;
-		zc.pitchecker.transform.localPosition = new Vector3(-0.6f, -0.9f, 0);
+		zc.pitchecker.transform.localPosition = new Vector3(-0.6f, -1f, 0);
 		ZombieStoper stoper = Add<ZombieStoper>("ZombieStoper", zombie.transform);
 		stoper.main = zc;
 		Collider<BoxCollider2D>(stoper.gameObject, true);
-		Fill(zc);
+		OnLayer(Fill(zc).gameObject, 15);
 
 		GameObject turret = Hazard("Turret", 20, 1);
 		Collider<BoxCollider2D>(turret, true);
 		Turret tu = turret.AddComponent<Turret>();
 		tu.anim = turret.AddComponent<Animator>();
 		tu.fireball = Projectile<TurretFireBall>("TurretFireBall");
-		Fill(tu);
+		OnLayer(Fill(tu).gameObject, 16);
+		OnLayer(tu.fireball, 16);
 
 		GameObject droneStart = Hazard("FlyDroneStart", 25, 1);
 		Collider<BoxCollider2D>(droneStart, true);
@@ -426,7 +455,8 @@ public static class Scenes
 		FlyDrone fd = drone.AddComponent<FlyDrone>();
 		fd.anim = drone.AddComponent<Animator>();
 		fd.fireball = Projectile<fireballFlyDrone>("fireballFlyDrone");
-		Fill(fd);
+		OnLayer(Fill(fd).gameObject, 17);
+		OnLayer(fd.fireball, 17);
 		start.flyDronePrefab = drone;
 		Fill(start);
 
@@ -434,7 +464,7 @@ public static class Scenes
 		Collider<BoxCollider2D>(bombObj, true);
 		bomb b = bombObj.AddComponent<bomb>();
 		b.bAttackCollider = Collider<CircleCollider2D>(Add<bombAttacker>("BombAttacker", bombObj.transform).gameObject, true);
-		Fill(b);
+		OnLayer(Hidden(Fill(b), "bBoom", "bParSys").gameObject, 19);
 		GameObject jBombObj = Hazard("JumpBomb", 33, 0.5f);
 		Collider<BoxCollider2D>(jBombObj, true);
 		jBomb jb = jBombObj.AddComponent<jBomb>();
@@ -442,25 +472,25 @@ public static class Scenes
 		patr.speed = 2;
 		patr.attackCollider = Collider<CircleCollider2D>(patr.gameObject, true);
 		patr.attackCollider.enabled = false;
-		Fill(patr);
+		Hidden(Fill(patr), "lll", "patrParSys");
 		jb.jBombPatr = patr.gameObject;
-		Fill(jb);
+		OnLayer(Hidden(Fill(jb), "jBoom", "jShot").gameObject, 20);
 		GameObject barrel = Hazard("Barrel", 36, 0.5f);
 		Collider<BoxCollider2D>(barrel, true);
 		Barrel ba = barrel.AddComponent<Barrel>();
 		ba.attacker = Collider<CircleCollider2D>(Obj("BarrelAttacker", barrel.transform), true);
-		Fill(ba);
+		OnLayer(Hidden(Fill(ba), "particleSystem").gameObject, 21);
 
-		Collider<BoxCollider2D>(Hazard("SawStay", 40, 0.5f), false).gameObject.AddComponent<SawStay>();
-		SawLeftRight slr = Collider<BoxCollider2D>(Hazard("SawLeftRight", 43, 0.5f), false).gameObject.AddComponent<SawLeftRight>();
+		Collider<BoxCollider2D>(OnLayer(Hazard("SawStay", 40, 0.5f), 22), false).gameObject.AddComponent<SawStay>();
+		SawLeftRight slr = Collider<BoxCollider2D>(OnLayer(Hazard("SawLeftRight", 43, 0.5f), 22), false).gameObject.AddComponent<SawLeftRight>();
 		slr.startPos = new Vector2(42, 0.5f);
 		slr.endPos = new Vector2(46, 0.5f);
 		Fill(slr);
-		SawUpDown sud = Collider<BoxCollider2D>(Hazard("SawUpDown", 48, 0.5f), false).gameObject.AddComponent<SawUpDown>();
+		SawUpDown sud = Collider<BoxCollider2D>(OnLayer(Hazard("SawUpDown", 48, 0.5f), 22), false).gameObject.AddComponent<SawUpDown>();
 		sud.startPos = new Vector2(48, 0.5f);
 		sud.endPos = new Vector2(48, 4f);
 		Fill(sud);
-		Collider<BoxCollider2D>(Hazard("Paling", 50, 0.5f), false).gameObject.AddComponent<Paling>();
+		Collider<BoxCollider2D>(OnLayer(Hazard("Paling", 50, 0.5f), 23), false).gameObject.AddComponent<Paling>();
 
 		Platform platform = Collider<BoxCollider2D>(Hazard("Platform", 52, 2, "platform"), false).gameObject.AddComponent<Platform>();
 		platform.startPos = new Vector3(52, 2, 0);

@@ -21,9 +21,8 @@ public class TIleMap_SetLevelSizePanel : MonoBehaviour {
 	/// into a fresh TileMap component.
 	/// </summary>
 	public void btn_SetSize(){
-		if(!string.IsNullOrEmpty(widthField.text) || !string.IsNullOrEmpty(heightField.text)){
-			// Passes if either field has text, so the interactable field may be the empty one;
-			// int.Parse also throws on non-numeric text.
+		if(!string.IsNullOrEmpty(widthField.interactable ? widthField.text : heightField.text)){
+			// The selected (interactable) field must have text; int.Parse throws on non-numeric text.
 			if((widthField.interactable && int.Parse (widthField.text) > 0) ||
 				(heightField.interactable && int.Parse (heightField.text) > 0)){
 				if(widthField.interactable){

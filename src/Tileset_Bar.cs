@@ -174,6 +174,8 @@ public class Tileset_Bar : MonoBehaviour
 			// counts upward), so x=1,y=0 in a 4x2 grid is tile 2; saved TileNum values depend on
 			// this order.
 			for (int y = 0; y < tilesetAmountTilesOfHeight; y++) {
+				// A cell past the saved tiles (a smaller tile size) is new as well.
+				tilesNotFound = _tilenum >= tileset.tiles.Count;
 				// clipping our tiles from full tileset
 				Sprite tempSprite = Sprite.Create (tilesetTexture, new Rect (x * tileWidth, y * tileHeight, tileWidth, tileHeight),
 					new Vector2 (0.5f, 0.5f), tileWidth);

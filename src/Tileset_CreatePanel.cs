@@ -32,9 +32,8 @@ public class Tileset_CreatePanel : MonoBehaviour
 		// if there is same NAME of tileset - show massesage,
 		// if tileset not exist and this name is free - add new
 		MainEditor.tilesets.All(name => {
-			// Names are compared against stored entries, which SaveTileset makes "name/name.txt",
-			// so a bare name does not match one of those entries.
-			if(name == tilesetName.text){
+			// Stored entries are "name/name.txt", as SaveTileset makes them.
+			if(name == tilesetName.text + "/" + tilesetName.text + ".txt"){
 				cantCreate = true;
 			}
 			return true; });

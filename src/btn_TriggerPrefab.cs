@@ -24,8 +24,12 @@ public class btn_TriggerPrefab : MonoBehaviour {
         // the set.
         MainEditor.triggersetBar.loadedTriggers.Remove(this.gameObject);
 
-        // Del from list
-        MainEditor.currentTriggerset.triggers.Remove(this.GetComponent<Trigger>());
+        // Del from list: the set is rebuilt from the buttons, since after a load it holds other
+        // Trigger objects than theirs.
+        MainEditor.currentTriggerset.triggers.Clear();
+        MainEditor.triggersetBar.loadedTriggers.ForEach((GameObject obj) => {
+            MainEditor.currentTriggerset.triggers.Add(obj.GetComponent<Trigger>());
+        });
 
         // Deleting the active trigger drops back to the Hand tool.
         if (MainEditor.triggersetBar.selectedTrigger == this.gameObject)

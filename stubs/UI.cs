@@ -1,5 +1,6 @@
 // Stand-in for Unity's UI, event and event-system namespaces (UnityEngine.UI, UnityEngine.Events,
-// UnityEngine.EventSystems): widgets keep their values, Button.onClick runs its listeners.
+// UnityEngine.EventSystems): widgets keep their values, Button.onClick and Toggle.onValueChanged run
+// their listeners.
 // Nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -24,6 +25,14 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 		public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
+	}
+
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToList()) a(arg0); }
 	}
 }
 
@@ -79,7 +88,11 @@ namespace UnityEngine.UI
 
 	public class Toggle : Selectable
 	{
-		public bool isOn;
+		public class ToggleEvent : UnityEngine.Events.UnityEvent<bool> { }
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		bool value;
+		/// <summary>A change runs the onValueChanged listeners, as Unity's setter does.</summary>
+		public bool isOn { get { return value; } set { if (this.value == value) return; this.value = value; onValueChanged.Invoke(value); } }
 	}
 
 	public class Scrollbar : Selectable

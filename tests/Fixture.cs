@@ -106,7 +106,8 @@ public static class Fixture
 	/// <summary>Clicks the K-th active button named name and runs a frame, as the host's press does.</summary>
 	public static void Press(string name, int k = 0)
 	{
-		Named(name, k).GetComponent<Button>().onClick.Invoke();
+		Button button = Named(name, k).GetComponent<Button>();
+		if (button.interactable) button.onClick.Invoke();
 		Engine.Frame(0.02f);
 	}
 

@@ -158,7 +158,10 @@ public class LevelTests
 		PlayerPrefs.SetInt("Money", 100);
 		Touch("Body", "FinishTrigger");
 		var panel = Fixture.Find<EndLevelPanel>();
-		Assert.True(panel.winPanel.activeSelf && !panel.losePanel.activeSelf && panel.btn_continue.activeSelf);
+		Assert.True(panel.winPanel.activeSelf && !panel.losePanel.activeSelf && panel.btn_continue.activeSelf && !panel.btn_restart.activeSelf);
+		Touch("SawStay", "Body");
+		Assert.Equal(100f, player.player.GetHealth());
+		Assert.True(panel.winPanel.activeSelf);
 		Assert.Equal(130, PlayerPrefs.GetInt("Money"));
 		Assert.Equal("30 / 0", panel.scoreText.text);
 		Fixture.Find<CanvasLoader>().btn_Continue();
@@ -172,7 +175,7 @@ public class LevelTests
 		Assert.Equal(4, PlayerPrefs.GetInt("Heart"));
 		Fixture.Frames(80);
 		panel = Fixture.Find<EndLevelPanel>();
-		Assert.True(panel.losePanel.activeSelf && panel.btn_restart.activeSelf);
+		Assert.True(panel.losePanel.activeSelf && panel.btn_restart.activeSelf && !panel.btn_continue.activeSelf);
 		Assert.Equal(0, panel.GetPerfectingTemp());
 		Fixture.Find<CanvasLoader>().btn_Restart();
 		Fixture.Frames(1);
@@ -224,11 +227,12 @@ public class LevelTests
 		var zombie = Fixture.Find<ZombieController>();
 		Assert.Equal(new Vector2(10, 0.3f), zombie.attacker.GetComponent<BoxCollider2D>().size);
 		Assert.Equal(10, zombie.zombiePower);
+		Assert.True(zombie.pitchecker.checkInTile());
 		float x = zombie.transform.position.x;
 		Touch("Switcher", "Zombie");
 		Fixture.Frames(10);
 		Assert.True(zombie.transform.position.x < x);
-		zombie.transform.position = new Vector3(-3, 1, 0);
+		zombie.transform.position = new Vector3(-51, 1, 0);
 		Fixture.Frames(30);
 		Assert.True(zombie.anim.GetBool("Arrh"));
 		Fixture.Frames(40);
@@ -242,8 +246,14 @@ public class LevelTests
 		Assert.False(zombie.attacker.Attack);
 		zombie.DamageZombie(100);
 		Assert.True(zombie.anim.GetBool("Death"));
-		Fixture.Frames(90);
+		Touch("ZombieStoper", "Body");
+		Fixture.Frames(80);
+		Assert.Equal(80f, player.player.GetHealth());
+		Fixture.Frames(10);
 		Assert.Null(Obj("Zombie"));
+		Fixture.Frames(15);
+		Touch("SawStay", "Body");
+		Assert.True(player.player.GetHealth() < 80f);
 	}
 
 	[Fact]
