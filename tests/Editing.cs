@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>The editor's panels, keys and mouse as a user works them.</summary>
@@ -102,13 +103,22 @@ public static class Editing
 
 	public static string Message { get { return Fixture.Find<ProgressBar>().progressBar.text; } }
 
-	/// <summary>A new item of the given type (a user's type button, fields, Browse, Create).</summary>
-	public static void CreateItem(string dir, string name, MapItems.Types type)
+	/// <summary>A new item of the given type (a user's type button, subject rows, fields, Browse, Create).</summary>
+	public static void CreateItem(string dir, string name, MapItems.Types type, params (string key, string value)[] rows)
 	{
 		Fixture.Find<Tileset_Bar>().btn_ItemsList();
 		Fixture.Find<Itemset_Bar>().btn_NewItem();
 		var panel = Fixture.Find<Item_CreatePanel>();
 		Fixture.Find<Itemset_Bar>().itemOnBar[(int)type].GetComponent<typeItemButtonChecking>().btn_Click();
+		foreach (var (key, value) in rows)
+		{
+			panel.btn_newSubjectParam();
+			var row = panel.SubjectParamsList.Last().GetComponent<ItemSubject_CreatePanel>();
+			row.IF_key.text = key;
+			row.IF_KeyChanged();
+			row.IF_value.text = value;
+			row.IF_ValueChanged();
+		}
 		panel.itemName.text = name;
 		panel.itemSpriteSource.text = Fixture.Png(dir, name + ".png", 64, 64);
 		panel.btn_Browse();

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -35,6 +36,12 @@ public class EditorTests
 		Assert.Equal(new Rect(0, 16, 16, 16), buttons[1].TileImg.rect);
 		Assert.Equal(new Rect(16, 0, 16, 16), buttons[2].TileImg.rect);
 		Assert.Equal("Tiles", MainEditor.currentTileset.tilesetName);
+		Editing.CreateTileset(dir, "Rocks", 48, 32, 16);
+		var bar = Fixture.Find<Tileset_Bar>();
+		Assert.Equal((false, true), (bar.tilesetsList[0].GetComponent<TilesetButton>().selectedBg.activeSelf, bar.tilesetsList[1].GetComponent<TilesetButton>().selectedBg.activeSelf));
+		Editing.CreateTileset(dir, "Tiles", 48, 32, 16);
+		Assert.Equal("Тайлсет с таким названием уже существует!", Editing.Message);
+		Assert.Equal(new[] { "Tiles/Tiles.txt", "Rocks/Rocks.txt" }, MainEditor.tilesets);
 	}
 
 	[Fact]
@@ -69,7 +76,6 @@ public class EditorTests
 		Assert.Equal("Настройки тайла #2", panel.TileNum.text);
 		panel.btn_ColliderType4_Click();
 		panel.slipperinessToggle.isOn = true;
-		panel.toggleSlipperiness();
 		panel.btn_Save();
 		Assert.Equal((int)ColliderTypesCont.top, MainEditor.toolCurrentBrush.currentBrush.colliderType);
 		Assert.Equal("Slipperiness", MainEditor.toolCurrentBrush.currentBrush.propSlipperiness);
@@ -78,6 +84,7 @@ public class EditorTests
 		Assert.False(panel.gameObject.activeSelf);
 		Assert.Equal(0, panel.ColliderType);
 		Assert.False(panel.slipperinessToggle.isOn);
+		Assert.Equal("NoSlipperiness", panel.propSlipperiness);
 		Assert.True(panel.selectedColliderType0.activeSelf && !panel.selectedColliderType4.activeSelf);
 	}
 
@@ -95,6 +102,13 @@ public class EditorTests
 		Assert.True(File.Exists(Path.Combine(Editing.Project(dir), "TILESETS/Ground/tileset.png")));
 		Assert.Equal("Ground", Fixture.Find<TilesetButton>().name);
 		Assert.False(panel.gameObject.activeSelf);
+		Fixture.Find<TilesetButton>().btn_TilesetSettings();
+		panel.tileset_TileWidth.text = "8";
+		panel.tileset_TileHeight.text = "8";
+		panel.btn_Save();
+		Fixture.Frames(1);
+		Assert.Equal(16, Fixture.Find<Tileset_Bar>().parentOfTiles.Single().transform.childCount);
+		Assert.Equal(16, new Regex("<Tile ").Matches(File.ReadAllText(Path.Combine(Editing.Project(dir), "TILESETS/Ground/Ground.txt"))).Count);
 	}
 
 	[Fact]
@@ -161,6 +175,8 @@ public class EditorTests
 		Editing.Drag(0, 0, 2, 1);
 		var map = MainEditor.cameraController.Map.transform;
 		Assert.Equal(new Vector3(2, 1, 0), map.position);
+		Editing.Drag(0, 0, 1, 1);
+		Assert.Equal(new Vector3(3, 2, -1), MainEditor.mainCursor.parentItems.position);
 		Input.SetKey(KeyCode.LeftControl, true);
 		Input.SetKey(KeyCode.KeypadPlus, true);
 		Fixture.Frames(20, 1f);
@@ -256,6 +272,7 @@ public class EditorTests
 		Fixture.Frames(160);
 		bar.btn_Level_Click();
 		bar.btn_OpenSetLevelSizePanel();
+		panel.widthField.text = "2";
 		panel.btn_SetSize();
 		Assert.Equal("Все поля должны быть заполнены!", Editing.Message);
 		Assert.Equal(15, MainEditor.tilesCreated.Count);
@@ -304,13 +321,17 @@ public class EditorTests
 	public void E14_ItemsAreCreatedPlacedMovedErasedAndDeleted()
 	{
 		string dir = Editing.Setup();
-		Editing.CreateItem(dir, "Box", MapItems.Types.Subject);
+		Editing.CreateItem(dir, "Box", MapItems.Types.Subject, ("hp", "10"), ("speed", "3"), ("x", ""));
 		Editing.CreateItem(dir, "Box", MapItems.Types.Decoration);
 		Assert.Equal("Итем с таким названием уже существует в этом проекте!", Editing.Message);
 		Fixture.Find<Item_CreatePanel>().btn_Cancel();
 		Editing.CreateItem(dir, "Vase", MapItems.Types.Decoration);
+		Assert.Equal(MapItems.Names.Length, Fixture.Find<Itemset_Bar>().parentOfTypesItems.transform.childCount);
 		string itemset = File.ReadAllText(Path.Combine(Editing.Project(dir), "ITEMSET/itemset.txt"));
 		Assert.Contains("name=\"Box\" imgSource=\"/Images/Box.png\" type=\"Subject\"", itemset);
+		Assert.Contains("key=\"hp\" value=\"10\" num=\"0\"", itemset);
+		Assert.Contains("key=\"speed\" value=\"3\" num=\"1\"", itemset);
+		Assert.DoesNotContain("key=\"x\"", itemset);
 		Assert.Contains("name=\"Vase\" imgSource=\"/Images/Vase.png\" type=\"Decoration\"", itemset);
 		Assert.True(File.Exists(Path.Combine(Editing.Project(dir), "ITEMSET/Images/Vase.png")));
 		Fixture.Press("ItemDecorationButton(Clone)");
@@ -356,11 +377,11 @@ public class EditorTests
 		second.IF_pause.text = "-3";
 		second.IF_pause_EndChange();
 		Assert.Equal((2f, 100f, 0f), (points[1].xPos, points[1].speedValue, points[1].pauseValue));
+		var platform = lift.GetComponent<ItemPlatform>();
 		panel.toggleLoop.isOn = true;
-		panel.Toggle_Loop();
+		panel.toggleReverse.isOn = true;
 		panel.toggleStartOnTouch.isOn = true;
-		panel.Toggle_StartOnTouch();
-		Assert.Equal((1, 1), (lift.GetComponent<ItemPlatform>().loop, lift.GetComponent<ItemPlatform>().startOnTouch));
+		Assert.Equal((false, 0, 1, 1), (panel.toggleLoop.isOn, platform.loop, platform.reverse, platform.startOnTouch));
 		panel.btn_SpeedPlay_Click();
 		Fixture.Frames(1);
 		Assert.InRange(lift.transform.localPosition.x, 1.1f, 2f);
@@ -368,28 +389,17 @@ public class EditorTests
 		Assert.Equal(2f, lift.transform.localPosition.x);
 		second.btn_UpInHierarchy();
 		Assert.Equal((2f, 0), (points[0].xPos, points[0].num));
+		Assert.Equal((true, 1), (panel.toggleReverse.isOn, platform.reverse));
 	}
 
 	[Fact]
 	public void E16_SubjectParametersAreAddedEditedDeduplicatedAndAppliedToPlacedCopies()
 	{
 		string dir = Editing.Setup();
-		Fixture.Find<Tileset_Bar>().btn_ItemsList();
-		Fixture.Find<Itemset_Bar>().btn_NewItem();
-		Fixture.Find<Itemset_Bar>().itemOnBar[1].GetComponent<typeItemButtonChecking>().btn_Click();
-		var create = Fixture.Find<Item_CreatePanel>();
-		create.btn_newSubjectParam();
-		var row = Fixture.Find<ItemSubject_CreatePanel>();
-		row.IF_key.text = "hp";
-		row.IF_KeyChanged();
-		row.IF_value.text = "10";
-		row.IF_ValueChanged();
-		create.itemName.text = "Box";
-		create.itemSpriteSource.text = Fixture.Png(dir, "box.png", 64, 64);
-		create.btn_Browse();
-		create.btn_Create();
+		Editing.CreateItem(dir, "Box", MapItems.Types.Subject, ("hp", "10"));
 		Fixture.Press("ItemSubjectButton(Clone)");
 		Editing.ClickTile(0, 0);
+		Editing.ClickTile(1, 0);
 		Fixture.Find<btn_ItemSubjectPrefab>().btn_Settings();
 		var panel = Fixture.Find<Item_SubjectPanel>();
 		Assert.Equal("Box", panel.name.text);
@@ -413,6 +423,10 @@ public class EditorTests
 		Editing.Drag(0, 0, 0, 0);
 		Assert.Same(MainEditor.itemsCreated[0], MainEditor.itemSubjectPanel.selectedSubject);
 		Assert.False(MainEditor.itemSubjectPanel.btnApplyToExisting.activeSelf);
+		var own = MainEditor.itemSubjectPanel.loadedParams[0].GetComponent<ItemSubject_paramPrefab>();
+		own.IF_value.text = "40";
+		own.IF_value_Changed();
+		Assert.Equal(("40", "25", "25"), (MainEditor.itemsCreated[0].GetComponent<Item>().itemSubject.itemParams[0].value, MainEditor.itemsCreated[1].GetComponent<Item>().itemSubject.itemParams[0].value, subject[0].value));
 	}
 
 	[Fact]
@@ -469,9 +483,15 @@ public class EditorTests
 		Fixture.Find<Tool_TriggersToolsPanel>().btn_Eraser();
 		Editing.ClickTile(2, 0);
 		Assert.Empty(MainEditor.triggersCreated);
+		Application.Quit();
+		Fixture.Restart("Editor");
+		MainEditor.currentProject = new Project(Editing.Project(dir));
+		MainEditor.currentProject.OpenProject(Editing.Project(dir));
+		Fixture.Find<Tileset_Bar>().btn_TriggersList();
 		Fixture.Find<btn_TriggerPrefab>().btn_Delete();
 		Fixture.Frames(1);
-		Assert.Empty(MainEditor.currentTriggerset.triggers);
+		Application.Quit();
+		Assert.DoesNotContain("Start", File.ReadAllText(Path.Combine(Editing.Project(dir), "TRIGGERSET/triggerset.txt")));
 		Assert.Null(Fixture.Find<btn_TriggerPrefab>());
 	}
 

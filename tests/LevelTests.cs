@@ -60,7 +60,7 @@ public class LevelTests
 		Assert.True(player.transform.localScale.x < 0);
 		Input.SetKey(KeyCode.A, false);
 		Fixture.Frames(40);
-		loader.btn_Jump_In();
+		Fixture.Press("btn_jump");
 		Assert.Equal(new Vector2(0, 55000), player.GetComponent<Rigidbody2D>().lastForce);
 		Assert.False(loader.btn_jump.interactable);
 		Fixture.Frames(40);
@@ -307,10 +307,11 @@ public class LevelTests
 	public void G16_BombsAndBarrelBlowUpAfterTheirTimersAndHurtPlayerAndZombies()
 	{
 		var player = Level();
+		var bomb = Fixture.Find<bomb>();
+		Assert.False(bomb.bBoom.activeSelf || bomb.bParSys.activeSelf || Fixture.Find<Barrel>().particleSystem.activeSelf);
 		Touch("Switcher", "Bomb");
 		Touch("Body", "Bomb");
 		Fixture.Frames(75);
-		var bomb = Fixture.Find<bomb>();
 		Assert.True(bomb.bBoom.activeSelf && !bomb.Attack);
 		Fixture.Frames(50);
 		Assert.True(bomb.Attack);
@@ -324,6 +325,8 @@ public class LevelTests
 		Fixture.Frames(60);
 		var patron = Fixture.Find<jBombPatr>();
 		Assert.True(patron.switchOn);
+		Touch("JumpBombPatron", "Body");
+		Assert.Equal(80f, player.player.GetHealth());
 		Fixture.Frames(48);
 		Assert.True(patron.attackCollider.enabled);
 		Touch("JumpBombPatron", "Body");

@@ -22,7 +22,7 @@ public class MenuTests
 		var splash = Fixture.Find<SplashLoader>();
 		Assert.Equal(3, PlayerPrefs.GetInt("GameLaunch"));
 		Assert.Equal(0, PlayerPrefs.GetInt("RateMessageShown"));
-		Assert.True(splash.fullhd_LogoEN.activeSelf && !splash.fullhd_LogoRU.activeSelf);
+		Assert.True(splash.fullhd_LogoEN.activeSelf && !splash.fullhd_LogoRU.activeSelf && !splash.tablet_LogoEN.activeSelf && !splash.tablet_LogoRU.activeSelf);
 		Assert.True(splash.fullhd_background.activeSelf && !splash.tablet_background.activeSelf);
 		Fixture.Frames(20, 0.5f);
 		Assert.Equal("Splash", Fixture.Scene);
@@ -96,18 +96,19 @@ public class MenuTests
 		Assert.Equal("Level_3_4", Fixture.Scene);
 		Assert.Equal((3, 10), (PlayerPrefs.GetInt("SelectedWorld"), PlayerPrefs.GetInt("CurrentLevel")));
 
-		page = Menu();
-		PlayerPrefs.SetInt("SelectedWorld", 2);
+		Menu();
 		PlayerPrefs.SetInt("CurrentLevel", 7);
-		page.btn_Continue();
-		Fixture.Frames(1);
-		Assert.Equal("Level_2_7", Fixture.Scene);
-		page = Menu();
-		PlayerPrefs.SetInt("CurrentLevel", 7);
-		page.btn_NewGame();
-		Fixture.Frames(1);
+		Fixture.Press("buttonContinue");
+		Assert.Equal("MenuScene", Fixture.Scene);
+		Fixture.Press("buttonNewgame");
 		Assert.Equal("SelectGameWorld", Fixture.Scene);
 		Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
+		UnityEngine.Engine.LoadScene("MenuScene");
+		Fixture.Frames(1);
+		PlayerPrefs.SetInt("SelectedWorld", 2);
+		PlayerPrefs.SetInt("CurrentLevel", 7);
+		Fixture.Press("buttonContinue");
+		Assert.Equal("Level_2_7", Fixture.Scene);
 	}
 
 	[Fact]
@@ -137,13 +138,13 @@ public class MenuTests
 		page.btn_shop();
 		Assert.Equal(1f, shop.transform.localScale.x);
 		Assert.Equal("130", shop.moneyText.text);
-		shop.btn_heart();
+		Fixture.Press("btnHeart");
 		Assert.Equal((4, 70), (PlayerPrefs.GetInt("Heart"), PlayerPrefs.GetInt("Money")));
 		Assert.True(shop.btnArmor.interactable);
-		shop.btn_armor();
+		Fixture.Press("btnArmor");
 		Assert.Equal((200f, 10), (PlayerPrefs.GetFloat("Armor"), PlayerPrefs.GetInt("Money")));
 		Assert.False(shop.btnHeart.interactable || shop.btnArmor.interactable);
-		shop.btn_heart();
+		Fixture.Press("btnHeart");
 		Assert.Equal((4, 10), (PlayerPrefs.GetInt("Heart"), PlayerPrefs.GetInt("Money")));
 		shop.closeShop();
 		Assert.Equal(0f, shop.transform.localScale.x);
@@ -159,7 +160,7 @@ public class MenuTests
 		Fixture.Frames(1);
 		var select = Fixture.Find<SelectGameWorld>();
 		Assert.True(select.lockPanel_w2.activeSelf && !select.lockPanel_w1.activeSelf && !select.lockImage_w3.activeSelf);
-		Assert.True(select.selected_w1.activeSelf);
+		Assert.True(select.selected_w1.activeSelf && !select.selected_w2.activeSelf && !select.selected_w3.activeSelf);
 		select.SelectWorld(2);
 		Fixture.Frames(1);
 		Assert.Equal("SelectGameWorld", Fixture.Scene);

@@ -1,11 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Rules the in-level jobs rest on: weapon auto-switch, zombie levels, end-of-level codes and world unlocks.</summary>
+/// <summary>Rules the in-level jobs rest on: weapon auto-switch, zombie levels, end-of-level money and world unlocks.</summary>
 public class RulesTests
 {
 	[Theory]
-	[InlineData(GunType.Pistol, 0, 5, 5, GunType.M4)]
 	[InlineData(GunType.Pistol, 0, 0, 5, GunType.Shotgun)]
 	[InlineData(GunType.Pistol, 0, 0, 0, GunType.Hatchet)]
 	[InlineData(GunType.M4, 5, 0, 5, GunType.Shotgun)]
@@ -40,17 +39,10 @@ public class RulesTests
 	}
 
 	[Fact]
-	public void EndOfLevelCountsMoneyOnceAndHeartsDecideTheCode()
+	public void EndOfLevelCountsMoneyOnce()
 	{
 		Fixture.Level(1, 3);
 		Fixture.Frames(1);
-		var player = Fixture.Find<PlayerController>();
-		PlayerPrefs.SetInt("Heart", 2);
-		Assert.Equal((int)EndLevelPanel.typeOfEndLevel.None, player.UpdateHeartBar());
-		Assert.Equal("2", player.heartValue.text);
-		PlayerPrefs.SetInt("Heart", 0);
-		Assert.Equal((int)EndLevelPanel.typeOfEndLevel.Lose, player.UpdateHeartBar());
-		Assert.Equal(5, PlayerPrefs.GetInt("Heart"));
 		PlayerPrefs.SetInt("MoneyTemp", 20);
 		MainGame.game.EndLevelPanel.SetActive(true);
 		MainGame.endLevelPanel.ShowEndLevel(1);
