@@ -1,5 +1,5 @@
 // Stand-in for the Appodeal ad SDK (AppodealAds.Unity.Api/Android/Common). No ad network exists
-// here: initialize records the call, isLoaded answers false and show shows nothing.
+// here: initialize does nothing, isLoaded answers false and show shows nothing.
 namespace AppodealAds.Unity.Common
 {
 	public interface IAppodealAdsClient
@@ -16,8 +16,7 @@ namespace AppodealAds.Unity.Android
 {
 	public class AndroidAppodealClient : AppodealAds.Unity.Common.IAppodealAdsClient
 	{
-		public static bool initialized;
-		public void initialize(string appKey, int adTypes) { initialized = true; }
+		public void initialize(string appKey, int adTypes) { }
 		public bool isLoaded(int adTypes) { return false; }
 		public bool show(int adTypes) { return false; }
 		public void disableLocationPermissionCheck() { }
@@ -29,9 +28,6 @@ namespace AppodealAds.Unity.Api
 {
 	public class Appodeal
 	{
-		public const int INTERSTITIAL = 1;
-		public const int BANNER = 4;
-		public const int REWARDED_VIDEO = 128;
 		static readonly AppodealAds.Unity.Common.IAppodealAdsClient client = new AppodealAds.Unity.Android.AndroidAppodealClient();
 		public static void initialize(string appKey, int adTypes) { client.initialize(appKey, adTypes); }
 		public static bool isLoaded(int adTypes) { return client.isLoaded(adTypes); }

@@ -88,7 +88,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
@@ -139,9 +138,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Transform transform;
-		public Collider collider;
-		public Vector3 point;
-		public float distance;
 	}
 
 	public class Collider : Component
@@ -154,7 +150,6 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center;
 		internal override void Added()
 		{
 			var sr = GetComponent<SpriteRenderer>();
@@ -174,7 +169,7 @@ namespace UnityEngine
 				{
 					if (!b.enabled) continue;
 					Vector3 s = Vector3.Scale(b.size, b.transform.lossyScale) / 2f;
-					Vector3 c = b.transform.position + Vector3.Scale(b.center, b.transform.lossyScale);
+					Vector3 c = b.transform.position;
 					s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
 					if (ray.origin.x < c.x - s.x || ray.origin.x > c.x + s.x || ray.origin.y < c.y - s.y || ray.origin.y > c.y + s.y) continue;
 					float d = c.z - s.z - ray.origin.z;
@@ -183,7 +178,7 @@ namespace UnityEngine
 					if (d < best)
 					{
 						best = d;
-						hit = new RaycastHit { transform = b.transform, collider = b, distance = d, point = ray.origin + ray.direction * d };
+						hit = new RaycastHit { transform = b.transform };
 					}
 				}
 			return best < float.MaxValue;
@@ -193,9 +188,8 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
 		internal virtual bool Overlaps(Vector2 p, float r) { return false; }
-		protected Vector2 Center { get { Vector3 s = transform.lossyScale; return (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y); } }
+		protected Vector2 Center { get { return transform.position; } }
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -224,7 +218,6 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public GameObject gameObject;
-		public Collider2D collider;
 		public Transform transform { get { return gameObject.transform; } }
 	}
 
@@ -243,13 +236,11 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ForceMode2D { Force, Impulse }
-
 	/// <summary>No simulation: forces are recorded.</summary>
 	public class Rigidbody2D : Component
 	{
 		public Vector2 lastForce;
-		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) { lastForce = force; }
+		public void AddForce(Vector2 force) { lastForce = force; }
 	}
 
 	public class Texture : Object
@@ -267,11 +258,10 @@ namespace UnityEngine
 	{
 		public Texture2D texture;
 		public Rect rect;
-		public Vector2 pivot;
 		public float pixelsPerUnit = 100f;
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+			return new Sprite { texture = texture, rect = rect, pixelsPerUnit = pixelsPerUnit };
 		}
 	}
 
@@ -306,14 +296,12 @@ namespace UnityEngine
 		public HashSet<string> triggers = new HashSet<string>();
 		public void SetBool(string n, bool v) { parameters[n] = v; }
 		public bool GetBool(string n) { return parameters.TryGetValue(n, out var v) && (bool)v; }
-		public void SetFloat(string n, float v) { parameters[n] = v; }
 		public void SetTrigger(string n) { triggers.Add(n); }
 	}
 
 	/// <summary>Keeps the lines of the last OnDrawGizmos pass.</summary>
 	public static class Gizmos
 	{
-		public static Color color;
 		public static List<(Vector3 from, Vector3 to)> lines = new List<(Vector3, Vector3)>();
 		public static void DrawLine(Vector3 from, Vector3 to) { lines.Add((from, to)); }
 	}

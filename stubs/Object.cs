@@ -32,19 +32,11 @@ namespace UnityEngine
 		{
 			if (!(obj is null)) Engine.destroyQueue.Add(obj);
 		}
-		public static void Destroy(Object obj, float t)
-		{
-			vp_Timer.In(t, delegate { Destroy(obj); });
-		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return (T)Engine.Clone(original, position, rotation);
-		}
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Engine.Clone(original, position, rotation);
 		}
 	}
 
@@ -262,19 +254,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (var part in n.Split('/'))
-			{
-				t = t.children.FirstOrDefault(c => c.name == part);
-				if (t == null) return null;
-			}
-			return t;
-		}
-		public Vector3 right { get { return Vector3.right; } }
-		public Vector3 up { get { return Vector3.up; } }
-		public Vector3 forward { get { return Vector3.forward; } }
 		public void Translate(Vector3 d) { position = position + d; }
 	}
 

@@ -49,10 +49,7 @@ namespace UnityEngine.UI
 	/// <summary>UI components give their object a RectTransform.</summary>
 	internal interface IRectLayout { }
 
-	public class Graphic : Behaviour, IRectLayout
-	{
-		public Color color = Color.white;
-	}
+	public class Graphic : Behaviour, IRectLayout { }
 
 	public class Image : Graphic
 	{
@@ -62,7 +59,6 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		string value = "";
-		public Font font;
 		/// <summary>Null is kept as an empty string, as Unity's setter does.</summary>
 		public string text { get { return value; } set { this.value = value ?? ""; } }
 	}
@@ -70,7 +66,6 @@ namespace UnityEngine.UI
 	public class Selectable : Behaviour, IRectLayout
 	{
 		public bool interactable = true;
-		public Image image;
 	}
 
 	public class Button : Selectable
@@ -97,7 +92,6 @@ namespace UnityEngine.UI
 
 	public class Scrollbar : Selectable
 	{
-		public float value;
 		public float size;
 	}
 
