@@ -437,14 +437,14 @@ public static class Scenes
 		ZombieStoper stoper = Add<ZombieStoper>("ZombieStoper", zombie.transform);
 		stoper.main = zc;
 		Collider<BoxCollider2D>(stoper.gameObject, true);
-		OnLayer(Fill(zc).gameObject, 15);
+		OnLayer(Hidden(Fill(zc), "particleSys").gameObject, 15);
 
 		GameObject turret = Hazard("Turret", 20, 1);
 		Collider<BoxCollider2D>(turret, true);
 		Turret tu = turret.AddComponent<Turret>();
 		tu.anim = turret.AddComponent<Animator>();
 		tu.fireball = Projectile<TurretFireBall>("TurretFireBall");
-		OnLayer(Fill(tu).gameObject, 16);
+		OnLayer(Hidden(Fill(tu), "particleSys").gameObject, 16);
 		OnLayer(tu.fireball, 16);
 
 		GameObject droneStart = Hazard("FlyDroneStart", 25, 1);
@@ -455,7 +455,7 @@ public static class Scenes
 		FlyDrone fd = drone.AddComponent<FlyDrone>();
 		fd.anim = drone.AddComponent<Animator>();
 		fd.fireball = Projectile<fireballFlyDrone>("fireballFlyDrone");
-		OnLayer(Fill(fd).gameObject, 17);
+		OnLayer(Hidden(Fill(fd), "damageParticleSystem").gameObject, 17);
 		OnLayer(fd.fireball, 17);
 		start.flyDronePrefab = drone;
 		Fill(start);
