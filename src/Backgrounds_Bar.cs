@@ -37,14 +37,16 @@ public class Backgrounds_Bar : MonoBehaviour {
         string[] files = Directory.GetFiles(MainEditor.currentProject.GroundsURL);
         foreach (var file in files)
         {
-            // The texture is read straight after WWW is constructed, with no wait for completion.
+            // The texture is read once the load has finished.
             var w = new WWW("file:///" + file);
+            while (!w.isDone) { }
             obj = Instantiate(backgroundButtonPrefab) as GameObject;
             obj.transform.parent = parentOfButtons.transform;
             obj.transform.localScale = new Vector3(1f, 1f, 1f);
             // Pixels per unit equals the texture width, so every sprite is one unit wide; a
             // 1024x512 image becomes 1 by 0.5 units.
             Sprite buttonSprite = Sprite.Create(w.texture, new Rect(0, 0, w.texture.width, w.texture.height), new Vector2(0.5f, 0.5f), w.texture.width);
+            w.Dispose();
             obj.GetComponent<Image>().sprite = buttonSprite;
             obj.GetComponent<Button>().onClick.AddListener(() => { BackgroundButton_Click(file, buttonSprite); });
 
@@ -62,10 +64,12 @@ public class Backgrounds_Bar : MonoBehaviour {
         file = MainEditor.currentProject.GroundsURL + "/" + Path.GetFileNameWithoutExtension(file) + ".png";
 
         var w = new WWW("file:///" + file);
+        while (!w.isDone) { }
         GameObject obj = Instantiate(backgroundButtonPrefab) as GameObject;
         obj.transform.parent = parentOfButtons.transform;
         obj.transform.localScale = new Vector3(1f, 1f, 1f);
         Sprite buttonSprite = Sprite.Create(w.texture, new Rect(0, 0, w.texture.width, w.texture.height), new Vector2(0.5f, 0.5f), w.texture.width);
+        w.Dispose();
         obj.GetComponent<Image>().sprite = buttonSprite;
         obj.GetComponent<Button>().onClick.AddListener(() => { BackgroundButton_Click(file, buttonSprite); });
         backgroundList.Add(obj);
@@ -102,7 +106,9 @@ public class Backgrounds_Bar : MonoBehaviour {
     public void SelectBackgroundFromURI(string uri)
     {
         var w = new WWW("file:///" + uri);
+        while (!w.isDone) { }
         Sprite sprite = Sprite.Create(w.texture, new Rect(0, 0, w.texture.width, w.texture.height), new Vector2(0.5f, 0.5f), w.texture.width);
+        w.Dispose();
         // Keeps the file name only; for example, a path ending in sky.png stores sky.png.
         MainEditor.currentTileMap.mapBackground = Path.GetFileName(uri);
         SelectBackground(sprite);
@@ -120,6 +126,8 @@ public class Backgrounds_Bar : MonoBehaviour {
         // their values.
         if (backgroundList.Count > 0) {
             backgroundList.ForEach(btn => {
+                // A file button's texture was loaded for it; the standard picture stays.
+                if (btn.GetComponent<Image>().sprite != standartBackground) Destroy(btn.GetComponent<Image>().sprite.texture);
                 Destroy(btn);
             });
             backgroundList.Clear();

@@ -19,7 +19,10 @@ public class Character_CreatePanel : MonoBehaviour {
 
     public void btn_Browse()
     {
-        cTexture = new WWW("file:///" + cSpriteSource.text).texture;
+        WWW www = new WWW("file:///" + cSpriteSource.text);
+        while (!www.isDone) { }
+        cTexture = www.texture;
+        www.Dispose();
     }
 
     public void btn_Create()

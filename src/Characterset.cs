@@ -76,7 +76,10 @@ public class Characterset : MonoBehaviour {
                     newCharater.spriteSource = Child_node.Attributes["spriteSource"].Value;
                     // spriteSource is stored relative, starting with "/", so it is joined to the
                     // characterset folder.
-                    newCharater.texture = new WWW("file:///" + MainEditor.currentProject.CharactersetsURL + newCharater.spriteSource).texture;
+                    WWW www = new WWW("file:///" + MainEditor.currentProject.CharactersetsURL + newCharater.spriteSource);
+                    while (!www.isDone) { }
+                    newCharater.texture = www.texture;
+                    www.Dispose();
                     
                     // Stats are parsed as integers, so a saved value such as 2.5 would throw here.
                     newCharater.health = int.Parse(Child_node.Attributes["health"].Value);

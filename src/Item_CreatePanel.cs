@@ -16,7 +16,10 @@ public class Item_CreatePanel : MonoBehaviour {
 	private Texture2D itemTexture;
 
 	public void btn_Browse () {
-		itemTexture = new WWW ("file:///" + itemSpriteSource.text).texture;
+		WWW www = new WWW ("file:///" + itemSpriteSource.text);
+		while (!www.isDone) { }
+		itemTexture = www.texture;
+		www.Dispose ();
 	}
 
 	public void btn_Create () {

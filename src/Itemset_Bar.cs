@@ -52,10 +52,13 @@ public class Itemset_Bar : MonoBehaviour {
         else
         {
             // Reached only when no sprite is cached; the texture is read from ItemsetURL plus the
-            // relative source, and is cached on the input item so later calls skip the read.
+            // relative source once the load has finished, and is cached on the input item so
+            // later calls skip the read.
             WWW www = new WWW("file:///" + MainEditor.currentProject.ItemsetURL + inputItem.itemImgSource);
+            while (!www.isDone) { }
             inputItem.itemSprite = www.texture;
-            newPlatform.GetComponent<Item>().itemSprite = www.texture;
+            newPlatform.GetComponent<Item>().itemSprite = inputItem.itemSprite;
+            www.Dispose();
         }
         
         // Pixels per unit equals the texture width, so the sprite is one world unit wide; for

@@ -586,13 +586,15 @@ public class TileMap : MonoBehaviour
                         tempItem.name = tempItem.GetComponent<Item>().itemName;
                         tempItem.GetComponent<Item>().itemType = MapItems.StrToType(childInChildNode.Attributes["type"].Value);
                         tempItem.GetComponent<Item>().itemImgSource = childInChildNode.Attributes["imgSource"].Value;
-                        // The WWW texture is read at once, with no wait for the request to finish.
+                        // The WWW texture is read once the request has finished.
                         WWW img = new WWW("file:///" + MainEditor.currentProject.ItemsetURL + tempItem.GetComponent<Item>().itemImgSource);
+                        while (!img.isDone) { }
                         tempItem.AddComponent<SpriteRenderer>();
                         // Item sprites use a fixed 256 pixels per unit, so a 256 px texture is one
                         // unit wide.
                         tempItem.GetComponent<SpriteRenderer>().sprite = Sprite.Create(img.texture, new Rect(0f, 0f, img.texture.width, img.texture.height), new Vector2(0.5f, 0.5f), 256f);
                         tempItem.GetComponent<Item>().itemSprite = img.texture;
+                        img.Dispose();
                         tempItem.AddComponent<BoxCollider>();
                         tempItem.GetComponent<Item>().itemPosX = childInChildNode.Attributes["posX"].Value;
                         tempItem.GetComponent<Item>().itemPosY = childInChildNode.Attributes["posY"].Value;
@@ -683,7 +685,9 @@ public class TileMap : MonoBehaviour
 			            tempTrigger.spriteSource = childInChildNode.Attributes["spriteSource"].Value; 
                         tempTrigger.triggerCode = childInChildNode.Attributes["triggerCode"].Value; 
 			            WWW img = new WWW("file:///" + MainEditor.currentProject.TriggersetURL + tempTrigger.spriteSource);
+			            while (!img.isDone) { }
 			            tempTrigger.texture = img.texture;
+			            img.Dispose();
 			            TriggerMapObject.Add(tempTrigger);
 					}
 

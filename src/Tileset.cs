@@ -166,10 +166,11 @@ public class Tileset : MonoBehaviour
 				tilesetTileWidth = nodeTileset.Attributes["tilesetTileWidth"].Value;
 				tilesetTileHeight = nodeTileset.Attributes["tilesetTileHeight"].Value;
 
-				// The texture is read straight after the WWW is made, with no wait for the load to
-				// finish.
+				// The texture is read once the load has finished.
 				WWW imageTilesetFromProjectDirectory = new WWW ("file:///" + MainEditor.currentProject.TilesetsURL +"/" + tilesetSource);
+				while (!imageTilesetFromProjectDirectory.isDone) { }
 				tilesetTexture = imageTilesetFromProjectDirectory.texture;
+				imageTilesetFromProjectDirectory.Dispose ();
 
 				// Tiles are appended without clearing, so calling this twice on one object doubles
 				// the tile list.

@@ -23,7 +23,10 @@ public class Tileset_CreatePanel : MonoBehaviour
 	}
 
 	public void btn_BrowseTileset() {
-		tilesetTexture = new WWW ("file:///" + tilesetSource.text).texture;
+		WWW www = new WWW ("file:///" + tilesetSource.text);
+		while (!www.isDone) { }
+		tilesetTexture = www.texture;
+		www.Dispose ();
 	}
 
 	public void btn_Create() {

@@ -11,7 +11,10 @@ public class Trigger_CreatePanel : MonoBehaviour
 
     public void btn_Browse()
     {
-        tTexture = new WWW("file:///" + tSpriteSource.text).texture;
+        WWW www = new WWW("file:///" + tSpriteSource.text);
+        while (!www.isDone) { }
+        tTexture = www.texture;
+        www.Dispose();
     }
 
     /// <summary>

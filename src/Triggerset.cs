@@ -66,9 +66,10 @@ public class Triggerset : MonoBehaviour
                     // spriteSource starts with "/", so joining it straight to the folder path
                     // gives the image path.
                     WWW www = new WWW("file:///" + MainEditor.currentProject.TriggersetURL + newTrigger.spriteSource);
-                    // The texture is read right after creating the request, without waiting for it
-                    // to finish.
+                    // The texture is read once the request has finished.
+                    while (!www.isDone) { }
                     newTrigger.texture = www.texture;
+                    www.Dispose();
                     newTrigger.triggerCode = node.Attributes["triggerCode"].Value;
 
                     triggers.Add(newTrigger);

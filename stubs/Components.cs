@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -348,19 +349,27 @@ namespace UnityEngine
 	}
 
 	/// <summary>file:// addresses only; the texture's size comes from the PNG header.</summary>
-	public class WWW
+	/// <summary>The file is read in the background: until isDone, and after Dispose, texture is the 8x8 placeholder.</summary>
+	public class WWW : IDisposable
 	{
 		public string url;
-		public WWW(string url) { this.url = url; }
+		Task<byte[]> load;
+		public WWW(string url)
+		{
+			this.url = url;
+			string path = url.StartsWith("file:///") ? url.Substring(8) : url.StartsWith("file://") ? url.Substring(7) : url;
+			if (!path.StartsWith("/") && File.Exists("/" + path)) path = "/" + path;
+			load = Task.Run(() => File.Exists(path) ? File.ReadAllBytes(path) : new byte[0]);
+		}
+		public bool isDone { get { return load == null || load.IsCompleted; } }
+		public void Dispose() { load = null; }
 		public Texture2D texture
 		{
 			get
 			{
-				string path = url.StartsWith("file:///") ? url.Substring(8) : url.StartsWith("file://") ? url.Substring(7) : url;
-				if (!path.StartsWith("/") && File.Exists("/" + path)) path = "/" + path;
-				byte[] data = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
+				byte[] data = load != null && load.IsCompleted ? load.Result : new byte[0];
 				if (data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
-					return new Texture2D(BigEndian(data, 16), BigEndian(data, 20)) { name = Path.GetFileNameWithoutExtension(path) };
+					return new Texture2D(BigEndian(data, 16), BigEndian(data, 20)) { name = Path.GetFileNameWithoutExtension(url) };
 				return new Texture2D(8, 8);
 			}
 		}
