@@ -119,7 +119,7 @@ public class CameraController : MonoBehaviour {
     public void HotKeys()
     {
        // GetKey is true on every held frame, so these shortcuts repeat for as long as the keys
-       // stay down, including saving each frame.
+       // stay down; saving takes one press of S.
        if (Input.GetKey(KeyCode.LeftControl) && Input.GetKey(KeyCode.R))
         {
             // The map and the item, character and trigger parents are all moved back to the origin
@@ -134,7 +134,7 @@ public class CameraController : MonoBehaviour {
         }
 
         // Saving needs an open project.
-        if (Input.GetKey(KeyCode.LeftControl) && Input.GetKey(KeyCode.S) && MainEditor.currentProject != null)
+        if (Input.GetKey(KeyCode.LeftControl) && Input.GetKeyDown(KeyCode.S) && MainEditor.currentProject != null)
         {
             MainEditor.currentProject.SaveProject();
             MainEditor.progressBar.ShowMessage("Проект сохранен!");

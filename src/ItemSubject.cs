@@ -4,10 +4,12 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class ItemSubject : MonoBehaviour {
+[System.Serializable]
+public class ItemSubject {
 
     public List<Params> itemParams = new List<Params>();
 
+    [System.Serializable]
     public class Params
     {
         public string key;

@@ -47,9 +47,13 @@ public class ItemSubject_paramPrefab : MonoBehaviour {
 
     public void btn_Delete()
     {
-        // RemoveAt shifts every later entry down by one; the num held by other rows is not changed
-        // here.
+        // RemoveAt shifts every later entry down by one, so the later entries and their rows take
+        // num one lower, and each num stays its entry's index.
         MainEditor.itemSubjectPanel.selectedSubject.GetComponent<Item>().itemSubject.itemParams.RemoveAt(num);
+        foreach (ItemSubject.Params param in MainEditor.itemSubjectPanel.selectedSubject.GetComponent<Item>().itemSubject.itemParams)
+            if (param.num > num) param.num--;
+        foreach (GameObject row in MainEditor.itemSubjectPanel.loadedParams)
+            if (row.GetComponent<ItemSubject_paramPrefab>().num > num) row.GetComponent<ItemSubject_paramPrefab>().num--;
         Destroy(this.gameObject);
     }
 }

@@ -50,10 +50,9 @@ public class Itemset : MonoBehaviour {
                 System.IO.Directory.CreateDirectory(MainEditor.currentProject.ItemsetURL + "/Images");
             }
 
-            // An item whose source is already the project-relative path, or whose image file
-            // already exists, is not copied again, so a new image under an existing name does not
-            // replace the stored one.
-            if (i.itemImgSource != "/Images/" + i.itemName + ".png" && !System.IO.File.Exists(MainEditor.currentProject.ItemsetURL + "/Images/" + i.itemName + ".png")){
+            // An item whose source is already the project-relative path is not copied again; a new
+            // item's image replaces any file left under its name.
+            if (i.itemImgSource != "/Images/" + i.itemName + ".png"){
 
                 System.IO.File.Copy(i.itemImgSource, MainEditor.currentProject.ItemsetURL + "/Images/" + i.itemName + ".png", true);
 

@@ -127,8 +127,9 @@ public class Project{
 				this.Name = nodProject.Attributes ["Name"].Value;
 				this.FolderUrl = Source;
 				this.LastTilesetName = nodProject.Attributes ["LastTilesetName"].Value;
+				// The file's list replaces the one in memory, so a reload holds each tileset once.
+				MainEditor.tilesets.Clear ();
 				foreach (XmlNode nodTileset in nodProject) {
-					// Appends without clearing MainEditor.tilesets first.
 					MainEditor.tilesets.Add (nodTileset.Attributes ["TilesetURL"].Value);
 				}
 			}

@@ -120,11 +120,13 @@ public class Project_Bar : MonoBehaviour {
 	}
 	void Update(){
 		//Сохранение
-		if(Input.GetKey (KeyCode.LeftControl) && Input.GetKey (KeyCode.S)){
+		// Saves once per press of S while Ctrl is held.
+		if(Input.GetKey (KeyCode.LeftControl) && Input.GetKeyDown (KeyCode.S)){
 			btn_SaveProject ();
-			// Forces the menu closed, since the toggle inside btn_SaveProject would reopen it if
-			// it was already closed.
+			// Forces the menu and its highlight off, since the toggle inside btn_SaveProject would
+			// reopen them if the menu was already closed.
 			ProjectButtonPanel.SetActive (false);
+			backgroundBtnProjectSelected.SetActive (false);
 		}
 		//Исчезновение панелей
 		if(MainEditor.mainCursor.transform.position.x > ProjectButtonPanel.transform.position.x + 2 ||

@@ -22,9 +22,11 @@ public class TIleMap_SetLevelSizePanel : MonoBehaviour {
 	/// </summary>
 	public void btn_SetSize(){
 		if(!string.IsNullOrEmpty(widthField.interactable ? widthField.text : heightField.text)){
-			// The selected (interactable) field must have text; int.Parse throws on non-numeric text.
-			if((widthField.interactable && int.Parse (widthField.text) > 0) ||
-				(heightField.interactable && int.Parse (heightField.text) > 0)){
+			// The selected (interactable) field must hold a whole number above 0; other text gets
+			// the same message as 0.
+			int size;
+			if((widthField.interactable && int.TryParse (widthField.text, out size) && size > 0) ||
+				(heightField.interactable && int.TryParse (heightField.text, out size) && size > 0)){
 				if(widthField.interactable){
 					MainEditor.currentTileMap.SaveMapToXml(true, true, int.Parse (widthField.text));
 				} else {

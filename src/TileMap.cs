@@ -44,12 +44,13 @@ public class TileMap : MonoBehaviour
     //Загрузка карты по загруженной карте
 	public void MapLoader()
 	{       
-		// Clears any previous scene map before building, but only when a current map exists and
-		// has tiles; otherwise existing items, characters and triggers stay in place.
+		// Clears the current map from the scene before building, but only when a current map
+		// exists and has tiles; otherwise existing items, characters and triggers stay in place.
+		// The current map clears its own staged lists, not the ones this map is about to read.
 		MainEditor.fakeTileSettings.Reset();
         if (MainEditor.currentTileMap != null && MainEditor.tilesCreated.Count > 0)
         {
-            ClearTileMap();
+            MainEditor.currentTileMap.ClearTileMap();
         }
         
         //Create tiles, from array

@@ -50,16 +50,25 @@ public class TileMap_CreatePanel : MonoBehaviour
                 // If a map is already open, the dialog just closes and no map is created.
                 if (MainEditor.currentTileMap == null)
                 {
+                    // The number names the level's file, and the map is built from the width and
+                    // height, so all three must be whole numbers.
+                    int number, width, height;
+                    if (!Int32.TryParse(mapName.text, out number) || !Int32.TryParse(mapWidth.text, out width) || !Int32.TryParse(mapHeight.text, out height))
+                    {
+                        MainEditor.progressBar.ShowMessage("Номер и размеры уровня должны быть целыми числами!");
+                        return;
+                    }
+
                     //Адд карты
                     TileMap AddTileMap = MainEditor.projectBar.TileMapObject.AddComponent<TileMap>();
 
                     //Установка параметров
-                    AddTileMap.mapName = Int32.Parse(mapName.text);
+                    AddTileMap.mapName = number;
                     AddTileMap.mapWidth = mapWidth.text;
                     AddTileMap.mapHeight = mapHeight.text;
-                    // mapSource is still unset at this point; it is assigned later by
-                    // SaveMapToXml.
-                    MainEditor.currentProject.Levels.Add(AddTileMap.mapSource);
+                    // mapSource is still unset at this point, so the path SaveMapToXml writes to
+                    // is listed, as the level manager lists the files.
+                    MainEditor.currentProject.Levels.Add(MainEditor.currentProject.LevelsURL + "/" + number + ".txt");
 
                     //Установка выбранной карты
                     MainEditor.currentTileMap = AddTileMap;

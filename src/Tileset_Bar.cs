@@ -308,16 +308,17 @@ public class Tileset_Bar : MonoBehaviour
 			tileToolsPanel.SetActive (false);
 			itemToolsPanel.SetActive (false);
 			characterToolsPanel.SetActive (false);
+			triggerToolsPanel.SetActive (false);
 			MainEditor.mainCursor.parentItems.gameObject.SetActive(false);
 			MainEditor.mainCursor.parentCharacters.gameObject.SetActive(false);
 			MainEditor.mainCursor.parentTriggers.gameObject.SetActive(false);
 			MainEditor.CurrentLayer = MainEditor.Layers.Background;
 
 			// first - vremenno hiden tile map;
-			if(MainEditor.currentTileMap != null) {
+			if(MainEditor.currentTileMap != null && MainEditor.currentTileMap.transform.localScale != new Vector3(0f, 0f, 0f)) {
 
 				// The tile map is hidden by scaling it to zero; its scale is kept so the other
-				// modes can restore it.
+				// modes can restore it, and a second entry keeps the scale kept by the first.
 				tileMapScale = MainEditor.currentTileMap.transform.localScale;
 				MainEditor.currentTileMap.transform.localScale  = new Vector3(0f, 0f,0f);
 			}

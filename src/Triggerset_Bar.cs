@@ -37,9 +37,9 @@ public class Triggerset_Bar : MonoBehaviour
 
         //Загрузить информацию о триггере в компонент кнопки здесь
         newButton.GetComponent<Trigger>().Name = inTrigger.Name;
-        // An existing image with the same name is kept, so a second trigger with that name shows
-        // the first one's file after reload.
-        if (!File.Exists(MainEditor.currentProject.TriggersetURL + "/" + inTrigger.Name + ".png")) //Если версия триггера не находится в папке триггеров
+        // The new trigger's image replaces any file of that name, unless it is that file, so it
+        // shows after a reload too.
+        if (inTrigger.spriteSource != MainEditor.currentProject.TriggersetURL + "/" + inTrigger.Name + ".png") //Если версия триггера не находится в папке триггеров
         {
             File.Copy(inTrigger.spriteSource, MainEditor.currentProject.TriggersetURL + "/" + inTrigger.Name + ".png", true); //Скопировать её туда с перезаписью
         }

@@ -29,7 +29,7 @@ public class EditorTests
 		Editing.CreateProject(dir, "Demo");
 		Editing.CreateTileset(dir, "Tiles", 32, 32, 16);
 		Assert.True(File.Exists(Path.Combine(Editing.Project(dir), "TILESETS/Tiles/tileset.png")));
-		Assert.True(File.Exists(Path.Combine(Editing.Project(dir), "TILESETS/Tiles/Tiles.txt")));
+		Assert.Contains("tilesetAmountTilesOfWidth=\"2\"", File.ReadAllText(Path.Combine(Editing.Project(dir), "TILESETS/Tiles/Tiles.txt")));
 		Assert.Equal("Tiles", Fixture.Find<TilesetButton>().name);
 		var buttons = Fixture.Find<Tileset_Bar>().parentOfTiles[0].transform.Cast<Transform>().Select(t => t.GetComponent<Tile>()).ToList();
 		Assert.Equal(new[] { 0, 1, 2, 3 }, buttons.Select(t => t.TileNum));
@@ -141,6 +141,13 @@ public class EditorTests
 		panel.btn_Create();
 		Assert.Equal("Уровень с таким номером уже существует в этом проекте!", Editing.Message);
 		Assert.Single(Directory.GetFiles(Path.Combine(Editing.Project(dir), "LEVELS")));
+		MainEditor.currentTileMap.ClearTileMap();
+		Fixture.Frames(1);
+		Editing.CreateLevel("two", "3", "2");
+		Assert.Equal("Номер и размеры уровня должны быть целыми числами!", Editing.Message);
+		Assert.True(MainEditor.currentTileMap == null);
+		Editing.CreateLevel("2", "3", "2");
+		Assert.Contains(MainEditor.currentProject.LevelsURL + "/2.txt", MainEditor.currentProject.Levels);
 	}
 
 	[Fact]
@@ -212,9 +219,16 @@ public class EditorTests
 		Fixture.Find<Project_Bar>().btn_SaveProject();
 		Assert.Contains("TilesetURL=\"Tiles/Tiles.txt\"", File.ReadAllText(project));
 		File.Delete(project);
-		Editing.Keys(KeyCode.LeftControl, KeyCode.S);
+		Input.SetKey(KeyCode.LeftControl, true);
+		Input.SetKey(KeyCode.S, true);
+		Fixture.Frames(1);
 		Assert.True(File.Exists(project));
 		File.Delete(project);
+		Fixture.Frames(1);
+		Assert.False(File.Exists(project));
+		Assert.False(Fixture.Find<Project_Bar>().backgroundBtnProjectSelected.activeSelf);
+		Input.SetKey(KeyCode.LeftControl, false);
+		Input.SetKey(KeyCode.S, false);
 		Application.Quit();
 		Assert.True(File.Exists(project));
 	}
@@ -276,6 +290,14 @@ public class EditorTests
 		panel.btn_SetSize();
 		Assert.Equal("Все поля должны быть заполнены!", Editing.Message);
 		Assert.Equal(15, MainEditor.tilesCreated.Count);
+		Fixture.Frames(160);
+		bar.btn_Level_Click();
+		bar.btn_OpenSetLevelSizePanel();
+		panel.heightField.text = "two";
+		panel.btn_SetSize();
+		Assert.Equal("Значения должны быть больше 0!", Editing.Message);
+		Assert.False(panel.gameObject.activeSelf);
+		Assert.Equal(15, MainEditor.tilesCreated.Count);
 	}
 
 	[Fact]
@@ -287,6 +309,7 @@ public class EditorTests
 		Assert.Single(bar.backgroundList);
 		bar.AddNewBackground(Fixture.Png(dir, "sky.png", 64, 32), null);
 		Assert.True(File.Exists(Path.Combine(Editing.Project(dir), "GROUNDS/sky.png")));
+		Assert.Equal(64, Fixture.Named("BackgroundButton(Clone)", 1).GetComponent<Image>().sprite.texture.width);
 		Fixture.Press("BackgroundButton(Clone)", 1);
 		Assert.Equal("sky.png", MainEditor.currentTileMap.mapBackground);
 		Application.Quit();
@@ -300,6 +323,11 @@ public class EditorTests
 		Fixture.Find<LevelManager>().LevelList[0].GetComponent<LevelButton>().btn_OpenLevel();
 		bar = MainEditor.backgroundsBar;
 		Assert.Equal(64, bar.Background.GetComponent<Image>().sprite.texture.width);
+		Fixture.Find<Tileset_Bar>().btn_BackgorundsList();
+		Fixture.Find<Tileset_Bar>().btn_BackgorundsList();
+		Assert.Equal(64, Fixture.Named("BackgroundButton(Clone)", 1).GetComponent<Image>().sprite.texture.width);
+		Fixture.Find<Tileset_Bar>().btn_TilesList();
+		Assert.Equal(Vector3.one, MainEditor.currentTileMap.transform.localScale);
 		Fixture.Find<Tileset_Bar>().btn_BackgorundsList();
 		Fixture.Press("BackgroundButton(Clone)", 1);
 		Fixture.Press("BackgroundButton(Clone)", 0);
@@ -334,6 +362,7 @@ public class EditorTests
 		Assert.DoesNotContain("key=\"x\"", itemset);
 		Assert.Contains("name=\"Vase\" imgSource=\"/Images/Vase.png\" type=\"Decoration\"", itemset);
 		Assert.True(File.Exists(Path.Combine(Editing.Project(dir), "ITEMSET/Images/Vase.png")));
+		Assert.Equal(64, Fixture.Find<btn_ItemDecorationPrefab>().image.sprite.texture.width);
 		Fixture.Press("ItemDecorationButton(Clone)");
 		Assert.Equal(itemsToolName.Brush, MainEditor.toolItemsToolsPanel.currentTool);
 		Editing.ClickTile(0, 0);
@@ -351,6 +380,8 @@ public class EditorTests
 		Fixture.Frames(1);
 		Assert.Empty(MainEditor.itemsCreated);
 		Assert.DoesNotContain("Vase", File.ReadAllText(Path.Combine(Editing.Project(dir), "ITEMSET/itemset.txt")));
+		Editing.CreateItem(dir, "Vase", MapItems.Types.Decoration);
+		Assert.Contains("name=\"Vase\" imgSource=\"/Images/Vase.png\"", File.ReadAllText(Path.Combine(Editing.Project(dir), "ITEMSET/itemset.txt")));
 	}
 
 	[Fact]
@@ -427,6 +458,12 @@ public class EditorTests
 		own.IF_value.text = "40";
 		own.IF_value_Changed();
 		Assert.Equal(("40", "25", "25"), (MainEditor.itemsCreated[0].GetComponent<Item>().itemSubject.itemParams[0].value, MainEditor.itemsCreated[1].GetComponent<Item>().itemSubject.itemParams[0].value, subject[0].value));
+		Fixture.Find<btn_ItemSubjectPrefab>().btn_Settings();
+		panel.loadedParams[0].GetComponent<ItemSubject_paramPrefab>().btn_Delete();
+		var later = panel.loadedParams[1].GetComponent<ItemSubject_paramPrefab>();
+		later.IF_value.text = "7";
+		later.IF_value_Changed();
+		Assert.Equal(("speed", "7", 0), (subject[0].key, subject[0].value, subject[0].num));
 	}
 
 	[Fact]
@@ -446,6 +483,7 @@ public class EditorTests
 		panel.btn_Browse();
 		panel.btn_Create();
 		Assert.True(File.Exists(Path.Combine(Editing.Project(dir), "CHARACTERSETS/Zed.png")));
+		Assert.Equal(32, Fixture.Find<btn_CharacterPrefab>().image.sprite.texture.width);
 		Assert.Contains("Name=\"Zed\" spriteSource=\"/Zed.png\" health=\"100\" level=\"2\" power=\"15\"", File.ReadAllText(Path.Combine(Editing.Project(dir), "CHARACTERSETS/characterset.txt")));
 		Fixture.Press("CharacterButton(Clone)");
 		Editing.ClickTile(1, 0);
@@ -473,6 +511,7 @@ public class EditorTests
 		panel.btn_Browse();
 		panel.btn_Create();
 		Assert.True(File.Exists(Path.Combine(Editing.Project(dir), "TRIGGERSET/Start.png")));
+		Assert.Equal(32, Fixture.Find<btn_TriggerPrefab>().image.sprite.texture.width);
 		Assert.Contains("Name=\"Start\" spriteSource=\"/Start.png\" triggerCode=\"start\"", File.ReadAllText(Path.Combine(Editing.Project(dir), "TRIGGERSET/triggerset.txt")));
 		Fixture.Press("TriggerButton(Clone)");
 		Editing.ClickTile(0, 1);
@@ -507,6 +546,11 @@ public class EditorTests
 		trigger.tSpriteSource.text = Fixture.Png(dir, "finish.png", 32, 32);
 		trigger.btn_Browse();
 		trigger.btn_Create();
+		Fixture.Press("TriggerButton(Clone)");
+		Editing.ClickTile(0, 1);
+		Fixture.Find<Tileset_Bar>().btn_ItemsList();
+		Fixture.Press("ItemSubjectButton(Clone)");
+		Editing.ClickTile(1, 1);
 		Application.Quit();
 		Fixture.Restart("Editor");
 		MainEditor.currentProject = new Project(Editing.Project(dir));
@@ -517,7 +561,14 @@ public class EditorTests
 		Assert.Equal(4, Fixture.Find<Tileset_Bar>().parentOfTiles[0].transform.childCount);
 		Assert.Equal("Box", MainEditor.currentItemset.itemset.Single().itemName);
 		Assert.Equal("Finish", MainEditor.currentTriggerset.triggers.Single().Name);
+		Assert.Equal((64, 32), (MainEditor.currentItemset.itemset.Single().itemSprite.width, MainEditor.currentTriggerset.triggers.Single().texture.width));
 		Assert.Equal(MainEditor.Layers.Tile, MainEditor.CurrentLayer);
+		Fixture.Find<Project_Bar>().btn_Level_Click();
+		Fixture.Find<Project_Bar>().btn_ManagerLevel();
+		Fixture.Find<LevelManager>().LevelList[0].GetComponent<LevelButton>().btn_OpenLevel();
+		Assert.Equal((64, 32), (MainEditor.itemsCreated.Single().GetComponent<Item>().itemSprite.width, MainEditor.triggersCreated.Single().GetComponent<Trigger>().texture.width));
+		MainEditor.currentProject.ReloadProject();
+		Assert.Equal("Tiles/Tiles.txt", MainEditor.tilesets.Single());
 	}
 
 	[Fact]
