@@ -87,6 +87,10 @@ public class Item_CreatePanel : MonoBehaviour {
 		itemName.text = null;
 		itemSpriteSource.text = null;
 		itemTypeTF.text = null;
+		// The parameter rows go too, so the next item starts with none.
+		foreach (GameObject obj in SubjectParamsList.ToArray()) {
+			obj.GetComponent<ItemSubject_CreatePanel>().btn_Delete();
+		}
 		this.gameObject.SetActive (false);
 	}
 

@@ -140,6 +140,8 @@ public class Item_ParamsPanel : MonoBehaviour {
 		blockPlatformPanel.SetActive (false);
 		tmpTimerValue = 0;
 		playing = false;
+		// A stop during the return to waypoint 0 ends that phase too, so the next Play runs the path.
+		isLastStep = false;
 
 		if(selectedParam != null) {
 			selectedParam.GetComponent<PlatformParamButton>().Select();

@@ -28,11 +28,13 @@ public class LevelButton : MonoBehaviour {
     public void btn_DeleteLevel()
     {
         // When this level is the open map (its full path, LevelsURL + mapSource, is this button's
-        // URL), the map is cleared and the file deleted; only the other branch also drops the URL
-        // from the project's Levels and from the manager's LevelList.
+        // URL), the map is cleared too; both branches drop the URL from the project's Levels and
+        // from the manager's LevelList and delete the file.
         if (MainEditor.currentTileMap != null && MainEditor.currentProject.LevelsURL + MainEditor.currentTileMap.mapSource == LevelURL) 
         {
             MainEditor.currentTileMap.ClearTileMap();
+            MainEditor.currentProject.Levels.Remove(LevelURL);
+            MainEditor.levelManager.LevelList.Remove(this.gameObject);
             File.Delete(LevelURL);
             Destroy(this.gameObject);
         }

@@ -303,7 +303,9 @@ public class MainCursor : MonoBehaviour
 
             if (MainEditor.CurrentLayer == MainEditor.Layers.Tile)
             {
-                if (Physics.Raycast(ray, out hit))
+                // Only the tile layer is tested (currentLayer), so an item, character or trigger
+                // placed in front of a tile does not take the hit.
+                if (Physics.Raycast(ray, out hit, Mathf.Infinity, currentLayer))
                 {
                     // Layer 5 is Unity's built-in UI layer. Hits on UI objects are never painted.
                     if (hit.transform.gameObject.layer != 5 && toolName == ToolName.Brush)
@@ -469,8 +471,8 @@ public class MainCursor : MonoBehaviour
         {
             RaycastHit hit;
             Ray ray = MainEditor.mainCamera.ScreenPointToRay(Input.mousePosition);
-            // Only layer-10 colliders are tested here, through currentLayer. A hit must also carry
-            // an Item component to be removed.
+            // Only the item mode's layers are tested here, through currentLayer. A hit must also
+            // carry an Item component to be removed.
             if (Physics.Raycast(ray, out hit, Mathf.Infinity, currentLayer))
             {
 
@@ -608,8 +610,10 @@ public class MainCursor : MonoBehaviour
                 axis = 1;
 
                 // ZoomBox is moved to the cursor before the map and the object roots are parented
-                // to it. Scaling ZoomBox then zooms around the mouse point.
-                MainEditor.cameraController.ZoomBox.transform.position = new Vector3(MainEditor.mainCursor.transform.position.x, MainEditor.mainCursor.transform.position.y, MainEditor.cameraController.ZoomBox.transform.position.z);
+                // to it, on the first frame only, since moving it later would carry the map. Scaling
+                // ZoomBox then zooms around the mouse point.
+                if (MainEditor.cameraController.Map.transform.parent != MainEditor.cameraController.ZoomBox.transform)
+                    MainEditor.cameraController.ZoomBox.transform.position = new Vector3(MainEditor.mainCursor.transform.position.x, MainEditor.mainCursor.transform.position.y, MainEditor.cameraController.ZoomBox.transform.position.z);
 
                 // SetParent with no second argument keeps each child's world position. The map
                 // therefore does not jump when it is attached here or detached on key-up.
@@ -640,7 +644,8 @@ public class MainCursor : MonoBehaviour
             {
                 axis = -1;
 
-                MainEditor.cameraController.ZoomBox.transform.position = new Vector3(MainEditor.mainCursor.transform.position.x, MainEditor.mainCursor.transform.position.y, MainEditor.cameraController.ZoomBox.transform.position.z);
+                if (MainEditor.cameraController.Map.transform.parent != MainEditor.cameraController.ZoomBox.transform)
+                    MainEditor.cameraController.ZoomBox.transform.position = new Vector3(MainEditor.mainCursor.transform.position.x, MainEditor.mainCursor.transform.position.y, MainEditor.cameraController.ZoomBox.transform.position.z);
 
                 MainEditor.cameraController.Map.transform.SetParent(MainEditor.cameraController.ZoomBox.transform);
 

@@ -40,16 +40,16 @@ public class Tileset : MonoBehaviour
 				// Overwrite is allowed, but the copy only runs when tileset.png is missing, so an
 				// image already in the project is never replaced by a new source.
 				File.Copy(Path.Combine(MainEditor.currentProject.TilesetsURL, tilesetSource), MainEditor.currentProject.TilesetsURL + "/" + tilesetName + "/tileset.png", true);
-				// After the copy the source becomes relative to TilesetsURL, which is the form
-				// OpenTilesetFromXml expects when it loads the image.
-				tilesetSource = tilesetName + "/tileset.png";
 			}
+			// Either way the source becomes relative to TilesetsURL, which is the form
+			// OpenTilesetFromXml expects when it loads the image.
+			tilesetSource = tilesetName + "/tileset.png";
 		}
 		else{
 			if (!File.Exists (MainEditor.currentProject.TilesetsURL + "/" + tilesetName + "/tileset.png")) {
 				File.Copy(Path.Combine(MainEditor.currentProject.TilesetsURL, tilesetSource), MainEditor.currentProject.TilesetsURL + "/" + tilesetName + "/tileset.png", true);
-				tilesetSource = tilesetName + "/tileset.png";
 			}
+			tilesetSource = tilesetName + "/tileset.png";
 		}
 
 		// save tiles

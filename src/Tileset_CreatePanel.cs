@@ -42,9 +42,15 @@ public class Tileset_CreatePanel : MonoBehaviour
 			return true; });
 
 		if (!cantCreate) {
+			// The image is cut into tiles of this size, so it must be a whole number above 0.
+			int tileWidth, tileHeight;
+			if (!int.TryParse (tilesetTileWidth.text, out tileWidth) || !int.TryParse (tilesetTileHeight.text, out tileHeight) || tileWidth <= 0 || tileHeight <= 0) {
+				MainEditor.progressBar.ShowMessage ("Размер тайла должен быть целым числом больше 0!");
+				return;
+			}
 			// Get resoturce way tileset
-			tilesetAmountTilesOfWidth = tilesetTexture.width / int.Parse (tilesetTileWidth.text);
-			tilesetAmountTilesOfHeight = tilesetTexture.height / int.Parse (tilesetTileHeight.text);
+			tilesetAmountTilesOfWidth = tilesetTexture.width / tileWidth;
+			tilesetAmountTilesOfHeight = tilesetTexture.height / tileHeight;
 
 			// Made with new instead of AddComponent, so this Tileset has no GameObject; it only
 			// carries the data to be saved.

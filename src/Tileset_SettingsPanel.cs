@@ -38,8 +38,8 @@ public class Tileset_SettingsPanel : MonoBehaviour
 			// write info
 			string oldXmlSource = tilesetSettings.tilesetFileXMLSource;
 			tilesetSettings.tilesetName = tileset_Name.text;
-			// Saved as typed; a bad value throws later in instantiateTileset's int.Parse, which
-			// the empty catch below hides.
+			// Saved as typed; a bad value throws later in instantiateTileset's int.Parse, and the
+			// catch below tells the user, leaving the panel open.
 			tilesetSettings.tilesetTileWidth = tileset_TileWidth.text;
 			tilesetSettings.tilesetTileHeight = tileset_TileHeight.text;
 
@@ -55,6 +55,7 @@ public class Tileset_SettingsPanel : MonoBehaviour
 			gameObject.SetActive (false);
 
 		}catch {
+			MainEditor.progressBar.ShowMessage ("Не удалось сохранить настройки тайлсета!");
 		}
 	}
 

@@ -91,14 +91,16 @@ public class Tool_CharacterToolsPanel : MonoBehaviour
 
 	void Update() {
 		if (MainEditor.CurrentLayer == MainEditor.Layers.Character) {
+			// Space pressed with Hand already chosen keeps Hand on release.
+			if (Input.GetKeyDown (KeyCode.Space) && currentTool == characterToolName.Hand) {
+				tempTool = currentTool;
+			}
 			// GetKey fires every frame while held, but the tool check saves the earlier tool only
 			// once, so tempTool keeps the tool from before Space.
 			if (Input.GetKey (KeyCode.Space) && currentTool != characterToolName.Hand) {
 				tempTool = currentTool;
 				SelectTool (characterToolName.Hand);
 			}
-			// If Space is released while Hand was already chosen, tempTool holds whatever was
-			// stored last, which may be an older tool.
 			if (Input.GetKeyUp (KeyCode.Space) && currentTool == characterToolName.Hand) {
 				SelectTool (tempTool);
 			}

@@ -120,6 +120,11 @@ public class Tool_ItemsToolsPanel : MonoBehaviour
         // Space handling does not clash with this one.
         if (MainEditor.CurrentLayer == MainEditor.Layers.Item)
         {
+            // Space pressed with Hand already selected remembers Hand.
+            if (Input.GetKeyDown(KeyCode.Space) && currentTool == itemsToolName.Hand)
+            {
+                tempTool = currentTool;
+            }
             if (Input.GetKey(KeyCode.Space))
             {
                 // While Space is held, the tool in use is remembered once and the hand shown; the
@@ -131,8 +136,7 @@ public class Tool_ItemsToolsPanel : MonoBehaviour
                 }
             }
 
-            // On release the remembered tool comes back. If Hand was already selected when Space
-            // went down, tempTool keeps its older value and that is what returns.
+            // On release the remembered tool comes back.
             if (Input.GetKeyUp(KeyCode.Space))
             {
                 if (currentTool == itemsToolName.Hand)

@@ -83,6 +83,11 @@ public class Tool_ToolsPanel : MonoBehaviour
         // Space switches to the hand only on the tile layer; the held tool is restored on release.
         if (MainEditor.CurrentLayer == MainEditor.Layers.Tile)
         {
+            // Space pressed with Hand already chosen keeps Hand on release.
+            if (Input.GetKeyDown(KeyCode.Space) && currentTool == ToolName.Hand)
+            {
+                tempTool = currentTool;
+            }
             if (Input.GetKey(KeyCode.Space))
             {
                 // The check keeps tempTool from being overwritten with Hand on each frame Space

@@ -98,6 +98,11 @@ public class Tool_TriggersToolsPanel : MonoBehaviour {
         // release.
         if (MainEditor.CurrentLayer == MainEditor.Layers.Trigger)
         {
+            // Space pressed with Hand already chosen keeps Hand on release.
+            if (Input.GetKeyDown(KeyCode.Space) && currentTool == triggerToolName.Hand)
+            {
+                tempTool = currentTool;
+            }
             if (Input.GetKey(KeyCode.Space))
             {
                 if (currentTool != triggerToolName.Hand)

@@ -153,7 +153,7 @@ public class EditorTests
 	[Fact]
 	public void E8_BrushPaintsAndEraserBlanksTheTileUnderTheMouse()
 	{
-		Editing.Setup();
+		string dir = Editing.Setup();
 		Fixture.Press("TileButton(Clone)", 3);
 		Editing.Keys(KeyCode.LeftControl, KeyCode.B);
 		Assert.Equal(ToolName.Brush, MainEditor.toolToolsPanel.currentTool);
@@ -171,6 +171,14 @@ public class EditorTests
 		Editing.ClickTile(1, 0);
 		Assert.Equal(-1, Editing.TileAt(1, 0).TileNum);
 		Assert.Equal("NoSlipperiness", Editing.TileAt(1, 0).propSlipperiness);
+		Editing.CreateItem(dir, "Vase", MapItems.Types.Decoration);
+		Fixture.Press("ItemDecorationButton(Clone)");
+		Editing.ClickTile(0, 1);
+		Fixture.Find<Tileset_Bar>().btn_TilesList();
+		Fixture.Press("TileButton(Clone)", 2);
+		Fixture.Find<Tool_ToolsPanel>().btn_Brush_Click();
+		Editing.ClickTile(0, 1);
+		Assert.Equal(2, Editing.TileAt(0, 1).TileNum);
 	}
 
 	[Fact]
@@ -421,6 +429,16 @@ public class EditorTests
 		second.btn_UpInHierarchy();
 		Assert.Equal((2f, 0), (points[0].xPos, points[0].num));
 		Assert.Equal((true, 1), (panel.toggleReverse.isOn, platform.reverse));
+		panel.toggleReverse.isOn = false;
+		var back = panel.platformParamsItems[1].GetComponent<PlatformParamButton>();
+		back.IF_speed.text = "100";
+		back.IF_speed_EndChange();
+		panel.btn_Play_Click();
+		Fixture.Frames(5);
+		panel.btn_StopPlay_Click();
+		panel.btn_Play_Click();
+		Fixture.Frames(1);
+		Assert.True(panel.blockPlatformPanel.activeSelf);
 	}
 
 	[Fact]
