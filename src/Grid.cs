@@ -37,14 +37,14 @@ public class Grid : MonoBehaviour {
 
         //Draw horizontal gizmos
         for (float y = pos.y - 400; y < pos.y + 400; y += height) {
-            Gizmos.DrawLine(new Vector3(-500f, Mathf.Floor(y / height) * height, 0.0f),
-                            new Vector3(500f, Mathf.Floor(y / height) * height, 0.0f));
+            Gizmos.DrawLine(new Vector3(pos.x - 600, Mathf.Floor(y / height) * height, 0.0f),
+                            new Vector3(pos.x + 600, Mathf.Floor(y / height) * height, 0.0f));
         }
 
         //Draw vertical gizmos
         for (float x = pos.x - 600; x < pos.x + 600; x += width) {
-            Gizmos.DrawLine(new Vector3(Mathf.Floor(x / width) * width, -500, 0.0f),
-                            new Vector3(Mathf.Floor(x / width) * width, 500, 0.0f));
+            Gizmos.DrawLine(new Vector3(Mathf.Floor(x / width) * width, pos.y - 400, 0.0f),
+                            new Vector3(Mathf.Floor(x / width) * width, pos.y + 400, 0.0f));
         }
     }
 }

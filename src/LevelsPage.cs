@@ -18,6 +18,8 @@ public class LevelsPage : MonoBehaviour
         {
             // Scene name is world and level number, e.g. label "4" loads Level_1_4.
             SceneManager.LoadScene("Level_1_" + levelNum.text);
+            PlayerPrefs.SetInt("SelectedWorld", 1);
+            PlayerPrefs.SetInt("CurrentLevel", int.Parse(levelNum.text));
         }
     }
 
@@ -26,6 +28,8 @@ public class LevelsPage : MonoBehaviour
         if (levelNum.text != string.Empty)
         {
             SceneManager.LoadScene("Level_2_" + levelNum.text);
+            PlayerPrefs.SetInt("SelectedWorld", 2);
+            PlayerPrefs.SetInt("CurrentLevel", int.Parse(levelNum.text));
         }
     }
     public void btn_w3_LevelPlay(Text levelNum)
@@ -34,10 +38,9 @@ public class LevelsPage : MonoBehaviour
         {
             SceneManager.LoadScene("Level_3_" + levelNum.text);
 
-            // Only world 3 stores the selection, and it always stores level 10 whatever was
-            // clicked.
+            // The chosen world and level are stored, so the level and Continue go on from there.
             PlayerPrefs.SetInt("SelectedWorld", 3);
-            PlayerPrefs.SetInt("CurrentLevel", 10);
+            PlayerPrefs.SetInt("CurrentLevel", int.Parse(levelNum.text));
         }
 
     }

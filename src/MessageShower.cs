@@ -4,6 +4,7 @@ using UnityEngine.UI;
 public class MessageShower : MonoBehaviour
 {
     public Text MessageBox;
+    private int shown;
 
     private void Awake()
     {
@@ -15,11 +16,12 @@ public class MessageShower : MonoBehaviour
     {
         MessageBox.gameObject.SetActive(true);
         MessageBox.text = msg;
-        // Each call schedules its own hide after 3 s, so an earlier timer can hide a newer message
-        // early.
+        // Each call schedules its own hide after 3 s; only the latest message's timer hides the
+        // box, so a newer message gets its full 3 s.
+        int number = ++shown;
         vp_Timer.In(3, delegate
         {
-            MessageBox.gameObject.SetActive(false);
+            if (number == shown) MessageBox.gameObject.SetActive(false);
         });
     }
 }

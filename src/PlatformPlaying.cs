@@ -63,12 +63,12 @@ public class PlatformPlaying : MonoBehaviour
 					{
 						ItemPlatform.Params iP = new ItemPlatform.Params (0, 0, 0, 0, 0);
 						iP.num = int.Parse (node3.Attributes ["num"].Value);
-						// float.Parse uses the current culture, so a device locale with a comma
-						// decimal separator can misread or reject values such as "1.5".
-						iP.xPos = float.Parse (node3.Attributes ["xPos"].Value);
-						iP.yPos = float.Parse (node3.Attributes ["yPos"].Value);
-						iP.speedValue = float.Parse (node3.Attributes ["speedValue"].Value);
-						iP.pauseValue = float.Parse (node3.Attributes ["pauseValue"].Value);
+						// The level data writes numbers with a dot, so they are read the same way
+						// whatever the device's locale.
+						iP.xPos = float.Parse (node3.Attributes ["xPos"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						iP.yPos = float.Parse (node3.Attributes ["yPos"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						iP.speedValue = float.Parse (node3.Attributes ["speedValue"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						iP.pauseValue = float.Parse (node3.Attributes ["pauseValue"].Value, System.Globalization.CultureInfo.InvariantCulture);
 						platform.itemParams.Add (iP);
 					}
 				}

@@ -124,10 +124,10 @@ public class PlayerController : MonoBehaviour
 
 			goRight = false;
 			outRight = true;
-		}
 
-		audioSource.loop = false;
-		audioSource.Stop ();
+			audioSource.loop = false;
+			audioSource.Stop ();
+		}
 	}
 
 	public void btn_GoLeft_In()
@@ -269,7 +269,8 @@ public class PlayerController : MonoBehaviour
 		animator.SetTrigger ("ToDeath");
 		death = true;
 		// Layer 18 stops colliding with layers 15–17 and 19–24. These are never re-enabled after
-		// death, unlike in IgnoreLayers.
+		// death, unlike in IgnoreLayers, so a pending restore from IgnoreLayers is dropped.
+		ignorLayersTimer = false;
 		Physics2D.IgnoreLayerCollision (18, 15, true);
 		Physics2D.IgnoreLayerCollision (18, 16, true);
 		Physics2D.IgnoreLayerCollision (18, 17, true);
@@ -296,12 +297,16 @@ public class PlayerController : MonoBehaviour
 		Physics2D.IgnoreLayerCollision (18, 24, true);
 
 		// Only finish == 1 arms the 2-second timer in FixedUpdate that restores the collisions.
-		// Any other value leaves them ignored.
+		// Any other value leaves them ignored and drops a pending restore.
 		if (finish == 1) 
 		{
 			ignorLayersTimer = true;
 			ignorLayers = 2;
 		} 
+		else
+		{
+			ignorLayersTimer = false;
+		}
 
 	}
 

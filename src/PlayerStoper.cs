@@ -7,6 +7,8 @@ using UnityEngine;
 public class PlayerStoper : MonoBehaviour 
 {
 	private bool exited = true;
+	// Tiles and blockers overlapped now; the flag is cleared only when none is left.
+	private int overlapped;
 
 	void OnTriggerEnter2D(Collider2D col)
 	{
@@ -14,14 +16,17 @@ public class PlayerStoper : MonoBehaviour
 		{
 			MainGame.playerController.stopper = true;
 			exited = false;
+			overlapped++;
 		}
 	}
 
 
 	void OnTriggerExit2D(Collider2D col)
 	{
-		// Leaving a "zombie" also clears the flag, though entering one never sets it.
-		if (col.transform.tag == "tile" || col.transform.tag == "blockCameraLeftCollider" || col.transform.tag == "zombie") 
+		if (col.transform.tag == "tile" || col.transform.tag == "blockCameraLeftCollider") overlapped--;
+		// Leaving a "zombie" also clears the flag, though entering one never sets it; neither
+		// clears it while a tile or blocker is still overlapped.
+		if ((col.transform.tag == "tile" || col.transform.tag == "blockCameraLeftCollider" || col.transform.tag == "zombie") && overlapped <= 0) 
 		{
 			MainGame.playerController.stopper = false;
 			exited = true;

@@ -74,11 +74,14 @@ public class SelectGameWorld : MonoBehaviour
         effects.clip = buttonClickAudio;
         effects.Play();
 
-        // Choosing a world always resets lives to 5, armor to 0 and money to 0, even when the
-        // world is locked and no scene loads.
-        PlayerPrefs.SetInt("Heart", 5);
-        PlayerPrefs.SetFloat("Armor", 0);
-        PlayerPrefs.SetInt("Money", 0);
+        // Choosing an unlocked world resets lives to 5, armor to 0 and money to 0; a locked one
+        // (the same keys and defaults as below) changes nothing.
+        if (PlayerPrefs.GetInt("World" + c + "_locked", c == 1 ? 0 : 1) == 0)
+        {
+            PlayerPrefs.SetInt("Heart", 5);
+            PlayerPrefs.SetFloat("Armor", 0);
+            PlayerPrefs.SetInt("Money", 0);
+        }
 
 		if (c == 1)
 		{ 

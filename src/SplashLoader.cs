@@ -45,7 +45,7 @@ public class SplashLoader : MonoBehaviour
 	{
 		if (menuLoadTimerOn) {
 			if (menuLoadTimer > 0) {
-				menuLoadTimer -= Time.fixedDeltaTime;
+				menuLoadTimer -= Time.deltaTime;
 			} else {
 				menuLoadTimerOn = false;
 

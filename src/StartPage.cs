@@ -89,7 +89,7 @@ public class StartPage : MonoBehaviour {
 
     /// <summary>
     /// Toggles the Audio flag and also enables or disables the music AudioSource. Turning sound
-    /// back on re-enables the source without choosing a new clip.
+    /// back on re-enables the source without choosing a new clip, unless none was chosen yet.
     /// </summary>
     public void btn_AudioSound()
     {
@@ -106,6 +106,7 @@ public class StartPage : MonoBehaviour {
             AudioListener.pause = false;
 
             audioSource.enabled = true;
+            if (audioSource.clip == null) GenerateAudio();
             
         }
         else
@@ -297,10 +298,12 @@ public class StartPage : MonoBehaviour {
 	
     void Update()
     {
-        // The back key closes panels in a fixed priority: language panel, then rate prompt
-        // (handled as a No), then exit dialog. With nothing open it calls btn_Exit, so a second
-        // press dismisses the dialog rather than quitting.
+        // The back key closes panels in a fixed priority: the open shop (which closes itself),
+        // language panel, then rate prompt (handled as a No), then exit dialog. With nothing open
+        // it calls btn_Exit, so a second press dismisses the dialog rather than quitting.
         if (Input.GetKeyDown(KeyCode.Escape)) {
+            if (shopPanel.transform.localScale.x > 0) {
+            } else 
             if (SelectLanguagePanel.activeSelf) {
                 SelectLanguagePanel.SetActive(false);
             } else 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Stationary turret that waits 2 s after activation, plays its start animation, then fires
-/// leftward shots in bursts. Hits interrupt it briefly.
+/// leftward shots in bursts, one shot as each firing phase starts. Hits interrupt it briefly.
 /// </summary>
 public class Turret : MonoBehaviour
 {
@@ -50,7 +50,8 @@ public class Turret : MonoBehaviour
     {
         if(col.transform.tag == "patron" && switchOn == true) {
             // While health is above zero, a hit applies damage only if no hit is already being
-            // handled (isOn). The pause cycle clears isOn.
+            // handled (isOn). The pause cycle clears isOn. The hit that brings health to zero or
+            // below kills the turret.
             if(health > 0) {
                 if (!isOn){
                     pauseOn = true;
@@ -81,7 +82,8 @@ public class Turret : MonoBehaviour
                     anim.SetTrigger("Damage");
                     isOn = true;
                 }
-            }  else {
+            }
+            if(health <= 0) {
                 audioSource.loop = false;
                 audioSource.playOnAwake = false;
                 audioSource.clip = deathTurretAudio;
@@ -165,14 +167,14 @@ public class Turret : MonoBehaviour
                 }
                 else
                 {
+                    // One ball is fired with the attack animation as the firing phase starts, so the
+                    // number of shots does not depend on the frame rate.
                     if (!triggerAttackIsOn)
                     {
                         triggerAttackIsOn = true;
                         anim.SetTrigger("Attack");
+                        Attack();
                     }
-                    // Attack runs every frame of the firing phase. So one burst spawns a ball per
-                    // frame for about 0.5 s, and the count depends on frame rate.
-                    Attack();
                     
                     // The next pause after a burst is 2 s, while a hit shortens it to 0.7 s.
                     pauseTimer = 2f;

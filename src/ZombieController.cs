@@ -137,13 +137,13 @@ public class ZombieController : MonoBehaviour
 	// OfferDirectionSet
 	private void SetGoDirectionOffer() {
 		// Reached 0.7 seconds after SetGoDirection; swaps both direction flags and resumes
-		// walking.
+		// walking, unless the zombie died meanwhile.
 		anim.SetBool ("Arrh", false);
 		
 		goRight = !goRight;
 		goLeft = !goLeft;
 		
-		switchOn = true;
+		switchOn = !isDeath;
 		
 		if (stopper)
 			stopper = false;	

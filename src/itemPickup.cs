@@ -31,7 +31,9 @@ public class itemPickup : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D col)
     {
-        if(col.transform.tag == "Player")
+        // Picked keeps a second overlapping collider (the body or a child) from granting the
+        // pickup or playing its sound again before the Destroy takes effect.
+        if(col.transform.tag == "Player" && Picked == false)
         {
             // The coin sound plays for monet pickups. Every other type uses audioClip.
             if(type != pickupType.monet)
@@ -76,17 +78,17 @@ public class itemPickup : MonoBehaviour
                 }
                 else if (type == pickupType.monet)
                 {
-                    // Coins build up in the "MoneyTemp" pref, starting from 0 if it is unset. This
-                    // branch does not refresh the coin display.
+                    // Coins build up in the "MoneyTemp" pref, starting from 0 if it is unset, and
+                    // the coin display shows the new total.
                     PlayerPrefs.SetInt("MoneyTemp", PlayerPrefs.GetInt("MoneyTemp", 0) + money);
+                    MainGame.game.monetValue.text = PlayerPrefs.GetInt("MoneyTemp", 0).ToString();
                     Debug.Log("GetMONETKA");
                 }
+                Picked = true;
                 Destroy(this.gameObject);
             }
             else
             {
-                // Picked keeps a second overlapping collider from granting the pickup again before
-                // the Destroy takes effect.
                 if(type == pickupType.pistol && Picked == false)
                 {
                     col.transform.GetComponentInParent<Gun>().AddPatrons(GunType.Pistol, pistol);

@@ -72,6 +72,11 @@ public class LevelTests
 		Assert.False(player.grounded);
 		Fixture.Frames(5);
 		Assert.True(player.transform.position.x > x);
+		Touch("PlayerStoper", "Ground");
+		Touch("PlayerStoper", "Zombie");
+		Touch("PlayerStoper", "Zombie", "Exit");
+		Fixture.Frames(1);
+		Assert.True(player.stopper);
 	}
 
 	[Fact]
@@ -213,6 +218,7 @@ public class LevelTests
 		Assert.Equal(80f, player.player.GetHealth());
 		Assert.Equal(0.8f, player.healthBar.size);
 		Touch("Body", "Pickup_monet");
+		Touch("PlayerStoper", "Pickup_monet");
 		Assert.Equal(10, PlayerPrefs.GetInt("MoneyTemp"));
 		Fixture.Frames(1);
 		Assert.Null(Obj("Pickup_monet"));
@@ -266,12 +272,12 @@ public class LevelTests
 		Assert.Null(Obj("TurretFireBall(Clone)"));
 		Fixture.Frames(100);
 		Assert.Contains("Start", turret.anim.triggers);
-		Assert.NotNull(Obj("TurretFireBall(Clone)"));
+		Assert.Single(Engine.Objects, o => o.name == "TurretFireBall(Clone)");
 		Touch("TurretFireBall(Clone)", "Body");
 		Assert.True(player.player.GetHealth() < 100);
 		var gun = player.GetComponent<Gun>();
 		gun.SetWeaponTo(GunType.Shotgun);
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < 3; i++)
 		{
 			Engine.Touch(turret.gameObject, gun.hatchet);
 			Fixture.Frames(40);
@@ -371,7 +377,10 @@ public class LevelTests
 	[Fact]
 	public void G18_PlatformsMoveCarryThePlayerAndFollowTheirWaypoints()
 	{
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 		var player = Level();
+		System.Globalization.CultureInfo.CurrentCulture = culture;
 		var platform = Fixture.Find<Platform>();
 		Touch("Switcher", "Platform");
 		Fixture.Frames(100);
@@ -380,6 +389,7 @@ public class LevelTests
 		Assert.Same(platform.transform, player.transform.parent);
 		var playing = Fixture.Find<PlatformPlaying>();
 		Assert.Equal(2, playing.platform.itemParams.Count);
+		Assert.Equal(0.5f, playing.platform.itemParams[1].pauseValue);
 		Assert.True(playing.boolPlay);
 		Fixture.Frames(10);
 		Assert.True(playing.transform.localPosition.x > 0);
@@ -478,6 +488,6 @@ public class LevelTests
 		Assert.True(ask.saveButton.activeSelf);
 		Engine.Broadcast("OnDrawGizmos");
 		Assert.Equal(800 + 1200, Gizmos.lines.Count);
-		Assert.Equal(new Vector3(-500, -398, 0), Gizmos.lines[0].from);
+		Assert.Equal(new Vector3(-600, -398, 0), Gizmos.lines[0].from);
 	}
 }

@@ -24,9 +24,9 @@ public class MenuTests
 		Assert.Equal(0, PlayerPrefs.GetInt("RateMessageShown"));
 		Assert.True(splash.fullhd_LogoEN.activeSelf && !splash.fullhd_LogoRU.activeSelf && !splash.tablet_LogoEN.activeSelf && !splash.tablet_LogoRU.activeSelf);
 		Assert.True(splash.fullhd_background.activeSelf && !splash.tablet_background.activeSelf);
-		Fixture.Frames(20, 0.5f);
+		Fixture.Frames(2, 0.5f);
 		Assert.Equal("Splash", Fixture.Scene);
-		Fixture.Frames(60, 0.5f);
+		Fixture.Frames(2, 0.5f);
 		Assert.Equal("MenuScene", Fixture.Scene);
 	}
 
@@ -94,7 +94,7 @@ public class MenuTests
 		Fixture.Find<LevelsPage>().btn_w3_LevelPlay(Fixture.Named("Level4").GetComponent<UnityEngine.UI.Text>());
 		Fixture.Frames(1);
 		Assert.Equal("Level_3_4", Fixture.Scene);
-		Assert.Equal((3, 10), (PlayerPrefs.GetInt("SelectedWorld"), PlayerPrefs.GetInt("CurrentLevel")));
+		Assert.Equal((3, 4), (PlayerPrefs.GetInt("SelectedWorld"), PlayerPrefs.GetInt("CurrentLevel")));
 
 		Menu();
 		PlayerPrefs.SetInt("CurrentLevel", 7);
@@ -148,6 +148,10 @@ public class MenuTests
 		Assert.Equal((4, 10), (PlayerPrefs.GetInt("Heart"), PlayerPrefs.GetInt("Money")));
 		shop.closeShop();
 		Assert.Equal(0f, shop.transform.localScale.x);
+		page.btn_shop();
+		Editing.Keys(KeyCode.Escape);
+		Assert.Equal(0f, shop.transform.localScale.x);
+		Assert.False(page.sureExitPanel.activeSelf);
 	}
 
 	[Fact]
@@ -164,10 +168,11 @@ public class MenuTests
 		select.SelectWorld(2);
 		Fixture.Frames(1);
 		Assert.Equal("SelectGameWorld", Fixture.Scene);
-		Assert.Equal((5, 0f, 0), (PlayerPrefs.GetInt("Heart"), PlayerPrefs.GetFloat("Armor"), PlayerPrefs.GetInt("Money")));
+		Assert.Equal(500, PlayerPrefs.GetInt("Money"));
 		select.SelectWorld(3);
 		Fixture.Frames(1);
 		Assert.Equal("Level_3_1", Fixture.Scene);
+		Assert.Equal((5, 0f, 0), (PlayerPrefs.GetInt("Heart"), PlayerPrefs.GetFloat("Armor"), PlayerPrefs.GetInt("Money")));
 		Assert.Equal(3, PlayerPrefs.GetInt("SelectedWorld"));
 		UnityEngine.Engine.LoadScene("SelectGameWorld");
 		Editing.Keys(KeyCode.Escape);
