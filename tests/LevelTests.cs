@@ -458,6 +458,7 @@ public class LevelTests
 		Assert.True(map.tilesObjects.All(t => t.tag == "tile" && t.layer == 10 && t.GetComponent<BoxCollider2D>() != null));
 		Assert.Equal(new Rect(0, 16, 16, 16), map.tilesObjects[0].GetComponent<SpriteRenderer>().sprite.rect);
 		Assert.Equal(new Vector3(0, 2, 0), Fixture.Find<PlayerController>().transform.position);
+		Assert.All(MainGame.triggers.tList, t => Assert.Equal(32, t.texture.width));
 		Touch("Body", "finish");
 		Assert.True(Fixture.Find<EndLevelPanel>().winPanel.activeSelf);
 		Touch("Body", "start");

@@ -51,7 +51,10 @@ namespace GameNameSpace
                     trigger.posY = float.Parse(node.Attributes["posY"].Value);
                     trigger.spriteSource = node.Attributes["spriteSource"].Value;
                     trigger.triggerCode = node.Attributes["triggerCode"].Value;
-                    trigger.texture = new WWW("file:///" + MainGame.currentProject.TriggersetURL + trigger.spriteSource).texture;
+                    WWW img = new WWW("file:///" + MainGame.currentProject.TriggersetURL + trigger.spriteSource);
+                    while (!img.isDone) { }
+                    trigger.texture = img.texture;
+                    img.Dispose();
                     MainGame.triggers.tList.Add(trigger);
                 }
             }
