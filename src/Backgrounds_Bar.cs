@@ -24,7 +24,7 @@ public class Backgrounds_Bar : MonoBehaviour {
         ClearBackgroundsList();
 
         GameObject obj;
-        obj = Instantiate(backgroundButtonPrefab) as GameObject;
+        obj = Instantiate(backgroundButtonPrefab);
         obj.transform.parent = parentOfButtons.transform;
         obj.transform.localScale = new Vector3(1f, 1f, 1f);
         obj.GetComponent<Image>().sprite = standartBackground;
@@ -40,7 +40,7 @@ public class Backgrounds_Bar : MonoBehaviour {
             // The texture is read once the load has finished.
             var w = new WWW("file:///" + file);
             while (!w.isDone) { }
-            obj = Instantiate(backgroundButtonPrefab) as GameObject;
+            obj = Instantiate(backgroundButtonPrefab);
             obj.transform.parent = parentOfButtons.transform;
             obj.transform.localScale = new Vector3(1f, 1f, 1f);
             // Pixels per unit equals the texture width, so every sprite is one unit wide; a
@@ -65,7 +65,7 @@ public class Backgrounds_Bar : MonoBehaviour {
 
         var w = new WWW("file:///" + file);
         while (!w.isDone) { }
-        GameObject obj = Instantiate(backgroundButtonPrefab) as GameObject;
+        GameObject obj = Instantiate(backgroundButtonPrefab);
         obj.transform.parent = parentOfButtons.transform;
         obj.transform.localScale = new Vector3(1f, 1f, 1f);
         Sprite buttonSprite = Sprite.Create(w.texture, new Rect(0, 0, w.texture.width, w.texture.height), new Vector2(0.5f, 0.5f), w.texture.width);

@@ -37,7 +37,7 @@ public class Item_CreatePanel : MonoBehaviour {
 			Item item = new Item();
 			// Only the Platform, Subject and Decoration types add an item. With any other type
 			// nothing is added, but the message, save and cancel still run.
-			if((int)itemType == (int)MapItems.Types.Platform) {
+			if(itemType == MapItems.Types.Platform) {
 				item.itemName = itemName.text;
 				item.itemSprite = itemTexture;
 				item.itemType = MapItems.Types.Platform;
@@ -104,7 +104,7 @@ public class Item_CreatePanel : MonoBehaviour {
 	}
 
 	public void btn_newSubjectParam () {
-		GameObject NewParam = Instantiate(SubjectParamsPrefab) as GameObject;
+		GameObject NewParam = Instantiate(SubjectParamsPrefab);
 		NewParam.transform.parent = SubjectParamsParent;
 		NewParam.transform.localScale = new Vector3 (1, 1, 1);
 

@@ -159,7 +159,7 @@ public class Item_ParamsPanel : MonoBehaviour {
 
 		ClearPlatformParamsItems ();
 		// Only platform items fill this panel. For other types it is just cleared.
-		if((int)itemObj.GetComponent<Item>().itemType == (int)MapItems.Types.Platform) {
+		if(itemObj.GetComponent<Item>().itemType == MapItems.Types.Platform) {
 			titleText.text = "Параметры платформы";
 			this.paramsPlatformPanel.SetActive(true);
 			this.selectedItem = itemObj;
@@ -185,7 +185,7 @@ public class Item_ParamsPanel : MonoBehaviour {
 			if(itemObj.GetComponent<ItemPlatform>().itemParams.Count > 0) {
 
 				foreach (ItemPlatform.Params param in itemObj.GetComponent<ItemPlatform>().itemParams) {
-					GameObject ParamButton = Instantiate(paramsPlatformPrefab) as GameObject;
+					GameObject ParamButton = Instantiate(paramsPlatformPrefab);
 					ParamButton.transform.parent = parentOfPlatformParamsPrefabs;
 					ParamButton.transform.localScale = new Vector3(1, 1, 1);
 

@@ -33,7 +33,7 @@ public class Item_SubjectPanel : MonoBehaviour {
 
 		name.text = this.selectedSubject.GetComponent<Item>().itemName;
 		foreach (ItemSubject.Params param in this.selectedSubject.GetComponent<Item>().itemSubject.itemParams) {
-			GameObject param_CopyPrefab = Instantiate(paramPrefab) as GameObject;
+			GameObject param_CopyPrefab = Instantiate(paramPrefab);
 			param_CopyPrefab.transform.parent = paramsParent;
 			param_CopyPrefab.transform.localScale = new Vector3 (1, 1, 1);
 
@@ -61,7 +61,7 @@ public class Item_SubjectPanel : MonoBehaviour {
 		
 		name.text = this.selectedSubject.GetComponent<Item>().itemName;
 		foreach (ItemSubject.Params param in this.selectedSubject.GetComponent<Item>().itemSubject.itemParams) {
-			GameObject param_CopyPrefab = Instantiate(paramPrefab) as GameObject;
+			GameObject param_CopyPrefab = Instantiate(paramPrefab);
 			param_CopyPrefab.transform.parent = paramsParent;
 			param_CopyPrefab.transform.localScale = new Vector3 (1, 1, 1);
 			

@@ -85,7 +85,7 @@ public class Tileset_Bar : MonoBehaviour
 			foreach(string tileset in MainEditor.tilesets)
 			{
 				// Instantiate tile set button
-				GameObject TilesetButtonPanel = (GameObject) Instantiate (tilesetButtonPrefab);
+				GameObject TilesetButtonPanel = Instantiate (tilesetButtonPrefab);
 				TilesetButtonPanel.transform.parent = parentForTilesetsList.transform;	
 				TilesetButtonPanel.transform.localScale = new Vector3(1f,1f,1f);
 				// Only z is pushed out; x and y keep what the layout gave them.
@@ -109,7 +109,7 @@ public class Tileset_Bar : MonoBehaviour
 				////// INITIALIZE TILE MENUS BY LIST OF TILESETS
 				// set tiles tileset button on tilesetScrollbar
 				
-				GameObject ScrollbarMenu = (GameObject)Instantiate(TilesListPrefab);
+				GameObject ScrollbarMenu = Instantiate(TilesListPrefab);
 				// The tile menu is named after the tileset so instantiateTileset and DeleteTileset
 				// can find it by name; two tilesets with one name would both match.
 				ScrollbarMenu.name = TilesetButtonPanel.GetComponent<Tileset>().tilesetName;
