@@ -18,7 +18,7 @@ public class MainCursor : MonoBehaviour
     /// (scale), then End (unparent), then back to Wait. Each step runs at most once per frame, in
     /// the order Scrolling checks them.
     /// </summary>
-    private ScrollStates ScrollState = 0;
+    private ScrollStates ScrollState = ScrollStates.ScrollWait;
 
     public Text currentTileNumText;
 
@@ -119,23 +119,23 @@ public class MainCursor : MonoBehaviour
 
         // Collider types 0 to 4 each have an icon. Any other value leaves the previous icon on the
         // panel.
-        if (selectedBrush.colliderType == 0)
+        if (selectedBrush.colliderType == (int)ColliderTypesCont.nocollider)
         {
             MainEditor.tilesetBar.ColliderTypeImage.sprite = ColliderTypeZero;
         }
-        else if (selectedBrush.colliderType == 1)
+        else if (selectedBrush.colliderType == (int)ColliderTypesCont.left)
         {
             MainEditor.tilesetBar.ColliderTypeImage.sprite = ColliderTypeOne;
         }
-        else if (selectedBrush.colliderType == 2)
+        else if (selectedBrush.colliderType == (int)ColliderTypesCont.right)
         {
             MainEditor.tilesetBar.ColliderTypeImage.sprite = ColliderTypeTwo;
         }
-        else if (selectedBrush.colliderType == 3)
+        else if (selectedBrush.colliderType == (int)ColliderTypesCont.box)
         {
             MainEditor.tilesetBar.ColliderTypeImage.sprite = ColliderTypeThree;
         }
-        else if (selectedBrush.colliderType == 4)
+        else if (selectedBrush.colliderType == (int)ColliderTypesCont.top)
         {
             MainEditor.tilesetBar.ColliderTypeImage.sprite = ColliderTypeFour;
         }
@@ -333,7 +333,7 @@ public class MainCursor : MonoBehaviour
                         transObject.gameObject.GetComponent<Tile>().TileNum = -1;
                         transObject.gameObject.GetComponent<SpriteRenderer>().sprite = MainEditor.cameraController.FakeTile.GetComponent<Tile>().TileImg;
 
-                        transObject.gameObject.GetComponent<Tile>().colliderType = 0;
+                        transObject.gameObject.GetComponent<Tile>().colliderType = (int)ColliderTypesCont.nocollider;
 
                         transObject.gameObject.GetComponent<Tile>().propSlipperiness = "NoSlipperiness";
                     }
@@ -538,41 +538,28 @@ public class MainCursor : MonoBehaviour
     //////////////////////////////////////////////////////////////
     public void HandTouched()
     {
-        // Since flag is a local set to false, the nested check always passes. The press setup
-        // therefore runs on every mouse-down frame.
-        bool flag = false;
-
         if (isMouseDownOnGamePanel)
         {
             if (Input.GetMouseButtonDown(0))
             {
-                {
-                    if (flag == false)
-                    {
-                        flag = true;
+                // Characters and triggers are made children of the items root for the drag, so
+                // moving parentItems below carries all three together. Mouse-up detaches them
+                // again.
+                parentCharacters.parent = parentItems;
+                parentTriggers.parent = parentItems;
 
-                        // Characters and triggers are made children of the items root for the
-                        // drag, so moving parentItems below carries all three together. Mouse-up
-                        // detaches them again.
-                        parentCharacters.parent = parentItems;
-                        parentTriggers.parent = parentItems;
+                // The grab point and the start positions are recorded once at press. Each later
+                // frame places the map at start + (current mouse - grab point), so rounding does
+                // not build up. For example, grabbing at (2,3) and dragging to (5,1) moves the map
+                // by (3,-2) from where it started.
+                startPos = MainEditor.mainCamera.ScreenToWorldPoint(Input.mousePosition);
 
-                        // The grab point and the start positions are recorded once at press. Each
-                        // later frame places the map at start + (current mouse - grab point), so
-                        // rounding does not build up. For example, grabbing at (2,3) and dragging
-                        // to (5,1) moves the map by (3,-2) from where it started.
-                        startPos = MainEditor.mainCamera.ScreenToWorldPoint(Input.mousePosition);
-
-                        startMapPos = MainEditor.cameraController.Map.transform.position;
-                        startItemsPos = parentItems.position;
-                    }
-                }
+                startMapPos = MainEditor.cameraController.Map.transform.position;
+                startItemsPos = parentItems.position;
             }
 
             if (Input.GetMouseButtonUp(0))
             {
-                flag = false;
-
                 parentCharacters.parent = null;
                 parentTriggers.parent = null;
 

@@ -196,7 +196,7 @@ public class TileMap : MonoBehaviour
                 tempTile.GetComponent<Tile>().TileNum = -1;
                 tempTile.GetComponent<Tile>().TileImg = FakeTile.GetComponent<Tile>().TileImg;
                 tempTile.GetComponent<Tile>().TilePosition = tempTile.transform.localPosition;
-                tempTile.GetComponent<Tile>().colliderType = 0;
+                tempTile.GetComponent<Tile>().colliderType = (int)ColliderTypesCont.nocollider;
 
                 MainEditor.tilesCreated.Add(tempTile);
             }
@@ -355,7 +355,7 @@ public class TileMap : MonoBehaviour
                         tempTile.GetComponent<Tile>().TileNum = -1;
                         tempTile.GetComponent<Tile>().TileImg = FakeTile.GetComponent<Tile>().TileImg;
                         tempTile.GetComponent<Tile>().TilePosition = tempTile.transform.localPosition;
-                        tempTile.GetComponent<Tile>().colliderType = 0;
+                        tempTile.GetComponent<Tile>().colliderType = (int)ColliderTypesCont.nocollider;
 
                         MainEditor.tilesCreated.Add(tempTile);
                     }
@@ -397,7 +397,7 @@ public class TileMap : MonoBehaviour
                         tempTile.GetComponent<Tile>().TileNum = -1;
                         tempTile.GetComponent<Tile>().TileImg = FakeTile.GetComponent<Tile>().TileImg;
                         tempTile.GetComponent<Tile>().TilePosition = tempTile.transform.localPosition;
-                        tempTile.GetComponent<Tile>().colliderType = 0;
+                        tempTile.GetComponent<Tile>().colliderType = (int)ColliderTypesCont.nocollider;
 
                         MainEditor.tilesCreated.Add(tempTile);
                     }

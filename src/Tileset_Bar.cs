@@ -122,8 +122,7 @@ public class Tileset_Bar : MonoBehaviour
 
 				TilesetButtonPanel.GetComponent<TilesetButton>().parentForTileButtons = ScrollbarMenu;
 
-				Tileset tempTileset = TilesetButtonPanel.GetComponent<Tileset>();
-				instantiateTileset(tempTileset);
+				instantiateTileset(TilesetButtonPanel.GetComponent<Tileset>());
 
 				// Reopens the tileset last used in the project; with no match none is selected.
 				if(MainEditor.currentProject.LastTilesetName == TilesetButtonPanel.GetComponent<Tileset>().tilesetName){
