@@ -11,7 +11,7 @@ public class CameraController : MonoBehaviour {
     public GameObject FakeTile;
 
 // ------------------------------------------------
-    private void CameraMouseControll()
+    private void CameraMouseControl()
     {
 
         // Brush and Eraser act only while the left button is held; Hand and Move are called every
@@ -221,7 +221,7 @@ public class CameraController : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         // Mouse tools run before shortcuts, so a tool change takes effect from the next frame.
-        CameraMouseControll();
+        CameraMouseControl();
         HotKeys();
 	}
 

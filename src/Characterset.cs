@@ -28,16 +28,16 @@ public class Characterset : MonoBehaviour {
         // ---------- Character element Create -------
         MainEditor.currentCharacterset.characters.ForEach( (Character obj) => 
         {
-            System.Xml.XmlElement tile_el = xDoc.CreateElement("Character");
+            System.Xml.XmlElement characterElement = xDoc.CreateElement("Character");
 
-            tile_el.SetAttribute("Name", obj.Name);
-            tile_el.SetAttribute("spriteSource", obj.spriteSource);
+            characterElement.SetAttribute("Name", obj.Name);
+            characterElement.SetAttribute("spriteSource", obj.spriteSource);
 
-            tile_el.SetAttribute("health", obj.health.ToString());
-            tile_el.SetAttribute("level", obj.level.ToString());
-            tile_el.SetAttribute("power", obj.power.ToString());
+            characterElement.SetAttribute("health", obj.health.ToString());
+            characterElement.SetAttribute("level", obj.level.ToString());
+            characterElement.SetAttribute("power", obj.power.ToString());
 
-            rootElement.AppendChild(tile_el);
+            rootElement.AppendChild(characterElement);
         }
         );
         // -------------------------------------------
@@ -68,25 +68,25 @@ public class Characterset : MonoBehaviour {
             {
                 // Reads children of each top level node; each is read as a Character, and a
                 // missing attribute throws.
-                foreach (System.Xml.XmlNode Child_node in node.ChildNodes)
+                foreach (System.Xml.XmlNode childNode in node.ChildNodes)
                 {
-                    Character newCharater = new Character();
+                    Character newCharacter = new Character();
 
-                    newCharater.Name = Child_node.Attributes["Name"].Value;
-                    newCharater.spriteSource = Child_node.Attributes["spriteSource"].Value;
+                    newCharacter.Name = childNode.Attributes["Name"].Value;
+                    newCharacter.spriteSource = childNode.Attributes["spriteSource"].Value;
                     // spriteSource is stored relative, starting with "/", so it is joined to the
                     // characterset folder.
-                    WWW www = new WWW("file:///" + MainEditor.currentProject.CharactersetsURL + newCharater.spriteSource);
+                    WWW www = new WWW("file:///" + MainEditor.currentProject.CharactersetsURL + newCharacter.spriteSource);
                     while (!www.isDone) { }
-                    newCharater.texture = www.texture;
+                    newCharacter.texture = www.texture;
                     www.Dispose();
                     
                     // Stats are parsed as integers, so a saved value such as 2.5 would throw here.
-                    newCharater.health = int.Parse(Child_node.Attributes["health"].Value);
-                    newCharater.level = int.Parse(Child_node.Attributes["level"].Value);
-                    newCharater.power = int.Parse(Child_node.Attributes["power"].Value);
+                    newCharacter.health = int.Parse(childNode.Attributes["health"].Value);
+                    newCharacter.level = int.Parse(childNode.Attributes["level"].Value);
+                    newCharacter.power = int.Parse(childNode.Attributes["power"].Value);
 
-                    characters.Add(newCharater);
+                    characters.Add(newCharacter);
                 }
             }
             // ------ Show Loaded characters ------

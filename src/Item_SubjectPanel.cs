@@ -33,15 +33,15 @@ public class Item_SubjectPanel : MonoBehaviour {
 
 		name.text = this.selectedSubject.GetComponent<Item>().itemName;
 		foreach (ItemSubject.Params param in this.selectedSubject.GetComponent<Item>().itemSubject.itemParams) {
-			GameObject param_CopyPrefab = Instantiate(paramPrefab);
-			param_CopyPrefab.transform.parent = paramsParent;
-			param_CopyPrefab.transform.localScale = new Vector3 (1, 1, 1);
+			GameObject paramRow = Instantiate(paramPrefab);
+			paramRow.transform.parent = paramsParent;
+			paramRow.transform.localScale = new Vector3 (1, 1, 1);
 
-			param_CopyPrefab.GetComponent<ItemSubject_paramPrefab>().num = param.num;
-			param_CopyPrefab.GetComponent<ItemSubject_paramPrefab>().IF_key.text = param.key;
-			param_CopyPrefab.GetComponent<ItemSubject_paramPrefab>().IF_value.text = param.value;
+			paramRow.GetComponent<ItemSubject_paramPrefab>().num = param.num;
+			paramRow.GetComponent<ItemSubject_paramPrefab>().IF_key.text = param.key;
+			paramRow.GetComponent<ItemSubject_paramPrefab>().IF_value.text = param.value;
 		
-			this.loadedParams.Add(param_CopyPrefab);
+			this.loadedParams.Add(paramRow);
 		}
 	}
 	/// <summary>
@@ -61,23 +61,23 @@ public class Item_SubjectPanel : MonoBehaviour {
 		
 		name.text = this.selectedSubject.GetComponent<Item>().itemName;
 		foreach (ItemSubject.Params param in this.selectedSubject.GetComponent<Item>().itemSubject.itemParams) {
-			GameObject param_CopyPrefab = Instantiate(paramPrefab);
-			param_CopyPrefab.transform.parent = paramsParent;
-			param_CopyPrefab.transform.localScale = new Vector3 (1, 1, 1);
+			GameObject paramRow = Instantiate(paramPrefab);
+			paramRow.transform.parent = paramsParent;
+			paramRow.transform.localScale = new Vector3 (1, 1, 1);
 			
-			param_CopyPrefab.GetComponent<ItemSubject_paramPrefab>().num = param.num;
-			param_CopyPrefab.GetComponent<ItemSubject_paramPrefab>().IF_key.text = param.key;
-			param_CopyPrefab.GetComponent<ItemSubject_paramPrefab>().IF_key.enabled = false;
-			param_CopyPrefab.GetComponent<ItemSubject_paramPrefab>().IF_value.text = param.value;
+			paramRow.GetComponent<ItemSubject_paramPrefab>().num = param.num;
+			paramRow.GetComponent<ItemSubject_paramPrefab>().IF_key.text = param.key;
+			paramRow.GetComponent<ItemSubject_paramPrefab>().IF_key.enabled = false;
+			paramRow.GetComponent<ItemSubject_paramPrefab>().IF_value.text = param.value;
 
-			this.loadedParams.Add(param_CopyPrefab);
+			this.loadedParams.Add(paramRow);
 		}
 	}
 
 	public void btn_ApplyToExisting () {
-		foreach (GameObject item_obj in MainEditor.itemsCreated) {
-			if(item_obj.GetComponent<Item>().itemSubject.itemParams.Count > 0 && item_obj.GetComponent<Item>().itemName == selectedSubject.GetComponent<Item>().itemName) {
-				foreach (ItemSubject.Params param in item_obj.GetComponent<Item>().itemSubject.itemParams) {
+		foreach (GameObject itemObject in MainEditor.itemsCreated) {
+			if(itemObject.GetComponent<Item>().itemSubject.itemParams.Count > 0 && itemObject.GetComponent<Item>().itemName == selectedSubject.GetComponent<Item>().itemName) {
+				foreach (ItemSubject.Params param in itemObject.GetComponent<Item>().itemSubject.itemParams) {
 					// Each placed param is matched by its num, used as an index into the selected
 					// subject's list. So num must stay a valid index there.
 					param.value = selectedSubject.GetComponent<Item>().itemSubject.itemParams[param.num].value;

@@ -39,11 +39,11 @@ public class Itemset : MonoBehaviour {
         XmlFile.InsertBefore(XmlDec, XmlFile.DocumentElement);
         XmlFile.AppendChild(Document);
 
-        XmlElement Itemset = XmlFile.CreateElement("Itemset");
+        XmlElement itemsetElement = XmlFile.CreateElement("Itemset");
 
-        foreach (Item i in itemset)
+        foreach (Item item in itemset)
         {
-            XmlElement key = XmlFile.CreateElement("item");
+            XmlElement itemElement = XmlFile.CreateElement("item");
 
             if (!System.IO.Directory.Exists(MainEditor.currentProject.ItemsetURL + "/Images"))
             {
@@ -52,39 +52,39 @@ public class Itemset : MonoBehaviour {
 
             // An item whose source is already the project-relative path is not copied again; a new
             // item's image replaces any file left under its name.
-            if (i.itemImgSource != "/Images/" + i.itemName + ".png"){
+            if (item.itemImgSource != "/Images/" + item.itemName + ".png"){
 
-                System.IO.File.Copy(i.itemImgSource, MainEditor.currentProject.ItemsetURL + "/Images/" + i.itemName + ".png", true);
+                System.IO.File.Copy(item.itemImgSource, MainEditor.currentProject.ItemsetURL + "/Images/" + item.itemName + ".png", true);
 
                 // From here on the source is relative to ItemsetURL; AddItem prefixes ItemsetURL
                 // when it loads the texture.
-                i.itemImgSource = "/Images/" + i.itemName + ".png";
+                item.itemImgSource = "/Images/" + item.itemName + ".png";
             }
 
-            key.SetAttribute("name", i.itemName);
+            itemElement.SetAttribute("name", item.itemName);
 
-            key.SetAttribute("imgSource", i.itemImgSource);
+            itemElement.SetAttribute("imgSource", item.itemImgSource);
 
-            key.SetAttribute("type", i.itemType.ToString());
+            itemElement.SetAttribute("type", item.itemType.ToString());
 
             // Only subject items carry params; the params of other types are not written.
-            if (i.itemType == MapItems.Types.Subject)
+            if (item.itemType == MapItems.Types.Subject)
             {
-                foreach (ItemSubject.Params p in i.itemSubject.itemParams)
+                foreach (ItemSubject.Params p in item.itemSubject.itemParams)
                 {
-                    XmlElement xpram = XmlFile.CreateElement("param");
-                    xpram.SetAttribute("key", p.key);
-                    xpram.SetAttribute("value", p.value);
-                    xpram.SetAttribute("num", p.num.ToString());
+                    XmlElement paramElement = XmlFile.CreateElement("param");
+                    paramElement.SetAttribute("key", p.key);
+                    paramElement.SetAttribute("value", p.value);
+                    paramElement.SetAttribute("num", p.num.ToString());
 
-                    key.AppendChild(xpram);
+                    itemElement.AppendChild(paramElement);
                 }
             }
 
-            Itemset.AppendChild(key);
+            itemsetElement.AppendChild(itemElement);
         }
 
-       Document.AppendChild(Itemset);
+       Document.AppendChild(itemsetElement);
 
         Debug.Log(XmlFile.OuterXml);
         
@@ -107,43 +107,43 @@ public class Itemset : MonoBehaviour {
 
             foreach (XmlNode doc in Document)
             {   
-                foreach (XmlNode itmst in doc.ChildNodes)
+                foreach (XmlNode itemsetNode in doc.ChildNodes)
                 {
-                    foreach (XmlNode i in itmst.ChildNodes) {
+                    foreach (XmlNode itemNode in itemsetNode.ChildNodes) {
 
                         Item loadedItem = new Item();
 
-                        loadedItem.itemName = i.Attributes["name"].Value;
-                        loadedItem.itemImgSource = i.Attributes["imgSource"].Value;
+                        loadedItem.itemName = itemNode.Attributes["name"].Value;
+                        loadedItem.itemImgSource = itemNode.Attributes["imgSource"].Value;
 
                         // A type string matching none of the three names leaves itemType at its
                         // default value.
-                        string types = i.Attributes["type"].Value;
+                        string type = itemNode.Attributes["type"].Value;
 
-                        if (types == MapItems.Types.Platform.ToString())
+                        if (type == MapItems.Types.Platform.ToString())
                         {
                             loadedItem.itemType = MapItems.Types.Platform;
                         }
-                        else if(types == MapItems.Types.Decoration.ToString())
+                        else if(type == MapItems.Types.Decoration.ToString())
                         {
                             loadedItem.itemType = MapItems.Types.Decoration;
                         }
-                        else if (types == MapItems.Types.Subject.ToString())
+                        else if (type == MapItems.Types.Subject.ToString())
                         {
                             loadedItem.itemType = MapItems.Types.Subject;
                         }
 
                         if (loadedItem.itemType == MapItems.Types.Subject)
                         {
-                            foreach (XmlNode par in i.ChildNodes)
+                            foreach (XmlNode paramNode in itemNode.ChildNodes)
                             {
                                 ItemSubject.Params p = new ItemSubject.Params();
 
-                                p.key = par.Attributes["key"].Value;
-                                p.value = par.Attributes["value"].Value;
+                                p.key = paramNode.Attributes["key"].Value;
+                                p.value = paramNode.Attributes["value"].Value;
                                 // int.Parse throws on a missing or non-numeric num, which stops
                                 // loading at that item.
-                                p.num = int.Parse(par.Attributes["num"].Value);
+                                p.num = int.Parse(paramNode.Attributes["num"].Value);
 
                                 loadedItem.itemSubject.itemParams.Add(p);
                             }

@@ -24,30 +24,30 @@ public class Itemset_Bar : MonoBehaviour {
 
     public void AddItem(Item inputItem)
     {
-        // If itemType matches none of the three branches, objItem stays null and Instantiate
+        // If itemType matches none of the three branches, itemPrefab stays null and Instantiate
         // fails.
-        GameObject objItem = null;
+        GameObject itemPrefab = null;
 
-        if (inputItem.itemType == MapItems.Types.Platform) { objItem = itemPlatformPrefab; }
-        else if (inputItem.itemType == MapItems.Types.Subject) { objItem = itemSubjectPrefab; }
-        else if (inputItem.itemType == MapItems.Types.Decoration) { objItem = itemDecorationPrefab; }
+        if (inputItem.itemType == MapItems.Types.Platform) { itemPrefab = itemPlatformPrefab; }
+        else if (inputItem.itemType == MapItems.Types.Subject) { itemPrefab = itemSubjectPrefab; }
+        else if (inputItem.itemType == MapItems.Types.Decoration) { itemPrefab = itemDecorationPrefab; }
         
-        GameObject newPlatform = Instantiate(objItem, Vector3.zero, Quaternion.identity);
-        newPlatform.transform.parent = parentOfItems.transform;
+        GameObject newButton = Instantiate(itemPrefab, Vector3.zero, Quaternion.identity);
+        newButton.transform.parent = parentOfItems.transform;
 
-        newPlatform.GetComponent<Item>().itemName = inputItem.itemName;
-        newPlatform.GetComponent<Item>().itemType = inputItem.itemType;
-        newPlatform.GetComponent<Item>().itemImgSource = inputItem.itemImgSource;
+        newButton.GetComponent<Item>().itemName = inputItem.itemName;
+        newButton.GetComponent<Item>().itemType = inputItem.itemType;
+        newButton.GetComponent<Item>().itemImgSource = inputItem.itemImgSource;
 
 
         if(inputItem.itemType == MapItems.Types.Subject)
         {
-            newPlatform.GetComponent<Item>().itemSubject = inputItem.itemSubject;
+            newButton.GetComponent<Item>().itemSubject = inputItem.itemSubject;
         }
 
         if (inputItem.itemSprite != null)
         {
-            newPlatform.GetComponent<Item>().itemSprite = inputItem.itemSprite;
+            newButton.GetComponent<Item>().itemSprite = inputItem.itemSprite;
         }
         else
         {
@@ -57,7 +57,7 @@ public class Itemset_Bar : MonoBehaviour {
             WWW www = new WWW("file:///" + MainEditor.currentProject.ItemsetURL + inputItem.itemImgSource);
             while (!www.isDone) { }
             inputItem.itemSprite = www.texture;
-            newPlatform.GetComponent<Item>().itemSprite = inputItem.itemSprite;
+            newButton.GetComponent<Item>().itemSprite = inputItem.itemSprite;
             www.Dispose();
         }
         
@@ -67,28 +67,28 @@ public class Itemset_Bar : MonoBehaviour {
 
         if (inputItem.itemType == MapItems.Types.Platform)
         {
-            newPlatform.GetComponent<btn_ItemPlatformPrefab>().image.sprite = sprite;
-            newPlatform.GetComponent<btn_ItemPlatformPrefab>().name.text = inputItem.itemName;
+            newButton.GetComponent<btn_ItemPlatformPrefab>().image.sprite = sprite;
+            newButton.GetComponent<btn_ItemPlatformPrefab>().name.text = inputItem.itemName;
         }
         else if (inputItem.itemType == MapItems.Types.Subject)
         {
-            newPlatform.GetComponent<btn_ItemSubjectPrefab>().image.sprite = sprite;
-            newPlatform.GetComponent<btn_ItemSubjectPrefab>().name.text = inputItem.itemName;
+            newButton.GetComponent<btn_ItemSubjectPrefab>().image.sprite = sprite;
+            newButton.GetComponent<btn_ItemSubjectPrefab>().name.text = inputItem.itemName;
         }
         else if (inputItem.itemType == MapItems.Types.Decoration)
         {
-            newPlatform.GetComponent<btn_ItemDecorationPrefab>().image.sprite = sprite;
-            newPlatform.GetComponent<btn_ItemDecorationPrefab>().name.text = inputItem.itemName;
+            newButton.GetComponent<btn_ItemDecorationPrefab>().image.sprite = sprite;
+            newButton.GetComponent<btn_ItemDecorationPrefab>().name.text = inputItem.itemName;
         }
 
         // Reset after reparenting, since the parent's scale can change the new button's local
         // scale.
-        newPlatform.transform.localScale = new Vector3(1, 1, 1);
+        newButton.transform.localScale = new Vector3(1, 1, 1);
 
         // The lambda captures this button, so each click selects its own item.
-        newPlatform.GetComponent<Button>().onClick.AddListener(() => { MainEditor.mainCursor.SelectItem(newPlatform); });
+        newButton.GetComponent<Button>().onClick.AddListener(() => { MainEditor.mainCursor.SelectItem(newButton); });
 
-        MainEditor.currentItemset.itemset.Add(newPlatform.GetComponent<Item>());
+        MainEditor.currentItemset.itemset.Add(newButton.GetComponent<Item>());
 
         // Every added item saves the whole item set to disk.
         MainEditor.currentItemset.SaveItemset();
@@ -138,21 +138,21 @@ public class Itemset_Bar : MonoBehaviour {
 
         for (int i = 0; i <= MapItems.Names.Length - 1; i++)
         {
-            GameObject newItem = Instantiate(buttonItemTypePrefab);
-            newItem.transform.parent = parentOfTypesItems.transform;
-            newItem.transform.localScale = new Vector3(1, 1, 1);
+            GameObject typeButton = Instantiate(buttonItemTypePrefab);
+            typeButton.transform.parent = parentOfTypesItems.transform;
+            typeButton.transform.localScale = new Vector3(1, 1, 1);
 
-            newItem.GetComponent<typeItemButtonChecking>().typeName.text = MapItems.Names[i];
+            typeButton.GetComponent<typeItemButtonChecking>().typeName.text = MapItems.Names[i];
 
-            newItem.GetComponent<typeItemButtonChecking>().type = (MapItems.Types)i;
+            typeButton.GetComponent<typeItemButtonChecking>().type = (MapItems.Types)i;
 
-            itemOnBar[i] = newItem;
+            itemOnBar[i] = typeButton;
 
             // Marks the type already chosen in the create panel so the selection shows again when
             // the panel reopens.
-            if (newItem.GetComponent<typeItemButtonChecking>().type == MainEditor.itemCreatePanel.itemType)
+            if (typeButton.GetComponent<typeItemButtonChecking>().type == MainEditor.itemCreatePanel.itemType)
             {
-                newItem.GetComponent<typeItemButtonChecking>().selectItem();
+                typeButton.GetComponent<typeItemButtonChecking>().selectItem();
             }
         }
     }

@@ -23,13 +23,13 @@ public class LevelManager : MonoBehaviour
             // LevelList itself still keeps the destroyed entries.
             if (LevelList.Count > 0) { ClearLevelsList(); MainEditor.currentProject.Levels.Clear(); }
 
-            foreach (string i in Directory.GetFiles(MainEditor.currentProject.LevelsURL))
+            foreach (string levelFile in Directory.GetFiles(MainEditor.currentProject.LevelsURL))
             {
                 GameObject newBtn = Instantiate(levelButtonPrefab);
                 newBtn.transform.parent = parentLevelList.transform;
                 newBtn.transform.localScale = new Vector3(1, 1, 1);
 
-                newBtn.GetComponent<LevelButton>().LevelURL = i;
+                newBtn.GetComponent<LevelButton>().LevelURL = levelFile;
 
                 // The label is "LEVEL #" followed by the file name without extension, for example
                 // "3.xml" shows as "LEVEL #3".
@@ -38,7 +38,7 @@ public class LevelManager : MonoBehaviour
                 LevelList.Add(newBtn);
 
                 // Add in currentProject Levels
-                MainEditor.currentProject.Levels.Add(i);
+                MainEditor.currentProject.Levels.Add(levelFile);
             }   
         }
     }
@@ -47,9 +47,9 @@ public class LevelManager : MonoBehaviour
     {
         if (LevelList.Count > 0)
         {
-            foreach (GameObject i in LevelList)
+            foreach (GameObject levelButton in LevelList)
             {
-                Destroy(i);
+                Destroy(levelButton);
             }
 
         }

@@ -69,7 +69,7 @@ public class PlatformParamButton : MonoBehaviour {
         // Select runs before the swap so this row becomes selectedParam and the platform is moved
         // to its waypoint.
         Select();
-        SwapButtons(int.Parse(itemNum.text), "UP");
+        SwapParams(int.Parse(itemNum.text), "UP");
         // Reloading the panel rebuilds the rows so their order and itemNum values follow the
         // swapped list.
         MainEditor.itemParamsPanel.LoadItemParams(MainEditor.itemParamsPanel.selectedItem);
@@ -77,7 +77,7 @@ public class PlatformParamButton : MonoBehaviour {
     public void btn_DownInHierarchy()
     {
         Select();
-        SwapButtons(int.Parse(itemNum.text), "DOWN");
+        SwapParams(int.Parse(itemNum.text), "DOWN");
         MainEditor.itemParamsPanel.LoadItemParams(MainEditor.itemParamsPanel.selectedItem);
     }
     public void btn_Delete()
@@ -112,27 +112,27 @@ public class PlatformParamButton : MonoBehaviour {
     /// Swaps one entry with its neighbour and rewrites both num fields so each entry's num stays
     /// equal to its index; moving the first up or the last down does nothing.
     /// </summary>
-    private void SwapButtons(int selectButton ,string UpOrDown)
+    private void SwapParams(int index ,string UpOrDown)
     {
-        ItemPlatform.Params tempButton = MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton];
+        ItemPlatform.Params swapped = MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index];
        if (UpOrDown == "UP")
        {
-           if (selectButton - 1 != -1)
+           if (index - 1 != -1)
            {
-               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton] = MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton - 1];
-               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton - 1] = tempButton;
-               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton].num = selectButton;
-               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton - 1].num = selectButton - 1;
+               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index] = MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index - 1];
+               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index - 1] = swapped;
+               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index].num = index;
+               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index - 1].num = index - 1;
            }
        }
        else if (UpOrDown == "DOWN")
        {
-           if (selectButton + 1 != MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams.Count)
+           if (index + 1 != MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams.Count)
            {
-               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton] = MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton + 1];
-               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton + 1] = tempButton;
-               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton].num = selectButton;
-               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[selectButton + 1].num = selectButton + 1;
+               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index] = MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index + 1];
+               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index + 1] = swapped;
+               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index].num = index;
+               MainEditor.itemParamsPanel.selectedItem.GetComponent<ItemPlatform>().itemParams[index + 1].num = index + 1;
            }
        }
     }

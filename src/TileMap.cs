@@ -128,7 +128,7 @@ public class TileMap : MonoBehaviour
 
         // The current layer is read before the background list is shown, so the matching tileset
         // tab can be reopened afterwards.
-        MainEditor.Layers t = MainEditor.CurrentLayer;
+        MainEditor.Layers currentLayer = MainEditor.CurrentLayer;
 
         //show current layer
         MainEditor.tilesetBar.btn_BackgorundsList();
@@ -137,19 +137,19 @@ public class TileMap : MonoBehaviour
         if (mapBackground != string.Empty) MainEditor.backgroundsBar.SelectBackgroundFromURI(MainEditor.currentProject.GroundsURL + "/" + mapBackground);
         else MainEditor.backgroundsBar.SelectStandartBackground();
 
-        if (t == MainEditor.Layers.Tile)
+        if (currentLayer == MainEditor.Layers.Tile)
 	    {
 	        MainEditor.tilesetBar.btn_TilesList();
 	    }
-        else if (t == MainEditor.Layers.Item)
+        else if (currentLayer == MainEditor.Layers.Item)
 	    {
 	        MainEditor.tilesetBar.btn_ItemsList();
 	    }
-        else if (t == MainEditor.Layers.Character)
+        else if (currentLayer == MainEditor.Layers.Character)
 	    {
 	        MainEditor.tilesetBar.btn_CharactersList();
 	    }
-        else if (t == MainEditor.Layers.Trigger)
+        else if (currentLayer == MainEditor.Layers.Trigger)
 	    {
 	        MainEditor.tilesetBar.btn_TriggersList();
 	    }
@@ -310,10 +310,10 @@ public class TileMap : MonoBehaviour
         mapSource = "/" + mapName + ".txt";
 
 	    XmlDocument xDoc = new XmlDocument();
-	    XmlDeclaration xDoc1 = xDoc.CreateXmlDeclaration("1.0", "utf-8", null);
-	    XmlElement parentNode0 = xDoc.CreateElement("Document");
-	    xDoc.InsertBefore(xDoc1, xDoc.DocumentElement);
-	    xDoc.AppendChild(parentNode0);
+	    XmlDeclaration xDecl = xDoc.CreateXmlDeclaration("1.0", "utf-8", null);
+	    XmlElement rootElement = xDoc.CreateElement("Document");
+	    xDoc.InsertBefore(xDecl, xDoc.DocumentElement);
+	    xDoc.AppendChild(rootElement);
 
 	    XmlElement parentNode = xDoc.CreateElement("GameMap");
 	    // The single GameMap element is later prepended under the Document root; OpenMapFromXml
@@ -444,36 +444,36 @@ public class TileMap : MonoBehaviour
         }
 
         //Set all items
-        foreach (GameObject Iitem in MainEditor.itemsCreated)
+        foreach (GameObject itemObject in MainEditor.itemsCreated)
         {
             XmlElement childNode = xDoc.CreateElement("Item");
-            childNode.SetAttribute("name", Iitem.GetComponent<Item>().itemName);
-            childNode.SetAttribute("type", Iitem.GetComponent<Item>().itemType.ToString());
-            childNode.SetAttribute("imgSource", Iitem.GetComponent<Item>().itemImgSource);
-            childNode.SetAttribute("posX", Iitem.GetComponent<Item>().itemPosX);
-            childNode.SetAttribute("posY", Iitem.GetComponent<Item>().itemPosY); 
+            childNode.SetAttribute("name", itemObject.GetComponent<Item>().itemName);
+            childNode.SetAttribute("type", itemObject.GetComponent<Item>().itemType.ToString());
+            childNode.SetAttribute("imgSource", itemObject.GetComponent<Item>().itemImgSource);
+            childNode.SetAttribute("posX", itemObject.GetComponent<Item>().itemPosX);
+            childNode.SetAttribute("posY", itemObject.GetComponent<Item>().itemPosY); 
 
             //Save platform params
-            if (Iitem.GetComponent<Item>().itemType == MapItems.Types.Platform)
+            if (itemObject.GetComponent<Item>().itemType == MapItems.Types.Platform)
             {
-                childNode.SetAttribute("loop", Iitem.GetComponent<ItemPlatform>().loop.ToString());
-                childNode.SetAttribute("reverse", Iitem.GetComponent<ItemPlatform>().reverse.ToString());
-                childNode.SetAttribute("startOnTouch", Iitem.GetComponent<ItemPlatform>().startOnTouch.ToString());
+                childNode.SetAttribute("loop", itemObject.GetComponent<ItemPlatform>().loop.ToString());
+                childNode.SetAttribute("reverse", itemObject.GetComponent<ItemPlatform>().reverse.ToString());
+                childNode.SetAttribute("startOnTouch", itemObject.GetComponent<ItemPlatform>().startOnTouch.ToString());
 
-                if (Iitem.GetComponent<ItemPlatform>().itemParams.Count > 0)
+                if (itemObject.GetComponent<ItemPlatform>().itemParams.Count > 0)
                 {
-                    childNode.SetAttribute("posX", Iitem.GetComponent<ItemPlatform>().itemParams[0].xPos.ToString());
-                    childNode.SetAttribute("posY", Iitem.GetComponent<ItemPlatform>().itemParams[0].yPos.ToString());
+                    childNode.SetAttribute("posX", itemObject.GetComponent<ItemPlatform>().itemParams[0].xPos.ToString());
+                    childNode.SetAttribute("posY", itemObject.GetComponent<ItemPlatform>().itemParams[0].yPos.ToString());
                 }
                 else
                 {
-                    childNode.SetAttribute("posX", Iitem.transform.localPosition.x.ToString());
-                    childNode.SetAttribute("posY", Iitem.transform.localPosition.y.ToString());
+                    childNode.SetAttribute("posX", itemObject.transform.localPosition.x.ToString());
+                    childNode.SetAttribute("posY", itemObject.transform.localPosition.y.ToString());
                 }
 
                 // Waypoints are written as Parameter children in list order; OpenMapFromXml adds
                 // them back in document order.
-                foreach (ItemPlatform.Params platformParams in Iitem.GetComponent<ItemPlatform>().itemParams)
+                foreach (ItemPlatform.Params platformParams in itemObject.GetComponent<ItemPlatform>().itemParams)
                 {
                     XmlElement childNodeInChildNode = xDoc.CreateElement("Parameter");
                     childNodeInChildNode.SetAttribute("num", platformParams.num.ToString());
@@ -485,9 +485,9 @@ public class TileMap : MonoBehaviour
                 }
             }
             //Save subject params
-            else if (Iitem.GetComponent<Item>().itemType == MapItems.Types.Subject && Iitem.GetComponent<Item>().itemSubject.itemParams.Count > 0)
+            else if (itemObject.GetComponent<Item>().itemType == MapItems.Types.Subject && itemObject.GetComponent<Item>().itemSubject.itemParams.Count > 0)
             {
-                foreach (ItemSubject.Params param in Iitem.GetComponent<Item>().itemSubject.itemParams)
+                foreach (ItemSubject.Params param in itemObject.GetComponent<Item>().itemSubject.itemParams)
                 {
                     XmlElement childNodeInChildNode = xDoc.CreateElement("SubjectParam");
                     childNodeInChildNode.SetAttribute("key", param.key);
@@ -501,9 +501,9 @@ public class TileMap : MonoBehaviour
         }
         
         //Set all triggers
-        foreach (GameObject triggersCreated  in MainEditor.triggersCreated)
+        foreach (GameObject triggerObject in MainEditor.triggersCreated)
         {
-            Trigger trigger = triggersCreated.GetComponent<Trigger>();
+            Trigger trigger = triggerObject.GetComponent<Trigger>();
             XmlElement childNode = xDoc.CreateElement("Trigger");
             childNode.SetAttribute("Name", trigger.Name);
             childNode.SetAttribute("posX", trigger.posX.ToString());

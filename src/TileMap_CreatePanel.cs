@@ -29,7 +29,7 @@ public class TileMap_CreatePanel : MonoBehaviour
     public void btn_Create()
     {
         //Search уровень с таким же именем
-        int searcLevelName = 0;
+        int sameNameLevels = 0;
         // Levels are matched by file name without extension, so "7.txt" blocks another level named
         // 7.
         string[] levels = Directory.GetFiles(MainEditor.currentProject.LevelsURL);
@@ -37,12 +37,12 @@ public class TileMap_CreatePanel : MonoBehaviour
         {
             if (mapName.text == Path.GetFileNameWithoutExtension(item))
             {
-                searcLevelName++;
+                sameNameLevels++;
             }
         }
         
         //Если уровень с таким же именем не найден то будем создавать
-        if ( searcLevelName == 0)
+        if ( sameNameLevels == 0)
         {
             //Если есть загруженные тайлы то будем создавать
             if (MainEditor.tilesetTypesTilesLoaded.Count > 0)

@@ -113,9 +113,9 @@ public class Tileset : MonoBehaviour
 			if(MainEditor.currentTileset == this)
 			{
 				// Close current tileset all like backgrounds menu
-				MainEditor.tilesetBar.parentOfTiles.All(prentTiles => 
-				{	if(prentTiles.name == tilesetName)
-					{Destroy(prentTiles);}; return true;});
+				MainEditor.tilesetBar.parentOfTiles.All(parentTiles => 
+				{	if(parentTiles.name == tilesetName)
+					{Destroy(parentTiles);}; return true;});
 				
 				// Destroy Button from menu
 				MainEditor.tilesetBar.tilesetsList.All(tset => 

@@ -58,7 +58,7 @@ public class TilesetButton : MonoBehaviour {
 
 
         MainEditor.tilesetBar.panelSettingsTileset.SetActive(true);
-        MainEditor.tilesetSettingsPanel.LoadTileseValuesInTextFields(tilesetName, tilesetSource, tilesetTileWidth, tilesetTileHeight);
+        MainEditor.tilesetSettingsPanel.LoadTilesetValuesInTextFields(tilesetName, tilesetSource, tilesetTileWidth, tilesetTileHeight);
         MainEditor.tilesetSettingsPanel.tilesetSettings = this.GetComponent<Tileset>();
     }
 

@@ -157,7 +157,7 @@ public class Tileset_Bar : MonoBehaviour
 		tilesetAmountTilesOfWidth = tilesetTexture.width / tileWidth;
 		tilesetAmountTilesOfHeight = tilesetTexture.height / tileHeight;
 
-		int _tilenum = 0; // номер тайла
+		int tileNum = 0; // номер тайла
 		
 		// if our tiles in tileset are EXIST. false - if not exists tiles in tileset.
 		bool tilesNotFound = true;
@@ -174,7 +174,7 @@ public class Tileset_Bar : MonoBehaviour
 			// this order.
 			for (int y = 0; y < tilesetAmountTilesOfHeight; y++) {
 				// A cell past the saved tiles (a smaller tile size) is new as well.
-				tilesNotFound = _tilenum >= tileset.tiles.Count;
+				tilesNotFound = tileNum >= tileset.tiles.Count;
 				// clipping our tiles from full tileset
 				Sprite tempSprite = Sprite.Create (tilesetTexture, new Rect (x * tileWidth, y * tileHeight, tileWidth, tileHeight),
 					new Vector2 (0.5f, 0.5f), tileWidth);
@@ -183,7 +183,7 @@ public class Tileset_Bar : MonoBehaviour
 				// create tile in all tile list
 				Tile tempTile = new Tile ();
 				tempTile.TileImg = tempSprite;
-				tempTile.TileNum = _tilenum;
+				tempTile.TileNum = tileNum;
 
 				if (tilesNotFound) {
 					// if tiles NOT EXist - create tiles
@@ -191,10 +191,10 @@ public class Tileset_Bar : MonoBehaviour
 				} else {
 					// if YES - Alive tiles - init this tiles
 					/* Get info about alive tiles */
-					tempTile.colliderType = tileset.tiles[_tilenum].colliderType;
+					tempTile.colliderType = tileset.tiles[tileNum].colliderType;
 					// Saved tiles are looked up by position, so the saved list must be in TileNum
 					// order and at least as long as the grid, or the index throws.
-					tempTile.propSlipperiness = tileset.tiles[_tilenum].propSlipperiness;
+					tempTile.propSlipperiness = tileset.tiles[tileNum].propSlipperiness;
 
 				}
 
@@ -207,7 +207,7 @@ public class Tileset_Bar : MonoBehaviour
 				GameObject newButton = Instantiate (btnPrefab, Vector3.zero, Quaternion.identity);
 				newButton.GetComponent<Image> ().sprite = tempSprite;
 				newButton.GetComponent<Tile> ().TileImg = tempSprite;
-				newButton.GetComponent<Tile> ().TileNum = _tilenum;
+				newButton.GetComponent<Tile> ().TileNum = tileNum;
 
 				// New tiles keep the button prefab's default Tile values instead of saved ones.
 				if (!tilesNotFound) {
@@ -217,9 +217,9 @@ public class Tileset_Bar : MonoBehaviour
 				}
 
 				// set parent позицию для нового созданного тайла в окне менюшки
-				parentOfTiles.All(prentTiles => 
-				{	if(prentTiles.name == TilesetName)
-					{newButton.transform.parent = prentTiles.transform;}; return true;});
+				parentOfTiles.All(parentTiles => 
+				{	if(parentTiles.name == TilesetName)
+					{newButton.transform.parent = parentTiles.transform;}; return true;});
 
 				newButton.GetComponent<RectTransform> ().localScale = new Vector3 (1f, 1f, 1f);
 				tileset.sprites.Add (tempSprite);
@@ -231,7 +231,7 @@ public class Tileset_Bar : MonoBehaviour
 				});
 
 				// Incremented in the inner loop, giving one running number over the whole grid.
-				_tilenum++;
+				tileNum++;
 			}
 		}
 

@@ -20,7 +20,7 @@ public class Tileset_SettingsPanel : MonoBehaviour
 		MainEditor.tilesetSettingsPanel = this;
 	}
 
-	public void LoadTileseValuesInTextFields(string Name, string Source, string TileWidth, string TileHeight) {
+	public void LoadTilesetValuesInTextFields(string Name, string Source, string TileWidth, string TileHeight) {
 		tileset_Title.text = Name;
 		tileset_Name.text = Name;
 		tileset_Source.text = Source;
