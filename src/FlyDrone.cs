@@ -81,7 +81,7 @@ public class FlyDrone : MonoBehaviour
 
 
             // The fireball spawns 1.5 units below the drone and aims itself in its own Start.
-            GameObject create = Instantiate(fireball, new Vector3(transform.position.x, transform.position.y - 1.5f, transform.position.z), Quaternion.identity);
+            Instantiate(fireball, new Vector3(transform.position.x, transform.position.y - 1.5f, transform.position.z), Quaternion.identity);
 
  
         }

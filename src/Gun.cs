@@ -304,7 +304,7 @@ public class Gun : MonoBehaviour {
 				
 				vp_Timer.In(0.05f, delegate {
 					
-					GameObject ammInst = Instantiate(amm, newVect, transform.rotation) as GameObject;
+					GameObject ammInst = Instantiate(amm, newVect, transform.rotation);
 					ammInst.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 					if(playerController.facingRight) {
 						ammInst.GetComponent<Rigidbody2D>().AddForce(new Vector2(speedAmm, 0));
@@ -349,7 +349,7 @@ public class Gun : MonoBehaviour {
 				
 				vp_Timer.In(0.05f, delegate {
 					
-					GameObject ammInst = Instantiate(amm, newVect, transform.rotation) as GameObject;
+					GameObject ammInst = Instantiate(amm, newVect, transform.rotation);
 					ammInst.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 					if(playerController.facingRight) {
 						ammInst.GetComponent<Rigidbody2D>().AddForce(new Vector2(speedAmm, 0));
@@ -361,7 +361,7 @@ public class Gun : MonoBehaviour {
 					// Each delayed shot reads facingRight when it spawns, so turning mid-burst
 					// sends later bullets the other way.
 					vp_Timer.In(0.1f, delegate {
-						GameObject ammInst2 = Instantiate(amm, newVect, transform.rotation) as GameObject;
+						GameObject ammInst2 = Instantiate(amm, newVect, transform.rotation);
 						ammInst2.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 						if(playerController.facingRight) {
 							ammInst2.GetComponent<Rigidbody2D>().AddForce(new Vector2(speedAmm, 0));
@@ -370,7 +370,7 @@ public class Gun : MonoBehaviour {
 						}
 						
 						vp_Timer.In(0.1f, delegate {
-							GameObject ammInst3 = Instantiate(amm, newVect, transform.rotation) as GameObject;
+							GameObject ammInst3 = Instantiate(amm, newVect, transform.rotation);
 							ammInst3.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 							if(playerController.facingRight) {
 								ammInst3.GetComponent<Rigidbody2D>().AddForce(new Vector2(speedAmm, 0));
@@ -413,7 +413,7 @@ public class Gun : MonoBehaviour {
 				
 				vp_Timer.In(0.05f, delegate {
 					
-					GameObject ammInst = Instantiate(amm, newVect, transform.rotation) as GameObject;
+					GameObject ammInst = Instantiate(amm, newVect, transform.rotation);
 					ammInst.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 					if(playerController.facingRight) {
 						ammInst.GetComponent<Rigidbody2D>().AddForce(new Vector2(speedAmm, 0));

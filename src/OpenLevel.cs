@@ -6,9 +6,9 @@ using UnityEngine.SceneManagement;
 
 public class OpenLevel : MonoBehaviour
 {
-    public void LoadLevel(int LevelName)
+    public void LoadLevel(int levelIndex)
     {
-        SceneManager.LoadScene(LevelName);
+        SceneManager.LoadScene(levelIndex);
     }
 
     public void LoadLevel(string LevelName)

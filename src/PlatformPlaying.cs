@@ -44,32 +44,32 @@ public class PlatformPlaying : MonoBehaviour
 		TextAsset	textAsset	=	Resources.Load (path) as TextAsset;
 		xdoc.LoadXml(textAsset.text);//xml 파일 읽기
 		XmlNodeList nodes = xdoc.ChildNodes;
-		foreach (XmlNode node1 in nodes) 
+		foreach (XmlNode root in nodes) 
 		{
-			foreach (XmlNode node2 in node1.ChildNodes) 
+			foreach (XmlNode platformNode in root.ChildNodes) 
 			{
 				// Only second-level elements whose NumOnMap matches this platform are read. A node
 				// without that attribute throws here.
-				if (node2.Attributes["NumOnMap"].Value == GetComponent<Item> ().itemNumOnMap.ToString()) 
+				if (platformNode.Attributes["NumOnMap"].Value == GetComponent<Item> ().itemNumOnMap.ToString()) 
 				{
-					platform.loop = int.Parse (node2.Attributes ["loop"].Value);
-					platform.reverse = int.Parse (node2.Attributes ["reverse"].Value);
-					platform.startOnTouch = int.Parse (node2.Attributes ["startOnTouch"].Value);
+					platform.loop = int.Parse (platformNode.Attributes ["loop"].Value);
+					platform.reverse = int.Parse (platformNode.Attributes ["reverse"].Value);
+					platform.startOnTouch = int.Parse (platformNode.Attributes ["startOnTouch"].Value);
 
 					// Each child element is one waypoint in document order, and list index 0 is
 					// the start position. The "num" attribute is stored but never used for
 					// ordering.
-					foreach (XmlNode node3 in node2) 
+					foreach (XmlNode waypointNode in platformNode) 
 					{
-						ItemPlatform.Params iP = new ItemPlatform.Params (0, 0, 0, 0, 0);
-						iP.num = int.Parse (node3.Attributes ["num"].Value);
+						ItemPlatform.Params waypoint = new ItemPlatform.Params (0, 0, 0, 0, 0);
+						waypoint.num = int.Parse (waypointNode.Attributes ["num"].Value);
 						// The level data writes numbers with a dot, so they are read the same way
 						// whatever the device's locale.
-						iP.xPos = float.Parse (node3.Attributes ["xPos"].Value, System.Globalization.CultureInfo.InvariantCulture);
-						iP.yPos = float.Parse (node3.Attributes ["yPos"].Value, System.Globalization.CultureInfo.InvariantCulture);
-						iP.speedValue = float.Parse (node3.Attributes ["speedValue"].Value, System.Globalization.CultureInfo.InvariantCulture);
-						iP.pauseValue = float.Parse (node3.Attributes ["pauseValue"].Value, System.Globalization.CultureInfo.InvariantCulture);
-						platform.itemParams.Add (iP);
+						waypoint.xPos = float.Parse (waypointNode.Attributes ["xPos"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						waypoint.yPos = float.Parse (waypointNode.Attributes ["yPos"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						waypoint.speedValue = float.Parse (waypointNode.Attributes ["speedValue"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						waypoint.pauseValue = float.Parse (waypointNode.Attributes ["pauseValue"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						platform.itemParams.Add (waypoint);
 					}
 				}
 			}

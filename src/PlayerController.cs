@@ -55,8 +55,8 @@ public class PlayerController : MonoBehaviour
 
 	bool searchGround;
 
-	bool ignorLayersTimer;
-	float ignorLayers = 2;
+	bool ignoreLayersTimer;
+	float ignoreLayersTime = 2;
 
 
 	public bool stopper;
@@ -178,7 +178,6 @@ public class PlayerController : MonoBehaviour
 		{
 			jTime = 0;
 			btn_jump.interactable = false;
-			btn_jump.interactable = false;
 			if (!freeze && grounded) 
 			{			
 
@@ -270,7 +269,7 @@ public class PlayerController : MonoBehaviour
 		death = true;
 		// Layer 18 stops colliding with layers 15–17 and 19–24. These are never re-enabled after
 		// death, unlike in IgnoreLayers, so a pending restore from IgnoreLayers is dropped.
-		ignorLayersTimer = false;
+		ignoreLayersTimer = false;
 		Physics2D.IgnoreLayerCollision (18, 15, true);
 		Physics2D.IgnoreLayerCollision (18, 16, true);
 		Physics2D.IgnoreLayerCollision (18, 17, true);
@@ -300,12 +299,12 @@ public class PlayerController : MonoBehaviour
 		// Any other value leaves them ignored and drops a pending restore.
 		if (finish == 1) 
 		{
-			ignorLayersTimer = true;
-			ignorLayers = 2;
+			ignoreLayersTimer = true;
+			ignoreLayersTime = 2;
 		} 
 		else
 		{
-			ignorLayersTimer = false;
+			ignoreLayersTimer = false;
 		}
 
 	}
@@ -446,17 +445,17 @@ public class PlayerController : MonoBehaviour
 	{
 		jTime += Time.deltaTime;
 
-		if (ignorLayersTimer) 
+		if (ignoreLayersTimer) 
 		{
-			if (ignorLayers > 0)
+			if (ignoreLayersTime > 0)
 			{
-				ignorLayers -= Time.deltaTime;
+				ignoreLayersTime -= Time.deltaTime;
 			}
 			else
 			{
 				print ("Ignor layers disable");
-				ignorLayersTimer = false;
-				ignorLayers = 2;
+				ignoreLayersTimer = false;
+				ignoreLayersTime = 2;
 				Physics2D.IgnoreLayerCollision (18, 15, false);
 				Physics2D.IgnoreLayerCollision (18, 16, false);
 				Physics2D.IgnoreLayerCollision (18, 17, false);
@@ -505,7 +504,7 @@ public class PlayerController : MonoBehaviour
 				if (facingRight) 
 				{
 					// Lerping toward x + 5 with t = deltaTime gives about 5 units per second.
-					transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x + 5, transform.position.y, 1.5f), Time.deltaTime);;
+					transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x + 5, transform.position.y, 1.5f), Time.deltaTime);
 				} 
 				else 
 				{
@@ -547,7 +546,7 @@ public class PlayerController : MonoBehaviour
 			{
 				if (!facingRight) 
 				{
-					transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x - 5, transform.position.y, 1.5f), Time.deltaTime);;
+					transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x - 5, transform.position.y, 1.5f), Time.deltaTime);
 				} 
 				else 
 				{

@@ -8,7 +8,7 @@ public class SawLeftRight : MonoBehaviour
 
     public Vector2 startPos, endPos;
     public bool switchOn;
-    bool toRight;
+    bool toStart;
     [Space]
     [Header("Audio settings:")]
     public AudioSource audioSource;
@@ -30,17 +30,16 @@ public class SawLeftRight : MonoBehaviour
             }
 
             // Within 0.5 units of start, it heads toward end. Within 0.5 of end, it heads back.
-            // Despite its name, toRight == false means moving toward endPos.
             if (transform.position.x - startPos.x < 0.5f && transform.position.x - startPos.x > -0.5f)
             {
-                toRight = false;
+                toStart = false;
             }
             if (transform.position.x - endPos.x < 0.5f && transform.position.x - endPos.x > -0.5f)
             {
-                toRight = true;
+                toStart = true;
             }
 
-            if (toRight == false)
+            if (toStart == false)
             {
                 // Lerp with a factor of deltaTime covers roughly the remaining distance's share
                 // per second, so it slows near each end. That is why the 0.5 window is needed.

@@ -9,7 +9,7 @@ public class SawUpDown : MonoBehaviour
 
     public Vector2 startPos, endPos;
     public bool switchOn;
-    bool toUp;
+    bool toStart;
     [Space]
     [Header("Audio settings:")]
     public AudioSource audioSource;
@@ -27,17 +27,16 @@ public class SawUpDown : MonoBehaviour
                 audioSource.Play();
             }
 
-            // toUp == false means moving toward endPos, whatever the positions are.
             if (transform.position.y - startPos.y < 0.5f && transform.position.y - startPos.y > -0.5f)
             {
-                toUp = false;
+                toStart = false;
             }
             if (transform.position.y - endPos.y < 0.5f && transform.position.y - endPos.y > -0.5f)
             {
-                toUp = true;
+                toStart = true;
             }
 
-            if (toUp == false)
+            if (toStart == false)
             {
                 transform.position = Vector3.Lerp(transform.position, new Vector3(endPos.x, endPos.y, transform.position.z), Time.deltaTime);
             }

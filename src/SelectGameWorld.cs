@@ -67,7 +67,7 @@ public class SelectGameWorld : MonoBehaviour
 	}
 		    
 	//Select World
-    public void SelectWorld(int c)
+    public void SelectWorld(int world)
     {
         effects.loop = false;
         effects.playOnAwake = false;
@@ -76,14 +76,14 @@ public class SelectGameWorld : MonoBehaviour
 
         // Choosing an unlocked world resets lives to 5, armor to 0 and money to 0; a locked one
         // (the same keys and defaults as below) changes nothing.
-        if (PlayerPrefs.GetInt("World" + c + "_locked", c == 1 ? 0 : 1) == 0)
+        if (PlayerPrefs.GetInt("World" + world + "_locked", world == 1 ? 0 : 1) == 0)
         {
             PlayerPrefs.SetInt("Heart", 5);
             PlayerPrefs.SetFloat("Armor", 0);
             PlayerPrefs.SetInt("Money", 0);
         }
 
-		if (c == 1)
+		if (world == 1)
 		{ 
 			// World 1 defaults to unlocked (0), while worlds 2 and 3 default to locked (1). The
 			// same defaults are used in LoadWorlds, so the lock display matches this check.
@@ -95,7 +95,7 @@ public class SelectGameWorld : MonoBehaviour
 				SceneManager.LoadScene ("Level_1_1");
 			}
 		}
-        else if (c == 2)
+        else if (world == 2)
         {
             if (PlayerPrefs.GetInt("World2_locked", 1) == 0)
             {
@@ -105,7 +105,7 @@ public class SelectGameWorld : MonoBehaviour
                 SceneManager.LoadScene("Level_2_1");
             }
         }
-        else if (c == 3)
+        else if (world == 3)
         {
             if (PlayerPrefs.GetInt("World3_locked", 1) == 0)
             {

@@ -23,13 +23,13 @@ public class ShopPanel : MonoBehaviour
         audioSource.clip = buttonClickAudio;
         audioSource.Play();
 
-        int _money = PlayerPrefs.GetInt("Money", 0);
+        int money = PlayerPrefs.GetInt("Money", 0);
 
-        if (_money - 60 >= 0)
+        if (money - 60 >= 0)
         {
 
-            _money -= 60;
-            PlayerPrefs.SetInt("Money", _money);
+            money -= 60;
+            PlayerPrefs.SetInt("Money", money);
             // Hearts start at 3 when never bought, so the first purchase stores 4.
             PlayerPrefs.SetInt("Heart", PlayerPrefs.GetInt("Heart", 3) + 1);
         }
@@ -45,13 +45,13 @@ public class ShopPanel : MonoBehaviour
         audioSource.clip = buttonClickAudio;
         audioSource.Play();
 
-        int _money = PlayerPrefs.GetInt("Money", 0);
+        int money = PlayerPrefs.GetInt("Money", 0);
 
-        if (_money - 60 >= 0)
+        if (money - 60 >= 0)
         {
 
-            _money -= 60;
-            PlayerPrefs.SetInt("Money", _money);
+            money -= 60;
+            PlayerPrefs.SetInt("Money", money);
             // Armor is set to 200 rather than added, so buying again only refills it.
             PlayerPrefs.SetFloat("Armor", 200);
         }

@@ -47,7 +47,7 @@ public class StartPage : MonoBehaviour {
     /// Limits the exit interstitial to one showing for the lifetime of this component, so reopening
     /// the exit dialog does not show another ad.
     /// </summary>
-    private bool interstitalShown = false;
+    private bool interstitialShown = false;
 
     private string androidRatingURL = "http://play.google.com/store/apps/details?id=com.syladex.zombieraidfree";
 
@@ -199,10 +199,10 @@ public class StartPage : MonoBehaviour {
         // none has been shown yet, and the flag is set only when it is actually shown, so a later
         // press can still show it.
         sureExitPanel.SetActive(true);
-        if (AppodealAds.Unity.Api.Appodeal.isLoaded(1) && !interstitalShown)
+        if (AppodealAds.Unity.Api.Appodeal.isLoaded(1) && !interstitialShown)
         {
             AppodealAds.Unity.Api.Appodeal.show(1);
-            interstitalShown = true;
+            interstitialShown = true;
         }
     }
     public void sureExit_btn_Yes()

@@ -19,7 +19,7 @@ public class Turret : MonoBehaviour
     public AudioSource audioSource;
     public AudioClip startTakeoffTurretAudio, damageTurretAudio, deathTurretAudio, fireTurretAudio;
 
-    bool started, pPuaseOn, triggerAttackIsOn, particleOffer,isOn;
+    bool started, pPauseOn, triggerAttackIsOn, particleOffer,isOn;
         
 
     float health = 200f,
@@ -162,7 +162,7 @@ public class Turret : MonoBehaviour
                         }
                         // Pause over: enter the firing phase and arm the 0.5 s burst timer.
                         pauseOn = false;
-                        pPuaseOn = true;
+                        pPauseOn = true;
                     }
                 }
                 else
@@ -178,7 +178,7 @@ public class Turret : MonoBehaviour
                     
                     // The next pause after a burst is 2 s, while a hit shortens it to 0.7 s.
                     pauseTimer = 2f;
-                    if (pPuaseOn)
+                    if (pPauseOn)
                     {
                         if(pPauseTimer > 0)
                         {
@@ -186,7 +186,7 @@ public class Turret : MonoBehaviour
                         }
                         else
                         {
-                            pPuaseOn = false;
+                            pPauseOn = false;
                             pPauseTimer = 0.5f;
                             pauseOn = true;
                             triggerAttackIsOn = false;

@@ -186,8 +186,6 @@ public class ZombieController : MonoBehaviour
 
 	void Update () 
 	{
-		bool check = true;
-
 		if (goDeathTimer) {
 			if (deathTimer > 0)
 				deathTimer -= Time.deltaTime;
@@ -220,7 +218,7 @@ public class ZombieController : MonoBehaviour
 			}
 		}
 
-		if (switchOn == check && isDeath != check) {
+		if (switchOn && !isDeath) {
 			if (!attacker.Attacking) {
 				if (goRight && !stopper && grounded) {
 					if (facingRight) {
@@ -282,7 +280,7 @@ public class ZombieController : MonoBehaviour
 
 		// A zombie switched on again after dying, for instance by Switcher, is destroyed at once
 		// without waiting for the death timer.
-		if (switchOn == check && isDeath == check) {
+		if (switchOn && isDeath) {
 			switchOn = false;
 
 			Destroy (this.gameObject);

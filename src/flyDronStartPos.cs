@@ -39,9 +39,9 @@ public class flyDronStartPos : MonoBehaviour
                 boomTimerOn = true;
             });
             // The drone spawns 1.5 units below the spawner at z = 50.
-            GameObject _flyDrone = Instantiate(flyDronePrefab, new Vector3(transform.position.x, transform.position.y - 1.5f, 50f), Quaternion.identity);
-            _flyDrone.name = "FlyDrone";
-            _flyDrone.GetComponent<FlyDrone>().switchOn = true; 
+            GameObject flyDrone = Instantiate(flyDronePrefab, new Vector3(transform.position.x, transform.position.y - 1.5f, 50f), Quaternion.identity);
+            flyDrone.name = "FlyDrone";
+            flyDrone.GetComponent<FlyDrone>().switchOn = true; 
         }
     }
 }
