@@ -42,5 +42,5 @@ public class MainGame
     public static Project currentProject = new Project(Directory.GetParent(projURI).ToString());
     public static Tileset currentTileset = new Tileset();
 
-    public static List<Tile> CutedTileSprites = new List<Tile>(); //Список вырезанных тайлов (для отображения тайлов в TileLoader)
+    public static List<Tile> CutTiles = new List<Tile>(); //Список вырезанных тайлов (для отображения тайлов в TileLoader)
 }

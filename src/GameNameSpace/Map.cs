@@ -36,7 +36,7 @@ namespace GameNameSpace
                     tile.layer = 10;
                     tile.transform.SetParent(transform);
                     tile.transform.localPosition = new Vector3(float.Parse(node.Attributes["posX"].Value), float.Parse(node.Attributes["posY"].Value), 0);
-                    tile.AddComponent<SpriteRenderer>().sprite = MainGame.CutedTileSprites[int.Parse(node.Attributes["Type"].Value)].TileImg;
+                    tile.AddComponent<SpriteRenderer>().sprite = MainGame.CutTiles[int.Parse(node.Attributes["Type"].Value)].TileImg;
                     if (int.Parse(node.Attributes["ColliderType"].Value) != (int)ColliderTypesCont.nocollider)
                     {
                         tile.AddComponent<BoxCollider2D>();
@@ -63,7 +63,7 @@ namespace GameNameSpace
         }
 
         /// <summary>
-        /// Cuts the tileset's image into MainGame.CutedTileSprites, numbered column by column from
+        /// Cuts the tileset's image into MainGame.CutTiles, numbered column by column from
         /// the bottom-left as Tileset_Bar.instantiateTileset numbers them.
         /// </summary>
         void CutTileset(Tileset tileset)
@@ -78,7 +78,7 @@ namespace GameNameSpace
                     Tile tile = new Tile();
                     tile.TileNum = tileNum;
                     tile.TileImg = Sprite.Create(tileset.tilesetTexture, new Rect(x * tileWidth, y * tileHeight, tileWidth, tileHeight), new Vector2(0.5f, 0.5f), tileWidth);
-                    MainGame.CutedTileSprites.Add(tile);
+                    MainGame.CutTiles.Add(tile);
                     tileNum++;
                 }
             }
